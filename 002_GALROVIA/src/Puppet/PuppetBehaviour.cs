@@ -1,0 +1,80 @@
+using DiskCardGame;
+using HarmonyLib;
+using InscryptionAPI.Card;
+using GALROVIA.Puppeteer;
+using UnityEngine;
+
+namespace GALROVIA.Puppet
+{
+    /// <summary>
+    /// Companion side of the link; receives the owner's modifications and stat refreshes and
+    /// applies them through PuppetHelper.
+    /// </summary>
+    public class PuppetBehaviour : ExtendedAbilityBehaviour
+    {
+        public override Ability Ability =>
+            PuppetAPI.ability.Id;
+
+        public void OnOwnerModified(
+            PlayableCard owner,
+            CardModificationInfo modification,
+            bool temporary)
+        {
+            if (owner == null)
+                return;
+
+            if (Card == null)
+                return;
+
+            if (modification == null)
+                return;
+
+            // Passes the owner, not this card, to PuppetHelper, which finds the bound companions
+            // from the owner.
+            PuppetHelper.SyncModification(
+                owner,
+                modification,
+                temporary
+            );
+        }
+
+        public void OnOwnerStatsChanged(PlayableCard owner)
+        {
+            if (owner == null)
+                return;
+
+            if (Card == null)
+                return;
+
+            PuppetHelper.SyncCurrentResults(
+                owner,
+                Card
+            );
+        }
+    }
+
+    /// <summary>
+    /// After any card's stats change, a card holding the owner's ability re-syncs every companion
+    /// bound to it.
+    /// </summary>
+    [HarmonyPatch(typeof(PlayableCard), "OnStatsChanged")]
+    public static class PuppeteerStatsChangedPatch
+    {
+        [HarmonyPostfix]
+        private static void Postfix(PlayableCard __instance)
+        {
+            if (__instance == null)
+                return;
+
+            Puppeteer.PuppeteerBehaviour puppeteer =
+                __instance.GetComponent<
+                    Puppeteer.PuppeteerBehaviour
+                >();
+
+            if (puppeteer == null)
+                return;
+
+            puppeteer.NotifyPuppetStatsChanged();
+        }
+    }
+}

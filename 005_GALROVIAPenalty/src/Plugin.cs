@@ -1,0 +1,41 @@
+using BepInEx;
+using HarmonyLib;
+using InscryptionAPI.Card;
+using GALROVIA.Penalty;
+
+namespace GALROVIA.Penalty
+{
+    [BepInPlugin("GALROVIA.Penalty", "GALROVIA Penalty", "1.0.0")]
+    public class Plugin : BaseUnityPlugin
+    {
+        private Harmony harmony;
+
+        private void Awake()
+        {
+            Logger.LogInfo("[GALROVIA Penalty] Loading...");
+            PenaltyAPI.Init();
+
+            if (PenaltyAPI.ability == null)
+            {
+                Logger.LogError("[GALROVIA Penalty] Failed to register Penalty ability!");
+                return;
+            }
+
+            Logger.LogInfo("[GALROVIA Penalty] Penalty ability registered. ID = " + PenaltyAPI.ability.Id);
+            harmony = new Harmony("GALROVIA.Penalty");
+            harmony.PatchAll();
+            Logger.LogInfo("[GALROVIA Penalty] Harmony patches applied.");
+            Logger.LogInfo("[GALROVIA Penalty] Loaded successfully.");
+        }
+
+        private void OnDestroy()
+        {
+            if (harmony != null)
+            {
+                harmony.UnpatchSelf();
+                harmony = null;
+            }
+            Logger.LogInfo("[GALROVIA Penalty] Unloaded.");
+        }
+    }
+}

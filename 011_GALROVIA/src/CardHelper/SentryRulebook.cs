@@ -1,0 +1,60 @@
+using DiskCardGame;
+using InscryptionAPI.Card;
+using UnityEngine;
+
+namespace GALROVIA.CardHelper
+{
+    /// <summary>
+    /// Adds Sentry to the Part 1 rulebook and the carving pool and lets the opponent use it. The
+    /// lookup is by info name, not by enum.
+    /// </summary>
+    public static class SentryRulebook
+    {
+        public static void Init()
+        {
+        AbilityManager.FullAbility fullSentry = null;
+
+    foreach (AbilityManager.FullAbility fullAbility in AbilityManager.BaseGameAbilities)
+    {
+        if (fullAbility == null)
+            continue;
+
+        if (fullAbility.Info == null)
+            continue;
+
+        if (fullAbility.Info.name == "Sentry")
+        {
+            fullSentry = fullAbility;
+            break;
+        }
+    }
+
+    // If no base ability has that name, nothing is changed.
+    if (fullSentry == null)
+        return;
+
+    AbilityInfo info = fullSentry.Info;
+
+    if (info.metaCategories == null)
+    {
+        info.metaCategories = new System.Collections.Generic.List<AbilityMetaCategory>();
+    }
+
+    // Each category is added only once, so repeated Init calls leave the list as it is.
+    if (!info.metaCategories.Contains(
+        AbilityMetaCategory.Part1Rulebook))
+    {
+        info.metaCategories.Add(
+            AbilityMetaCategory.Part1Rulebook);
+    }
+    if (!info.metaCategories.Contains(
+        AbilityMetaCategory.Part1Modular))
+    {
+        info.metaCategories.Add(
+            AbilityMetaCategory.Part1Modular);
+    }
+    info.opponentUsable = true;
+            info.canStack = false;
+        }
+    }
+}
