@@ -1,0 +1,120 @@
+// Plays a battle file on the game stand-in, a step a line, and prints the board after each step.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using DiskCardGame;
+using InscryptionAPI.Card;
+using UnityEngine;
+
+namespace GALROVIA.Host
+{
+    public class BattleFile
+    {
+        private readonly TextWriter output;
+
+        /// <summary>Starts a new battle on a fresh board.</summary>
+        public BattleFile(TextWriter output)
+        {
+            this.output = output;
+            Battle.New();
+        }
+
+        public void Play(IEnumerable<string> lines)
+        {
+            foreach (var line in lines) Step(line);
+        }
+
+        /// <summary>Plays one line; false when it could not be read and was skipped.</summary>
+        public bool Step(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) return true;
+            output.WriteLine("> " + line);
+            IEnumerator action;
+            try { action = Read(line); }
+            catch (FormatException e)
+            {
+                output.WriteLine("  skipped: " + e.Message);
+                return false;
+            }
+            Engine.Run(action);
+            PrintBoard();
+            return true;
+        }
+
+        private static IEnumerator Read(string line)
+        {
+            var words = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            var board = Singleton<BoardManager>.Instance;
+            var hand = Singleton<PlayerHand>.Instance;
+            switch (words[0])
+            {
+                case "player":
+                case "opponent":
+                    if (words.Length < 3) throw new FormatException("expected: " + words[0] + " SLOT CARD");
+                    var slot = Slot(board.GetSlots(words[0] == "player"), words[1]);
+                    return board.CreateCardInSlot(MakeCard(words[2]), slot);
+                case "hand":
+                    if (words.Length < 2) throw new FormatException("expected: hand CARD");
+                    return hand.AddCardToHand(CardSpawner.SpawnPlayableCard(MakeCard(line.Substring(5))));
+                case "play":
+                    var numbers = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).ToList();
+                    if (numbers.Count < 2 || !int.TryParse(numbers[0], out int index) || index < 0 || index >= hand.CardsInHand.Count)
+                        throw new FormatException("expected: play INDEX SLOT [SACRIFICE-SLOT ...] with INDEX a card in hand");
+                    var sacrifices = numbers.Skip(2).Select(n => Slot(board.playerSlots, n)).ToList();
+                    return hand.PlayCardOnSlot(hand.CardsInHand[index], Slot(board.playerSlots, numbers[1]), sacrifices);
+                case "turn":
+                    if (words.Length < 2 || (words[1] != "player" && words[1] != "opponent"))
+                        throw new FormatException("expected: turn player|opponent");
+                    return Singleton<TurnManager>.Instance.PlayTurn(words[1] == "player");
+                default:
+                    throw new FormatException("unknown command " + words[0]);
+            }
+        }
+
+        private static CardSlot Slot(List<CardSlot> row, string text) =>
+            int.TryParse(text, out int i) && i >= 0 && i < row.Count ? row[i] : throw new FormatException($"no slot {text}");
+
+        /// <summary>CARD [ATTACK/HEALTH] [SIGIL, ...] [{KEY=VALUE, ...}]</summary>
+        private static CardInfo MakeCard(string text)
+        {
+            var m = Regex.Match(text.Trim(), @"^(\S+)(?:\s+(\d+)/(\d+))?\s*\[?([^\[\]{}]*)\]?\s*(?:\{(.*)\})?$");
+            if (!m.Success) throw new FormatException("cannot read card " + text);
+            var info = CardLoader.GetCardByName(m.Groups[1].Value) ?? throw new FormatException("unknown card " + m.Groups[1].Value);
+            if (m.Groups[2].Success)
+            {
+                info.baseAttack = int.Parse(m.Groups[2].Value);
+                info.baseHealth = int.Parse(m.Groups[3].Value);
+            }
+            foreach (var name in m.Groups[4].Value.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
+            {
+                var ability = AbilitiesUtil.AllData.FirstOrDefault(a => string.Equals(a.rulebookName, name, StringComparison.OrdinalIgnoreCase))
+                    ?? throw new FormatException("unknown sigil " + name);
+                info.abilities.Add(ability.ability);
+            }
+            foreach (var pair in m.Groups[5].Value.Split(',').Where(p => p.Contains('=')))
+                info.SetExtendedProperty(pair.Split('=', 2)[0].Trim(), pair.Split('=', 2)[1].Trim());
+            return info;
+        }
+
+        private void PrintBoard()
+        {
+            var board = Singleton<BoardManager>.Instance;
+            output.WriteLine("  opponent: " + string.Join(" | ", board.opponentSlots.Select(s => Describe(s.Card))));
+            output.WriteLine("  player:   " + string.Join(" | ", board.playerSlots.Select(s => Describe(s.Card))));
+            output.WriteLine("  hand:     " + string.Join(" | ", Singleton<PlayerHand>.Instance.CardsInHand.Select(Describe)));
+            var life = Singleton<LifeManager>.Instance;
+            output.WriteLine($"  bones: {Singleton<ResourcesManager>.Instance.PlayerBones}; scales: player took {life.PlayerDamage}, opponent took {life.OpponentDamage}");
+        }
+
+        private static string Describe(PlayableCard card)
+        {
+            if (card == null) return "-";
+            var sigils = card.GetAbilities().Distinct().Select(a => AbilitiesUtil.GetInfo(a)?.rulebookName ?? a.ToString()).ToList();
+            return $"{card.Info.name} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "");
+        }
+    }
+}

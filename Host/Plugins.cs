@@ -1,0 +1,59 @@
+// Loads the parts as the game would, through the chainloader over the plugins folder, and prints what
+// each plugin registered.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using BepInEx;
+using BepInEx.Bootstrap;
+using DiskCardGame;
+using InscryptionAPI.Card;
+
+namespace GALROVIA.Host
+{
+    public static class Plugins
+    {
+        private static bool loaded;
+        private static int abilitiesSeen, cardsSeen;
+
+        /// <summary>The plugins folder that the build fills: plugins/ at the root of the checkout.</summary>
+        public static string Folder
+        {
+            get
+            {
+                for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+                    if (File.Exists(Path.Combine(dir.FullName, "GALROVIA.sln")))
+                        return Path.Combine(dir.FullName, "plugins");
+                throw new DirectoryNotFoundException("no GALROVIA.sln above " + AppContext.BaseDirectory);
+            }
+        }
+
+        /// <summary>Loads every plugin once per process.</summary>
+        public static void Load(TextWriter output)
+        {
+            if (loaded) return;
+            loaded = true;
+            cardsSeen = CardLoader.AllData.Count;
+            Chainloader.PluginLoaded += info => Report(info, output);
+            Chainloader.Start(Folder, typeof(AbilityManager).Assembly);
+        }
+
+        private static void Report(PluginInfo info, TextWriter output)
+        {
+            output.WriteLine($"plugin {info.Metadata.Name} {info.Metadata.Version} ({info.Metadata.GUID})");
+            foreach (var ability in AbilityManager.NewAbilities.Skip(abilitiesSeen))
+            {
+                var learned = ProgressionData.LearnedAbility(ability.Id) ? ", learned" : "";
+                output.WriteLine($"  sigil {ability.Info.rulebookName} (power {ability.Info.powerLevel}{learned}): {Description(ability.Info)}");
+            }
+            foreach (var card in CardLoader.AllData.Skip(cardsSeen))
+                output.WriteLine($"  card {card.name} \"{card.displayedName}\" {card.baseAttack}/{card.baseHealth}");
+            abilitiesSeen = AbilityManager.NewAbilities.Count;
+            cardsSeen = CardLoader.AllData.Count;
+        }
+
+        /// <summary>The rulebook text, which the game keeps in a non-public field.</summary>
+        public static string Description(AbilityInfo info) =>
+            (string)typeof(AbilityInfo).GetField("rulebookDescription", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(info);
+    }
+}

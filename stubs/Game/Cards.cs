@@ -1,0 +1,71 @@
+// Stand-in for the card game's card data: card info, modifications, and the loader of cards by name.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace DiskCardGame
+{
+    public partial class CardModificationInfo
+    {
+        public int attackAdjustment;
+        public int healthAdjustment;
+        public List<Ability> abilities = new List<Ability>();
+        public CardModificationInfo() { }
+        public CardModificationInfo(Ability ability) { abilities.Add(ability); }
+        public CardModificationInfo(int attackAdjustment, int healthAdjustment)
+        {
+            this.attackAdjustment = attackAdjustment;
+            this.healthAdjustment = healthAdjustment;
+        }
+    }
+
+    public partial class CardInfo : ScriptableObject
+    {
+        public string displayedName;
+        public int baseAttack;
+        public int baseHealth;
+        public int cost;
+        public int bonesCost;
+        public List<Ability> abilities = new List<Ability>();
+        private List<CardModificationInfo> mods = new List<CardModificationInfo>();
+        internal Dictionary<string, string> extendedProperties = new Dictionary<string, string>();
+
+        public List<CardModificationInfo> Mods { get => mods; set => mods = value; }
+        public string DisplayedNameEnglish => displayedName;
+        public int Attack => baseAttack + Mods.Sum(m => m.attackAdjustment);
+        public int Health => baseHealth + Mods.Sum(m => m.healthAdjustment);
+        public List<Ability> Abilities => abilities.Concat(Mods.SelectMany(m => m.abilities)).ToList();
+        public int BloodCost => cost;
+        public int BonesCost => bonesCost;
+
+        public object Clone()
+        {
+            var copy = (CardInfo)MemberwiseClone();
+            copy.abilities = new List<Ability>(abilities);
+            copy.mods = new List<CardModificationInfo>(mods);
+            copy.extendedProperties = new Dictionary<string, string>(extendedProperties);
+            return copy;
+        }
+    }
+
+    public static partial class CardLoader
+    {
+        /// <summary>Every card the game knows: the base cards the parts name, and those the modding library adds.</summary>
+        public static readonly List<CardInfo> AllData = new List<CardInfo>
+        {
+            Base("Squirrel", 0, 1),
+            Base("Bullfrog", 1, 2, cost: 1),
+        };
+
+        private static CardInfo Base(string name, int attack, int health, int cost = 0, int bones = 0) => new CardInfo
+        {
+            name = name, displayedName = name, baseAttack = attack, baseHealth = health, cost = cost, bonesCost = bones
+        };
+
+        public static CardInfo GetCardByName(string name)
+        {
+            var info = AllData.FirstOrDefault(c => c.name == name);
+            return info == null ? null : (CardInfo)info.Clone();
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System.IO;
+using GALROVIA.Host;
+using Xunit;
+
+// Tests share the game's singletons, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GALROVIA.Tests
+{
+    /// <summary>The plugins, loaded once per test run as the host loads them; Output is what the host printed.</summary>
+    public static class Loaded
+    {
+        public static readonly string Output;
+
+        static Loaded()
+        {
+            var writer = new StringWriter();
+            Plugins.Load(writer);
+            Output = writer.ToString();
+        }
+
+        /// <summary>A new battle with the given lines played; returns what the host printed.</summary>
+        public static string Battle(params string[] lines)
+        {
+            _ = Output;
+            var writer = new StringWriter();
+            new BattleFile(writer).Play(lines);
+            return writer.ToString();
+        }
+    }
+}
