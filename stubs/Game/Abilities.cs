@@ -9,6 +9,28 @@ namespace DiskCardGame
     public enum Ability
     {
         None = 0,
+        AllStrike,
+        BeesOnHit,
+        Brittle,
+        BuffEnemy,
+        BuffNeighbours,
+        DeathShield,
+        DebuffEnemy,
+        DoubleStrike,
+        DrawAnt,
+        DrawCopy,
+        DrawCopyOnDeath,
+        Evolve,
+        Flying,
+        GuardDog,
+        MadeOfStone,
+        PreventAttack,
+        Reach,
+        Sacrificial,
+        Sniper,
+        SplitStrike,
+        SquirrelStrafe,
+        Submerge,
         NUM_ABILITIES = 100
     }
 

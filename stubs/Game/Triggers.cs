@@ -12,7 +12,8 @@ namespace DiskCardGame
     public enum Trigger
     {
         None, ResolveOnBoard, OtherCardResolve, Upkeep, TurnEnd, PreDeathAnimation, Die, OtherCardDie,
-        TakeDamage, DealDamage, OtherCardDealtDamage, SlotTargetedForAttack, Sacrifice, PlayFromHand
+        TakeDamage, DealDamage, DealDamageToOtherCard, OtherCardDealtDamage, SlotTargetedForAttack, Sacrifice, PlayFromHand,
+        OtherCardAssignedToSlot, Drawn, PostBattleCleanup, CompleteAttackSequence
     }
 
     public partial class TriggerReceiver : ManagedBehaviour
@@ -44,6 +45,12 @@ namespace DiskCardGame
         public virtual IEnumerator OnSacrifice() { yield break; }
         public virtual bool RespondsToPlayFromHand() => false;
         public virtual IEnumerator OnPlayFromHand() { yield break; }
+        public virtual bool RespondsToOtherCardAssignedToSlot(PlayableCard otherCard) => false;
+        public virtual IEnumerator OnOtherCardAssignedToSlot(PlayableCard otherCard) { yield break; }
+        public virtual bool RespondsToDrawn() => false;
+        public virtual IEnumerator OnDrawn() { yield break; }
+        public virtual bool RespondsToPostBattleCleanup() => false;
+        public virtual IEnumerator OnPostBattleCleanup() { yield break; }
     }
 
 
