@@ -70,9 +70,18 @@ namespace GALROVIA.Host
                     if (words.Length < 2 || (words[1] != "player" && words[1] != "opponent"))
                         throw new FormatException("expected: turn player|opponent");
                     return Singleton<TurnManager>.Instance.PlayTurn(words[1] == "player");
+                case "save":
+                    return Save();
                 default:
                     throw new FormatException("unknown command " + words[0]);
             }
+        }
+
+        /// <summary>Saves the game as the game does.</summary>
+        private static IEnumerator Save()
+        {
+            SaveManager.SaveToFile(true);
+            yield break;
         }
 
         private static CardSlot Slot(List<CardSlot> row, string text) =>
@@ -108,6 +117,9 @@ namespace GALROVIA.Host
             output.WriteLine("  hand:     " + string.Join(" | ", Singleton<PlayerHand>.Instance.CardsInHand.Select(Describe)));
             var life = Singleton<LifeManager>.Instance;
             output.WriteLine($"  bones: {Singleton<ResourcesManager>.Instance.PlayerBones}; scales: player took {life.PlayerDamage}, opponent took {life.OpponentDamage}");
+            var text = Singleton<TextDisplayer>.Instance;
+            foreach (var line in text.LinesShown) output.WriteLine("  dialogue: " + line);
+            text.LinesShown.Clear();
         }
 
         private static string Describe(PlayableCard card)

@@ -28,7 +28,7 @@ namespace GALROVIA.Host
             }
         }
 
-        /// <summary>Loads every plugin once per process.</summary>
+        /// <summary>Loads every plugin once per process, then initialises the game's save file.</summary>
         public static void Load(TextWriter output)
         {
             if (loaded) return;
@@ -36,6 +36,7 @@ namespace GALROVIA.Host
             cardsSeen = CardLoader.AllData.Count;
             Chainloader.PluginLoaded += info => Report(info, output);
             Chainloader.Start(Folder, typeof(AbilityManager).Assembly);
+            SaveManager.SaveFile.Initialize();
         }
 
         private static void Report(PluginInfo info, TextWriter output)

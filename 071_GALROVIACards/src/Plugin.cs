@@ -1,0 +1,18 @@
+using BepInEx;
+using InscryptionAPI.Card;
+
+namespace GALROVIA.Cards
+{
+    /// <summary>
+    /// The cards that the other parts name but no file defines, with plain stats.
+    /// </summary>
+    [BepInPlugin("GALROVIA.Cards", "GALROVIA Cards", "1.0.0")]
+    public class Plugin : BaseUnityPlugin
+    {
+        private void Awake()
+        {
+            CardManager.New("GALROVIA", "GALROVIA_BEE_QUEEN", "Bee Queen", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_WIND_PTEROSAUR", "Wind Pterosaur", 1, 1);
+        }
+    }
+}
