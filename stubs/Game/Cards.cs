@@ -42,6 +42,7 @@ namespace DiskCardGame
         {
             var copy = (CardInfo)MemberwiseClone();
             copy.abilities = new List<Ability>(abilities);
+            copy.tribes = new List<Tribe>(tribes);
             copy.mods = new List<CardModificationInfo>(mods);
             copy.extendedProperties = new Dictionary<string, string>(extendedProperties);
             return copy;
@@ -53,13 +54,15 @@ namespace DiskCardGame
         /// <summary>Every card the game knows: the base cards the parts name, and those the modding library adds.</summary>
         public static readonly List<CardInfo> AllData = new List<CardInfo>
         {
-            Base("Squirrel", 0, 1),
-            Base("Bullfrog", 1, 2, cost: 1),
+            Base("Squirrel", 0, 1, tribes: Tribe.Squirrel),
+            Base("Bullfrog", 1, 2, cost: 1, tribes: Tribe.Reptile),
+            Base("Bee", 1, 1, tribes: Tribe.Insect),
         };
 
-        private static CardInfo Base(string name, int attack, int health, int cost = 0, int bones = 0) => new CardInfo
+        private static CardInfo Base(string name, int attack, int health, int cost = 0, int bones = 0, params Tribe[] tribes) => new CardInfo
         {
-            name = name, displayedName = name, baseAttack = attack, baseHealth = health, cost = cost, bonesCost = bones
+            name = name, displayedName = name, baseAttack = attack, baseHealth = health, cost = cost, bonesCost = bones,
+            tribes = new List<Tribe>(tribes)
         };
 
         public static CardInfo GetCardByName(string name)
