@@ -49,6 +49,7 @@ namespace GALROVIA.BonesArmored
                 typeof(BonesArmoredBehaviour),
                 tex
             );
+            BonesArmoredBehaviour.ability = ability.Id;
         }
     }
 
