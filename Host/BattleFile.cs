@@ -41,7 +41,7 @@ namespace GALROVIA.Host
                 return false;
             }
             Engine.Run(action);
-            PrintBoard();
+            if (line.StartsWith("node")) PrintRun(); else PrintBoard();
             return true;
         }
 
@@ -72,10 +72,49 @@ namespace GALROVIA.Host
                     return Singleton<TurnManager>.Instance.PlayTurn(words[1] == "player");
                 case "save":
                     return Save();
+                case "node":
+                    if (words.Length < 2 || !Nodes.TryGetValue(words[1], out var node))
+                        throw new FormatException("expected: node " + string.Join("|", Nodes.Keys));
+                    return StartNode(node());
                 default:
                     throw new FormatException("unknown command " + words[0]);
             }
         }
+
+        /// <summary>The map nodes the host can run, by kind.</summary>
+        private static readonly Dictionary<string, Func<SpecialNodeData>> Nodes = new Dictionary<string, Func<SpecialNodeData>>
+        {
+            ["trader"] = () => new TradePeltsNodeData(),
+            ["trapper"] = () => new BuyPeltsNodeData(),
+        };
+
+        /// <summary>Runs a map node as the map does: through the special node handler.</summary>
+        private static IEnumerator StartNode(SpecialNodeData node)
+        {
+            Singleton<SpecialNodeHandler>.Instance.StartSpecialNodeSequence(node);
+            yield break;
+        }
+
+        /// <summary>What the trader and the trapper offered and what the player took, then the run's deck and teeth.</summary>
+        private void PrintRun()
+        {
+            foreach (var offer in Singleton<TradePeltsSequencer>.Instance.Offers)
+                output.WriteLine("  trader offered: " + string.Join(" | ", offer.Select(c => $"{c.DisplayedNameEnglish} {c.Attack}/{c.Health}")));
+            Singleton<TradePeltsSequencer>.Instance.Offers.Clear();
+            var trapper = Singleton<BuyPeltsSequencer>.Instance;
+            if (trapper.PeltsOffered.Count > 0)
+            {
+                output.WriteLine("  trapper offered: " + string.Join(" | ", trapper.PeltsOffered.Select(c => $"{c.Info.name} (price tag {Pricetag(c)})"))
+                    + $"; knife {(trapper.KnifeShown ? "offered" : "hidden")}; bought {trapper.Bought?.name ?? "nothing"}");
+                trapper.PeltsOffered.Clear();
+            }
+            output.WriteLine("  deck:     " + string.Join(" | ", RunState.Run.playerDeck.Cards.Select(c => $"{c.DisplayedNameEnglish} {c.Attack}/{c.Health}")));
+            output.WriteLine($"  teeth: {RunState.Run.currency}");
+            PrintDialogue();
+        }
+
+        private static string Pricetag(Card card) =>
+            card.transform.children.FirstOrDefault(t => t.gameObject.name == "pricetag")?.gameObject.GetComponentInChildren<Renderer>().material.mainTexture?.name;
 
         /// <summary>Saves the game as the game does.</summary>
         private static IEnumerator Save()
@@ -117,6 +156,11 @@ namespace GALROVIA.Host
             output.WriteLine("  hand:     " + string.Join(" | ", Singleton<PlayerHand>.Instance.CardsInHand.Select(Describe)));
             var life = Singleton<LifeManager>.Instance;
             output.WriteLine($"  bones: {Singleton<ResourcesManager>.Instance.PlayerBones}; scales: player took {life.PlayerDamage}, opponent took {life.OpponentDamage}");
+            PrintDialogue();
+        }
+
+        private void PrintDialogue()
+        {
             var text = Singleton<TextDisplayer>.Instance;
             foreach (var line in text.LinesShown) output.WriteLine("  dialogue: " + line);
             text.LinesShown.Clear();

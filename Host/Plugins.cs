@@ -8,13 +8,14 @@ using BepInEx;
 using BepInEx.Bootstrap;
 using DiskCardGame;
 using InscryptionAPI.Card;
+using InscryptionAPI.Pelts;
 
 namespace GALROVIA.Host
 {
     public static class Plugins
     {
         private static bool loaded;
-        private static int abilitiesSeen, cardsSeen;
+        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen;
 
         /// <summary>The plugins folder that the build fills: plugins/ at the root of the checkout.</summary>
         public static string Folder
@@ -49,6 +50,12 @@ namespace GALROVIA.Host
             }
             foreach (var card in CardLoader.AllData.Skip(cardsSeen))
                 output.WriteLine($"  card {card.name} \"{card.displayedName}\" {card.baseAttack}/{card.baseHealth}");
+            foreach (var pelt in PeltManager.AllNewPelts.Skip(peltsSeen))
+                output.WriteLine($"  pelt {pelt.peltCardName} ({pelt.peltTierName}): buy {pelt.BuyPrice}, sell {pelt.baseSellPrice}" + (pelt.isSoldByTrapper ? ", sold by the trapper" : ""));
+            foreach (var look in CardAppearanceBehaviourManager.NewAppearances.Skip(appearancesSeen))
+                output.WriteLine($"  appearance {look.Name}");
+            peltsSeen = PeltManager.AllNewPelts.Count;
+            appearancesSeen = CardAppearanceBehaviourManager.NewAppearances.Count;
             abilitiesSeen = AbilityManager.NewAbilities.Count;
             cardsSeen = CardLoader.AllData.Count;
         }

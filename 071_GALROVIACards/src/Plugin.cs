@@ -13,6 +13,9 @@ namespace GALROVIA.Cards
         {
             CardManager.New("GALROVIA", "GALROVIA_BEE_QUEEN", "Bee Queen", 1, 1);
             CardManager.New("GALROVIA", "GALROVIA_WIND_PTEROSAUR", "Wind Pterosaur", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_BROKEN_PELT", "Broken Pelt", 0, 1);
+            CardManager.New("GALROVIA", "GALROVIA_HOLY_PELT", "Holy Pelt", 0, 1);
+            CardManager.New("GALROVIA", "GALROVIA_PURE_PELT", "Pure Pelt", 0, 1);
         }
     }
 }

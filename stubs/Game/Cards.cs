@@ -31,10 +31,10 @@ namespace DiskCardGame
         internal Dictionary<string, string> extendedProperties = new Dictionary<string, string>();
 
         public List<CardModificationInfo> Mods { get => mods; set => mods = value; }
-        public string DisplayedNameEnglish => displayedName;
+        public string DisplayedNameEnglish => Mods.LastOrDefault(m => !string.IsNullOrEmpty(m.nameReplacement))?.nameReplacement ?? displayedName;
         public int Attack => baseAttack + Mods.Sum(m => m.attackAdjustment);
         public int Health => baseHealth + Mods.Sum(m => m.healthAdjustment);
-        public List<Ability> Abilities => abilities.Concat(Mods.SelectMany(m => m.abilities)).ToList();
+        public List<Ability> Abilities => abilities.Concat(Mods.SelectMany(m => m.abilities)).Where(a => !Mods.Any(m => m.negateAbilities.Contains(a))).ToList();
         public int BloodCost => cost;
         public int BonesCost => bonesCost;
 
@@ -55,14 +55,15 @@ namespace DiskCardGame
         public static readonly List<CardInfo> AllData = new List<CardInfo>
         {
             Base("Squirrel", 0, 1, tribes: Tribe.Squirrel),
-            Base("Bullfrog", 1, 2, cost: 1, tribes: Tribe.Reptile),
+            Base("Bullfrog", 1, 2, cost: 1, categories: new[] { CardMetaCategory.ChoiceNode, CardMetaCategory.TraderOffer, CardMetaCategory.GBCPack }, tribes: Tribe.Reptile),
             Base("Bee", 1, 1, tribes: Tribe.Insect),
         };
 
-        private static CardInfo Base(string name, int attack, int health, int cost = 0, int bones = 0, params Tribe[] tribes) => new CardInfo
+        private static CardInfo Base(string name, int attack, int health, int cost = 0, int bones = 0, CardMetaCategory[] categories = null, params Tribe[] tribes) => new CardInfo
         {
             name = name, displayedName = name, baseAttack = attack, baseHealth = health, cost = cost, bonesCost = bones,
-            tribes = new List<Tribe>(tribes)
+            tribes = new List<Tribe>(tribes),
+            metaCategories = new List<CardMetaCategory>(categories ?? new CardMetaCategory[0])
         };
 
         public static CardInfo GetCardByName(string name)

@@ -10,7 +10,11 @@ namespace DiskCardGame
     public partial class Card : ManagedBehaviour
     {
         public CardInfo Info { get; private set; }
-        public virtual void SetInfo(CardInfo info) => Info = info;
+        public virtual void SetInfo(CardInfo info)
+        {
+            Info = info;
+            ApplyAppearanceBehaviours(info.appearanceBehaviour);
+        }
     }
 
     /// <summary>Animations do nothing here.</summary>

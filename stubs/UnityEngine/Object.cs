@@ -113,9 +113,16 @@ namespace UnityEngine
     {
         public Vector3 position { get; set; }
         public Vector3 localPosition { get; set; }
+        public Vector3 localEulerAngles { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
         public Transform parent { get; set; }
-        public void SetParent(Transform p) => parent = p;
+        public List<Transform> children { get; } = new List<Transform>();
+        public void SetParent(Transform p)
+        {
+            parent?.children.Remove(this);
+            parent = p;
+            p?.children.Add(this);
+        }
     }
 
     public class Behaviour : Component
