@@ -57,6 +57,9 @@ namespace GALROVIA.Host
                     if (words.Length < 3) throw new FormatException("expected: " + words[0] + " SLOT CARD");
                     var slot = Slot(board.GetSlots(words[0] == "player"), words[1]);
                     return board.CreateCardInSlot(MakeCard(words[2]), slot);
+                case "queue":
+                    if (words.Length < 3) throw new FormatException("expected: queue SLOT CARD");
+                    return Queue(MakeCard(words[2]), Slot(board.opponentSlots, words[1]));
                 case "hand":
                     if (words.Length < 2) throw new FormatException("expected: hand CARD");
                     return hand.AddCardToHand(CardSpawner.SpawnPlayableCard(MakeCard(line.Substring(5))));
@@ -123,6 +126,16 @@ namespace GALROVIA.Host
             yield break;
         }
 
+        /// <summary>Puts a card into the opponent's queue for that slot; the opponent plays it at its turn.</summary>
+        private static IEnumerator Queue(CardInfo info, CardSlot slot)
+        {
+            var card = CardSpawner.SpawnPlayableCard(info);
+            card.OpponentCard = true;
+            card.QueuedSlot = slot;
+            Singleton<TurnManager>.Instance.Opponent.Queue.Add(card);
+            yield break;
+        }
+
         private static CardSlot Slot(List<CardSlot> row, string text) =>
             int.TryParse(text, out int i) && i >= 0 && i < row.Count ? row[i] : throw new FormatException($"no slot {text}");
 
@@ -139,6 +152,13 @@ namespace GALROVIA.Host
             }
             foreach (var name in m.Groups[4].Value.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0))
             {
+                var icon = StatIconManager.AllStatIcons.FirstOrDefault(i => string.Equals(i.Info.rulebookName, name, StringComparison.OrdinalIgnoreCase));
+                if (icon != null)
+                {
+                    info.specialStatIcon = icon.Id;
+                    info.specialAbilities.Add(icon.AbilityId);
+                    continue;
+                }
                 var ability = AbilitiesUtil.AllData.FirstOrDefault(a => string.Equals(a.rulebookName, name, StringComparison.OrdinalIgnoreCase))
                     ?? throw new FormatException("unknown sigil " + name);
                 info.abilities.Add(ability.ability);
@@ -151,6 +171,9 @@ namespace GALROVIA.Host
         private void PrintBoard()
         {
             var board = Singleton<BoardManager>.Instance;
+            var queue = Singleton<TurnManager>.Instance.Opponent.Queue;
+            if (queue.Count > 0)
+                output.WriteLine("  queue:    " + string.Join(" | ", queue.Select(c => $"{c.QueuedSlot?.Index}: {Describe(c)}")));
             output.WriteLine("  opponent: " + string.Join(" | ", board.opponentSlots.Select(s => Describe(s.Card))));
             output.WriteLine("  player:   " + string.Join(" | ", board.playerSlots.Select(s => Describe(s.Card))));
             output.WriteLine("  hand:     " + string.Join(" | ", Singleton<PlayerHand>.Instance.CardsInHand.Select(Describe)));

@@ -15,7 +15,7 @@ namespace GALROVIA.Host
     public static class Plugins
     {
         private static bool loaded;
-        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen;
+        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen, iconsSeen;
 
         /// <summary>The plugins folder that the build fills: plugins/ at the root of the checkout.</summary>
         public static string Folder
@@ -48,6 +48,8 @@ namespace GALROVIA.Host
                 var learned = ProgressionData.LearnedAbility(ability.Id) ? ", learned" : "";
                 output.WriteLine($"  sigil {ability.Info.rulebookName} (power {ability.Info.powerLevel}{learned}): {Description(ability.Info)}");
             }
+            foreach (var icon in StatIconManager.AllStatIcons.Skip(iconsSeen))
+                output.WriteLine($"  stat icon {icon.Info.rulebookName}: {icon.Info.rulebookDescription}");
             foreach (var card in CardLoader.AllData.Skip(cardsSeen))
                 output.WriteLine($"  card {card.name} \"{card.displayedName}\" {card.baseAttack}/{card.baseHealth}");
             foreach (var pelt in PeltManager.AllNewPelts.Skip(peltsSeen))
@@ -58,6 +60,7 @@ namespace GALROVIA.Host
             appearancesSeen = CardAppearanceBehaviourManager.NewAppearances.Count;
             abilitiesSeen = AbilityManager.NewAbilities.Count;
             cardsSeen = CardLoader.AllData.Count;
+            iconsSeen = StatIconManager.AllStatIcons.Count;
         }
 
         /// <summary>The rulebook text, which the game keeps in a non-public field.</summary>

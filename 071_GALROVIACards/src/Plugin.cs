@@ -16,6 +16,7 @@ namespace GALROVIA.Cards
             CardManager.New("GALROVIA", "GALROVIA_BROKEN_PELT", "Broken Pelt", 0, 1);
             CardManager.New("GALROVIA", "GALROVIA_HOLY_PELT", "Holy Pelt", 0, 1);
             CardManager.New("GALROVIA", "GALROVIA_PURE_PELT", "Pure Pelt", 0, 1);
+            CardManager.New("GALROVIA", "GALROVIA_PUPPET", "Puppet", 1, 2);
         }
     }
 }

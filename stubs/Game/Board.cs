@@ -87,12 +87,13 @@ namespace DiskCardGame
         public bool IsPlayerTurn { get; private set; } = true;
         public int TurnNumber { get; private set; }
 
-        /// <summary>One side's turn: upkeep triggers, combat, turn-end triggers.</summary>
+        /// <summary>One side's turn: upkeep triggers, the opponent's queued cards played, combat, turn-end triggers.</summary>
         public IEnumerator PlayTurn(bool playerTurn)
         {
             IsPlayerTurn = playerTurn;
             TurnNumber++;
             yield return Singleton<GlobalTriggerHandler>.Instance.TriggerCardsOnBoard(Trigger.Upkeep, false, playerTurn);
+            if (!playerTurn) yield return Opponent.PlayCardsInQueue();
             yield return Singleton<CombatPhaseManager>.Instance.DoCombatPhase(playerTurn);
             yield return Singleton<GlobalTriggerHandler>.Instance.TriggerCardsOnBoard(Trigger.TurnEnd, false, playerTurn);
         }
@@ -122,7 +123,7 @@ namespace DiskCardGame
         {
             yield return Singleton<GlobalTriggerHandler>.Instance.TriggerCardsOnBoard(Trigger.SlotTargetedForAttack, false, opposingSlot, attackingSlot.Card);
             PlayableCard attacker = attackingSlot.Card;
-            if (attacker == null || attacker.Dead || attacker.Attack <= 0) yield break;
+            if (attacker == null || attacker.Dead || attacker.Attack <= 0 || attacker.AttackIsBlocked(opposingSlot)) yield break;
             if (attacker.CanAttackDirectly(opposingSlot))
             {
                 yield return Singleton<LifeManager>.Instance.ShowDamageSequence(attacker.Attack, attacker.Attack, !attackingSlot.IsPlayerSlot);

@@ -43,6 +43,7 @@ namespace DiskCardGame
             var copy = (CardInfo)MemberwiseClone();
             copy.abilities = new List<Ability>(abilities);
             copy.tribes = new List<Tribe>(tribes);
+            copy.specialAbilities = new List<SpecialTriggeredAbility>(specialAbilities);
             copy.mods = new List<CardModificationInfo>(mods);
             copy.extendedProperties = new Dictionary<string, string>(extendedProperties);
             return copy;

@@ -45,8 +45,8 @@ namespace DiskCardGame
         private List<CardModificationInfo> temporaryMods = new List<CardModificationInfo>();
         public List<CardModificationInfo> TemporaryMods => temporaryMods;
 
-        public int Attack => Mathf.Max(0, Info.Attack + temporaryMods.Sum(m => m.attackAdjustment));
-        public int MaxHealth => Info.Health + temporaryMods.Sum(m => m.healthAdjustment);
+        public int Attack => Mathf.Max(0, Info.Attack + temporaryMods.Sum(m => m.attackAdjustment) + GetPassiveAttackBuffs() + VariableStat(0));
+        public int MaxHealth => Info.Health + temporaryMods.Sum(m => m.healthAdjustment) + GetPassiveHealthBuffs() + VariableStat(1);
         public int Health => MaxHealth - Status.damageTaken;
 
         public override void SetInfo(CardInfo info)
@@ -54,6 +54,7 @@ namespace DiskCardGame
             base.SetInfo(info);
             Anim ??= gameObject.AddComponent<CardAnimationController>();
             foreach (var ability in info.Abilities) AddAbilityBehaviour(ability);
+            AddSpecialBehaviours(info);
         }
 
         private void AddAbilityBehaviour(Ability ability)

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Object
+    public partial class Object
     {
         internal bool destroyed;
         public string name { get; set; } = "";
@@ -109,7 +109,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => gameObject.GetComponent<T>();
     }
 
-    public class Transform : Component
+    public partial class Transform : Component
     {
         public Vector3 position { get; set; }
         public Vector3 localPosition { get; set; }
