@@ -87,7 +87,7 @@ namespace GALROVIA.FlyingStrike
 
             // Refills only on the owner's own upkeep: player cards when playerUpkeep is true,
             // opponent cards when it is false.
-            return this.Card.OpponentCard == playerUpkeep;
+            return this.Card.OpponentCard != playerUpkeep;
         }
 
         public override IEnumerator OnUpkeep(bool playerUpkeep)

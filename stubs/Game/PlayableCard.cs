@@ -86,7 +86,9 @@ namespace DiskCardGame
 
         public virtual List<CardSlot> GetOpposingSlots() => new List<CardSlot> { Slot.opposingSlot };
 
-        public bool CanAttackDirectly(CardSlot opposingSlot) => opposingSlot.Card == null;
+        /// <summary>An empty slot, or a card that does not reach a flying attacker.</summary>
+        public bool CanAttackDirectly(CardSlot opposingSlot) =>
+            opposingSlot.Card == null || (HasAbility(Ability.Flying) && !opposingSlot.Card.HasAbility(Ability.Reach));
 
         public IEnumerator TakeDamage(int damage, PlayableCard attacker)
         {

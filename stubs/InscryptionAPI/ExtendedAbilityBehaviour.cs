@@ -1,5 +1,7 @@
 // Stand-in for the modding library's extended ability behaviour: a sigil that gives passive attack or
-// health to cards on the board (the library's plugin adds these to the game's passive buffs).
+// health to cards on the board (the library's plugin adds these to the game's passive buffs), or that
+// adds slots for its card to attack.
+using System.Collections.Generic;
 using DiskCardGame;
 
 namespace InscryptionAPI.Card
@@ -8,5 +10,7 @@ namespace InscryptionAPI.Card
     {
         public virtual int GetPassiveAttackBuff(PlayableCard target) => 0;
         public virtual int GetPassiveHealthBuff(PlayableCard target) => 0;
+        public virtual bool RespondsToGetOpposingSlots() => false;
+        public virtual List<CardSlot> GetOpposingSlots(List<CardSlot> originalSlots, List<CardSlot> otherAddedSlots) => new List<CardSlot>();
     }
 }
