@@ -177,6 +177,8 @@ namespace GALROVIA.Host
             output.WriteLine("  opponent: " + string.Join(" | ", board.opponentSlots.Select(s => Describe(s.Card))));
             output.WriteLine("  player:   " + string.Join(" | ", board.playerSlots.Select(s => Describe(s.Card))));
             output.WriteLine("  hand:     " + string.Join(" | ", Singleton<PlayerHand>.Instance.CardsInHand.Select(Describe)));
+            if (RunState.Run.consumables.Count > 0)
+                output.WriteLine("  items:    " + string.Join(" | ", RunState.Run.consumables));
             var life = Singleton<LifeManager>.Instance;
             output.WriteLine($"  bones: {Singleton<ResourcesManager>.Instance.PlayerBones}; scales: player took {life.PlayerDamage}, opponent took {life.OpponentDamage}");
             PrintDialogue();
