@@ -1,4 +1,4 @@
-// Stand-in for the card game's items: the run's consumables and their slots, the unlocked consumables, and the
+// Stand-in for the card game's items: the slots for the run's consumables, the unlocked consumables, and the
 // items on the table.
 using System.Collections.Generic;
 using System.Linq;
@@ -8,8 +8,6 @@ namespace DiskCardGame
 {
     public partial class RunState
     {
-        public static RunState Run { get; set; } = new RunState();
-        public List<string> consumables = new List<string>();
         public int MaxConsumables => 3;
     }
 
