@@ -1,0 +1,24 @@
+using DiskCardGame;
+using Xunit;
+
+namespace GALROVIA.Tests.Parts
+{
+    public class WritheTests
+    {
+        [Fact]
+        public void LethalHitLeavesOneHealthAndTakesTheExcessFromAttack()
+        {
+            Loaded.Battle("player 0 Squirrel 3/2 Writhe", "opponent 0 Bullfrog 3/5", "turn opponent");
+            var card = Singleton<BoardManager>.Instance.playerSlots[0].Card;
+            Assert.Equal(1, card.Health);
+            Assert.Equal(1, card.Attack);
+        }
+
+        [Fact]
+        public void ExcessAboveAttackKillsTheCard()
+        {
+            Loaded.Battle("player 0 Squirrel 0/2 Writhe", "opponent 0 Bullfrog 3/5", "turn opponent");
+            Assert.Null(Singleton<BoardManager>.Instance.playerSlots[0].Card);
+        }
+    }
+}
