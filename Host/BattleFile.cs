@@ -68,7 +68,7 @@ namespace GALROVIA.Host
                     if (numbers.Count < 2 || !int.TryParse(numbers[0], out int index) || index < 0 || index >= hand.CardsInHand.Count)
                         throw new FormatException("expected: play INDEX SLOT [SACRIFICE-SLOT ...] with INDEX a card in hand");
                     var sacrifices = numbers.Skip(2).Select(n => Slot(board.playerSlots, n)).ToList();
-                    return hand.PlayCardOnSlot(hand.CardsInHand[index], Slot(board.playerSlots, numbers[1]), sacrifices);
+                    return PlayFromHand(hand.CardsInHand[index], Slot(board.playerSlots, numbers[1]), sacrifices);
                 case "turn":
                     if (words.Length < 2 || (words[1] != "player" && words[1] != "opponent"))
                         throw new FormatException("expected: turn player|opponent");
@@ -118,6 +118,17 @@ namespace GALROVIA.Host
 
         private static string Pricetag(Card card) =>
             card.transform.children.FirstOrDefault(t => t.gameObject.name == "pricetag")?.gameObject.GetComponentInChildren<Renderer>().material.mainTexture?.name;
+
+        /// <summary>As the player: holds the card over the board a frame, clicks the slot, and gives up the choice if the click chose none.</summary>
+        private static IEnumerator PlayFromHand(PlayableCard card, CardSlot slot, List<CardSlot> sacrifices)
+        {
+            var board = Singleton<BoardManager>.Instance;
+            var playing = Engine.Start(Singleton<PlayerHand>.Instance.SelectSlotForCard(card, sacrifices));
+            yield return null;
+            board.OnSlotSelected(slot);
+            if (board.LastSelectedSlot == null) board.CancelSlotSelection();
+            yield return playing;
+        }
 
         /// <summary>Saves the game as the game does.</summary>
         private static IEnumerator Save()

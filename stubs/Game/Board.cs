@@ -86,8 +86,9 @@ namespace DiskCardGame
     {
         public bool IsPlayerTurn { get; private set; } = true;
         public int TurnNumber { get; private set; }
+        public bool GameEnded { get; set; }
 
-        /// <summary>One side's turn: upkeep triggers, the opponent's queued cards played, combat, turn-end triggers.</summary>
+        /// <summary>One side's turn: upkeep triggers, the opponent's queued cards played, combat, turn-end triggers; the battle ends once the scales tip by 5.</summary>
         public IEnumerator PlayTurn(bool playerTurn)
         {
             IsPlayerTurn = playerTurn;
@@ -96,6 +97,7 @@ namespace DiskCardGame
             if (!playerTurn) yield return Opponent.PlayCardsInQueue();
             yield return Singleton<CombatPhaseManager>.Instance.DoCombatPhase(playerTurn);
             yield return Singleton<GlobalTriggerHandler>.Instance.TriggerCardsOnBoard(Trigger.TurnEnd, false, playerTurn);
+            if (!GameEnded && Mathf.Abs(Singleton<LifeManager>.Instance.Balance) >= 5) GameEnded = true;
         }
     }
 

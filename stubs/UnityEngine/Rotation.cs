@@ -8,6 +8,8 @@ namespace UnityEngine
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
         /// <summary>Kept as the Euler angles themselves: nothing here turns a rotation into a picture.</summary>
         public static Quaternion Euler(float x, float y, float z) => new Quaternion(x, y, z, 1);
+        /// <summary>One rotation after the other: the angles add up.</summary>
+        public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.x + b.x, a.y + b.y, a.z + b.z, 1);
     }
 
     public partial class Transform

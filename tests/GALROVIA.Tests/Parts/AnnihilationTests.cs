@@ -1,0 +1,24 @@
+using DiskCardGame;
+using Xunit;
+
+namespace GALROVIA.Tests.Parts
+{
+    public class AnnihilationTests
+    {
+        [Fact]
+        public void OwnersTurnEndKillsWeakEnemiesAndGainsAttackForEach()
+        {
+            Assert.Contains("sigil Annihilation (power 5): At the end of the turn, [creature] kills all creatures with less than 2 Health. For each creature killed this way, [creature] gains 1 Power.", Loaded.Output);
+            string output = Loaded.Battle("player 2 Squirrel 0/3 Annihilation", "player 3 Squirrel 0/1",
+                "opponent 0 Squirrel 0/1", "opponent 1 Bullfrog 0/2", "opponent 3 Squirrel 0/1", "turn player");
+            Assert.EndsWith("  opponent: - | Bullfrog 0/2 | - | -\n  player:   - | - | Squirrel 2/3 [Annihilation] | Squirrel 0/1\n  hand:     \n  bones: 0; scales: player took 0, opponent took 0\n", output.Replace("\r", ""));
+        }
+
+        [Fact]
+        public void OpponentsTurnEndLeavesTheBoardAlone()
+        {
+            Loaded.Battle("player 2 Squirrel 0/3 Annihilation", "opponent 0 Squirrel 0/1", "turn opponent");
+            Assert.NotNull(Singleton<BoardManager>.Instance.opponentSlots[0].Card);
+        }
+    }
+}
