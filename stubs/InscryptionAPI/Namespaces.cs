@@ -4,3 +4,4 @@ namespace InscryptionAPI.Guid { internal static class NamespaceMarker { } }
 namespace InscryptionAPI.Dialogue { internal static class NamespaceMarker { } }
 namespace InscryptionAPI.TalkingCards { internal static class NamespaceMarker { } }
 namespace InscryptionAPI.Encounters { internal static class NamespaceMarker { } }
+namespace InscryptionAPI.Saves { internal static class NamespaceMarker { } }
