@@ -104,10 +104,13 @@ namespace DiskCardGame
     public partial class CombatPhaseManager : Singleton<CombatPhaseManager>
     {
         public bool CombatInProgress { get; private set; }
+        /// <summary>Damage the attacks of this combat phase dealt straight to the scales.</summary>
+        public int DamageDealtThisPhase { get; private set; }
 
         public IEnumerator DoCombatPhase(bool playerIsAttacker)
         {
             CombatInProgress = true;
+            DamageDealtThisPhase = 0;
             foreach (var slot in Singleton<BoardManager>.Instance.GetSlots(playerIsAttacker))
                 if (slot.Card != null && !slot.Card.Dead && slot.Card.Attack > 0)
                     yield return SlotAttackSequence(slot);
@@ -128,6 +131,7 @@ namespace DiskCardGame
             if (attacker == null || attacker.Dead || attacker.Attack <= 0 || attacker.AttackIsBlocked(opposingSlot)) yield break;
             if (attacker.CanAttackDirectly(opposingSlot))
             {
+                DamageDealtThisPhase += attacker.Attack;
                 yield return Singleton<LifeManager>.Instance.ShowDamageSequence(attacker.Attack, attacker.Attack, !attackingSlot.IsPlayerSlot);
                 yield break;
             }
