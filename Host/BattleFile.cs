@@ -174,7 +174,7 @@ namespace GALROVIA.Host
                     ?? throw new FormatException("unknown sigil " + name);
                 info.abilities.Add(ability.ability);
             }
-            foreach (var pair in m.Groups[5].Value.Split(',').Where(p => p.Contains('=')))
+            foreach (var pair in Regex.Split(m.Groups[5].Value, @",(?=[^,]*=)").Where(p => p.Contains('=')))
                 info.SetExtendedProperty(pair.Split('=', 2)[0].Trim(), pair.Split('=', 2)[1].Trim());
             return info;
         }
@@ -205,7 +205,7 @@ namespace GALROVIA.Host
         private static string Describe(PlayableCard card)
         {
             if (card == null) return "-";
-            var sigils = card.GetAbilities().Distinct().Select(a => AbilitiesUtil.GetInfo(a)?.rulebookName ?? a.ToString()).ToList();
+            var sigils = card.GetAbilities().Distinct().Where(a => !card.Status.hiddenAbilities.Contains(a)).Select(a => AbilitiesUtil.GetInfo(a)?.rulebookName ?? a.ToString()).ToList();
             return $"{card.Info.name} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "");
         }
     }

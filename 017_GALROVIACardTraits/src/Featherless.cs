@@ -81,7 +81,7 @@ namespace GALROVIA.CardTraits
             // Reads a non-public member by reflection; a null result returns without any change.
             var card =
                 Traverse.Create(__instance)
-                .Field("Card")
+                .Property("Card")
                 .GetValue<PlayableCard>();
 
             if (card == null || card.Info == null)

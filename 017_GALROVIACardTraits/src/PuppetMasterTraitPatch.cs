@@ -83,7 +83,7 @@ namespace GALROVIA.CardTraits
                         continue;
                     }
 
-                    puppet.Die(false, master, true);
+                    yield return puppet.Die(false, master, true);
 
                     // Wait 0.1 s between deaths so each one plays out in turn.
                     yield return new WaitForSeconds(0.1f);

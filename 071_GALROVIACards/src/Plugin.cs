@@ -18,6 +18,7 @@ namespace GALROVIA.Cards
             CardManager.New("GALROVIA", "GALROVIA_PURE_PELT", "Pure Pelt", 0, 1);
             CardManager.New("GALROVIA", "GALROVIA_PUPPET", "Puppet", 1, 2);
             CardManager.New("GALROVIA", "GALROVIA_CONSUMABLE_SQUIRREL", "Consumable Squirrel", 0, 1);
+            CardManager.New("GALROVIA", "GALROVIA_RAT_EMPEROR", "Rat Emperor", 1, 1);
         }
     }
 }

@@ -31,6 +31,7 @@ namespace DiskCardGame
         SplitStrike,
         SquirrelStrafe,
         Submerge,
+        RandomAbility,
         NUM_ABILITIES = 100
     }
 

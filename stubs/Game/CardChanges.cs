@@ -34,7 +34,6 @@ namespace DiskCardGame
     {
         public void HealDamage(int amount) => Status.damageTaken = Mathf.Max(0, Status.damageTaken - amount);
         public void SwitchToPortrait(Texture portrait) { }
-        public void RenderCard() { }
         public void SetEnabled(bool enabled) { }
 
         /// <summary>Plays the exit animation and is gone: off its slot and destroyed.</summary>
