@@ -57,7 +57,7 @@ namespace GALROVIA.Inferno
                 return false;
             // Fires only on the owner's turn: a player card reacts to the player's upkeep, an
             // opponent card to the opponent's upkeep.
-            return Card.OpponentCard == playerUpkeep;
+            return Card.OpponentCard != playerUpkeep;
         }
 
         public override System.Collections.IEnumerator OnUpkeep(bool playerUpkeep)

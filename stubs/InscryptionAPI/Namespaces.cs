@@ -5,3 +5,6 @@ namespace InscryptionAPI.Dialogue { internal static class NamespaceMarker { } }
 namespace InscryptionAPI.TalkingCards { internal static class NamespaceMarker { } }
 namespace InscryptionAPI.Encounters { internal static class NamespaceMarker { } }
 namespace InscryptionAPI.Saves { internal static class NamespaceMarker { } }
+namespace InscryptionAPI.Ascension { internal static class NamespaceMarker { } }
+namespace InscryptionAPI.Sound { internal static class NamespaceMarker { } }
+namespace InscryptionAPI.Slots { internal static class NamespaceMarker { } }
