@@ -36,7 +36,7 @@ namespace DiskCardGame
     public partial class PlayableCard : Card
     {
         public CardSlot Slot { get; set; }
-        public bool Dead { get; private set; }
+        public bool Dead { get; set; }
         public bool OnBoard => Slot != null && !Dead;
         public bool OpponentCard { get; set; }
         public PlayableCardStatus Status { get; } = new PlayableCardStatus();

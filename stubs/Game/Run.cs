@@ -36,6 +36,8 @@ namespace DiskCardGame
         {
             TradePeltsNodeData _ => Singleton<TradePeltsSequencer>.Instance.TradePelts(),
             BuyPeltsNodeData _ => Singleton<BuyPeltsSequencer>.Instance.BuyPelts(),
+            CardStatBoostNodeData _ => Singleton<CardStatBoostSequencer>.Instance.StatBoostSequence(),
+            GainConsumablesNodeData data => Singleton<GainConsumablesSequencer>.Instance.ReplenishConsumables(data),
             _ => null,
         };
     }
