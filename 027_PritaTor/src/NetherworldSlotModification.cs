@@ -11,6 +11,8 @@ namespace PritaTor
 {
     public class NetherworldSlotModification : SlotModificationBehaviour
     {
+        public static SlotModificationManager.ModificationType SlotType;
+
         /// <summary>
         /// Card this slot has made intangible; null while empty. Polled each frame against
         /// Slot.Card to catch removals and swaps that send no event.

@@ -1,0 +1,4 @@
+// The namespace CampfireChallengesPatch imports; nothing in it is used.
+namespace GALROVIA_Sigil
+{
+}
