@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using DiskCardGame;
 using InscryptionAPI.Card;
+using InscryptionAPI.Slots;
 using UnityEngine;
 
 namespace GALROVIA.Host
@@ -19,6 +20,7 @@ namespace GALROVIA.Host
         public BattleFile(TextWriter output)
         {
             this.output = output;
+            opponent = null;
             Battle.New();
         }
 
@@ -41,7 +43,7 @@ namespace GALROVIA.Host
                 return false;
             }
             Engine.Run(action);
-            if (line.StartsWith("node")) PrintRun(); else PrintBoard();
+            if (line.StartsWith("node") || line.StartsWith("newrun")) PrintRun(); else PrintBoard();
             return true;
         }
 
@@ -75,6 +77,10 @@ namespace GALROVIA.Host
                     return Singleton<TurnManager>.Instance.PlayTurn(words[1] == "player");
                 case "save":
                     return Save();
+                case "newrun":
+                    return NewRun(Challenges(words.Length > 1 ? line.Substring(6) : ""));
+                case "battle":
+                    return StartBattle(words.Length > 1 && words[1] == "boss");
                 case "node":
                     if (words.Length < 2 || !Nodes.TryGetValue(words[1], out var node))
                         throw new FormatException("expected: node " + string.Join("|", Nodes.Keys));
@@ -89,7 +95,33 @@ namespace GALROVIA.Host
         {
             ["trader"] = () => new TradePeltsNodeData(),
             ["trapper"] = () => new BuyPeltsNodeData(),
+            ["campfire"] = () => new CardStatBoostNodeData(),
+            ["items"] = () => new GainConsumablesNodeData(),
         };
+
+        private static List<AscensionChallenge> Challenges(string titles) =>
+            titles.Split(',').Select(t => t.Trim()).Where(t => t.Length > 0).Select(t =>
+                AscensionChallengesUtil.challengeInfos.FirstOrDefault(c => string.Equals(c.title, t, StringComparison.OrdinalIgnoreCase))?.challengeType
+                ?? throw new FormatException("unknown challenge " + t)).ToList();
+
+        /// <summary>A new challenge run as the game starts one: the challenges chosen, the starter deck, then the run's intro.</summary>
+        private static IEnumerator NewRun(List<AscensionChallenge> challenges)
+        {
+            SaveFile.IsAscension = true;
+            AscensionSaveData.Data.activeChallenges = challenges;
+            AscensionSaveData.Data.NewRun(new[] { "Bullfrog", "Bee", "Squirrel" }.Select(CardLoader.GetCardByName).ToList());
+            yield return Singleton<RunIntroSequencer>.Instance.RunIntroSequence();
+        }
+
+        private static Part1Opponent opponent;
+
+        /// <summary>A battle's start as the game sets it up: the board, then the opponent's intro (a boss builds its totem).</summary>
+        private static IEnumerator StartBattle(bool boss)
+        {
+            yield return Singleton<BoardManager3D>.Instance.Initialize();
+            opponent = boss ? new GameObject("Boss").AddComponent<Part1BossOpponent>() : null;
+            if (opponent != null) yield return opponent.IntroSequence();
+        }
 
         /// <summary>Runs a map node as the map does: through the special node handler.</summary>
         private static IEnumerator StartNode(SpecialNodeData node)
@@ -111,7 +143,10 @@ namespace GALROVIA.Host
                     + $"; knife {(trapper.KnifeShown ? "offered" : "hidden")}; bought {trapper.Bought?.name ?? "nothing"}");
                 trapper.PeltsOffered.Clear();
             }
-            output.WriteLine("  deck:     " + string.Join(" | ", RunState.Run.playerDeck.Cards.Select(c => $"{c.DisplayedNameEnglish} {c.Attack}/{c.Health}")));
+            var items = Singleton<GainConsumablesSequencer>.Instance.Offered;
+            if (items.Count > 0) output.WriteLine("  items offered: " + string.Join(" | ", items.Select(i => i.name)) + "; pack: " + string.Join(", ", RunState.Run.consumables));
+            items.Clear();
+            output.WriteLine("  deck:     " + string.Join(" | ", RunState.Run.playerDeck.Cards.Select(Describe)));
             output.WriteLine($"  teeth: {RunState.Run.currency}");
             PrintDialogue();
         }
@@ -186,7 +221,9 @@ namespace GALROVIA.Host
             if (queue.Count > 0)
                 output.WriteLine("  queue:    " + string.Join(" | ", queue.Select(c => $"{c.QueuedSlot?.Index}: {Describe(c)}")));
             output.WriteLine("  opponent: " + string.Join(" | ", board.opponentSlots.Select(s => Describe(s.Card))));
-            output.WriteLine("  player:   " + string.Join(" | ", board.playerSlots.Select(s => Describe(s.Card))));
+            output.WriteLine("  player:   " + string.Join(" | ", board.playerSlots.Select(s => Describe(s.Card) + SlotModification(s))));
+            if (opponent != null && opponent.Totem != null)
+                output.WriteLine($"  boss: totem bottom {Name(opponent.Totem.bottom.effectParams.ability)}; grizzly phase {(((Part1BossOpponent)opponent).GrizzlyPhase ? "yes" : "no")}");
             output.WriteLine("  hand:     " + string.Join(" | ", Singleton<PlayerHand>.Instance.CardsInHand.Select(Describe)));
             if (RunState.Run.consumables.Count > 0)
                 output.WriteLine("  items:    " + string.Join(" | ", RunState.Run.consumables));
@@ -200,6 +237,23 @@ namespace GALROVIA.Host
             var text = Singleton<TextDisplayer>.Instance;
             foreach (var line in text.LinesShown) output.WriteLine("  dialogue: " + line);
             text.LinesShown.Clear();
+            foreach (var title in ChallengeActivationUI.Shown) output.WriteLine("  challenge shown: " + title);
+            ChallengeActivationUI.Shown.Clear();
+        }
+
+        private static string SlotModification(CardSlot slot)
+        {
+            var type = slot.GetSlotModification();
+            var info = SlotModificationManager.AllSlotModifications.FirstOrDefault(m => m.ModificationType == type);
+            return info == null ? "" : $" ({info.Name})";
+        }
+
+        private static string Name(Ability ability) => AbilitiesUtil.GetInfo(ability)?.rulebookName ?? ability.ToString();
+
+        private static string Describe(CardInfo card)
+        {
+            var sigils = card.Abilities.Distinct().Select(Name).ToList();
+            return $"{card.DisplayedNameEnglish} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "");
         }
 
         private static string Describe(PlayableCard card)

@@ -8,14 +8,16 @@ using BepInEx;
 using BepInEx.Bootstrap;
 using DiskCardGame;
 using InscryptionAPI.Card;
+using InscryptionAPI.Ascension;
 using InscryptionAPI.Pelts;
+using InscryptionAPI.Slots;
 
 namespace GALROVIA.Host
 {
     public static class Plugins
     {
         private static bool loaded;
-        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen, iconsSeen;
+        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen, iconsSeen, challengesSeen, slotsSeen;
 
         /// <summary>The plugins folder that the build fills: plugins/ at the root of the checkout.</summary>
         public static string Folder
@@ -56,6 +58,17 @@ namespace GALROVIA.Host
                 output.WriteLine($"  pelt {pelt.peltCardName} ({pelt.peltTierName}): buy {pelt.BuyPrice}, sell {pelt.baseSellPrice}" + (pelt.isSoldByTrapper ? ", sold by the trapper" : ""));
             foreach (var look in CardAppearanceBehaviourManager.NewAppearances.Skip(appearancesSeen))
                 output.WriteLine($"  appearance {look.Name}");
+            foreach (var challenge in ChallengeManager.NewChallenges.Skip(challengesSeen))
+            {
+                var not = challenge.IncompatibleChallengeGetter?.Invoke(ChallengeManager.AllChallenges.ToArray())
+                    .Select(c => AscensionChallengesUtil.GetInfo(c)?.title ?? c.ToString()).ToList();
+                output.WriteLine($"  challenge {challenge.Challenge.title} ({challenge.Challenge.pointValue}): {challenge.Challenge.description}"
+                    + (not?.Count > 0 ? " Not with: " + string.Join(", ", not) : ""));
+            }
+            foreach (var slot in SlotModificationManager.AllSlotModifications.Skip(slotsSeen))
+                output.WriteLine($"  slot modification {slot.Name}");
+            challengesSeen = ChallengeManager.NewChallenges.Count;
+            slotsSeen = SlotModificationManager.AllSlotModifications.Count;
             peltsSeen = PeltManager.AllNewPelts.Count;
             appearancesSeen = CardAppearanceBehaviourManager.NewAppearances.Count;
             abilitiesSeen = AbilityManager.NewAbilities.Count;

@@ -256,6 +256,7 @@ namespace PritaTor
                     
                     // Swapping the instance call for this static call works because the arguments
                     // already on the stack line up.
+                    codes[i].opcode = OpCodes.Call;
                     codes[i].operand = survivorsDialogueMethod;
                 }
             }

@@ -61,6 +61,18 @@ namespace PritaTor
         public static AscensionChallengeInfo OverkillPunishmentChallenge;
         public const string OverkillPunishmentName = "Overkill Punishment";
         public const string OverkillPunishmentDescription = "Leshy's overkill damage also affects your hand.";
+        public static AscensionChallengeInfo FireOfFamineChallenge;
+        public const string FireOfFamineName = "Fire of Famine";
+        public const string FireOfFamineDescription = "Campfire nodes may now devour cards even on the first visit to the fire.";
+        public static AscensionChallengeInfo NoSurvivorsChallenge;
+        public const string NoSurvivorsName = "No Survivors";
+        public const string NoSurvivorsDescription = "Campfire nodes now have no survivors.";
+        public static AscensionChallengeInfo MoneyShortageChallenge;
+        public const string MoneyShortageName = "Money Shortage";
+        public const string MoneyShortageDescription = "You cannot obtain Gold Teeth through normal means.";
+        public static AscensionChallengeInfo BoonBoxChallenge;
+        public const string BoonBoxName = "Boon Box";
+        public const string BoonBoxDescription = "An additional reward box appears after boss battles.";
 
         // ==========================================
         // CHALLENGE TYPE PROPERTIES
@@ -107,6 +119,18 @@ namespace PritaTor
 
         public static AscensionChallenge OverkillPunishmentChallengeType =>
             OverkillPunishmentChallenge != null ? OverkillPunishmentChallenge.challengeType : AscensionChallenge.None;
+
+        public static AscensionChallenge FireOfFamineChallengeType =>
+            FireOfFamineChallenge != null ? FireOfFamineChallenge.challengeType : AscensionChallenge.None;
+
+        public static AscensionChallenge NoSurvivorsChallengeType =>
+            NoSurvivorsChallenge != null ? NoSurvivorsChallenge.challengeType : AscensionChallenge.None;
+
+        public static AscensionChallenge MoneyShortageChallengeType =>
+            MoneyShortageChallenge != null ? MoneyShortageChallenge.challengeType : AscensionChallenge.None;
+
+        public static AscensionChallenge BoonBoxChallengeType =>
+            BoonBoxChallenge != null ? BoonBoxChallenge.challengeType : AscensionChallenge.None;
 
         // ==========================================
         // REGISTRATION
@@ -273,6 +297,63 @@ namespace PritaTor
                 50,
                 TextureHelper.GetImageAsTexture("OverkillPunishment.png"),
                 TextureHelper.GetImageAsTexture("OverkillPunishment_Activated.png"),
+                null,
+                0,
+                null,
+                null,
+                null,
+                1
+            );
+
+            FireOfFamineChallenge = ChallengeManager.AddSpecific(
+                "GALROVIA.Challenge",
+                FireOfFamineName,
+                FireOfFamineDescription,
+                15,
+                TextureHelper.GetImageAsTexture("FireOfFamine.png"),
+                TextureHelper.GetImageAsTexture("FireOfFamine_Activated.png"),
+                null,
+                0,
+                null,
+                null,
+                null,
+                1
+            );
+            NoSurvivorsChallenge = ChallengeManager.AddSpecific(
+                "GALROVIA.Challenge",
+                NoSurvivorsName,
+                NoSurvivorsDescription,
+                15,
+                TextureHelper.GetImageAsTexture("NoSurvivors.png"),
+                TextureHelper.GetImageAsTexture("NoSurvivors_Activated.png"),
+                null,
+                0,
+                null,
+                null,
+                null,
+                1
+            );
+            MoneyShortageChallenge = ChallengeManager.AddSpecific(
+                "GALROVIA.Challenge",
+                MoneyShortageName,
+                MoneyShortageDescription,
+                15,
+                TextureHelper.GetImageAsTexture("MoneyShortage.png"),
+                TextureHelper.GetImageAsTexture("MoneyShortage_Activated.png"),
+                null,
+                0,
+                null,
+                null,
+                null,
+                1
+            );
+            BoonBoxChallenge = ChallengeManager.AddSpecific(
+                "GALROVIA.Challenge",
+                BoonBoxName,
+                BoonBoxDescription,
+                -15,
+                TextureHelper.GetImageAsTexture("BoonBox.png"),
+                TextureHelper.GetImageAsTexture("BoonBox_Activated.png"),
                 null,
                 0,
                 null,

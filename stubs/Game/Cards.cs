@@ -61,6 +61,7 @@ namespace DiskCardGame
             Base("FieldMouse", 1, 1),
             Base("RatKing", 1, 1),
             Base("PackRat", 1, 1),
+            Base("PeltHare", 0, 1),
         };
 
         private static CardInfo Base(string name, int attack, int health, int cost = 0, int bones = 0, CardMetaCategory[] categories = null, params Tribe[] tribes) => new CardInfo

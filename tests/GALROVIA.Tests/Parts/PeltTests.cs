@@ -7,8 +7,11 @@ using Xunit;
 
 namespace GALROVIA.Tests.Parts
 {
-    public class PeltTests
+    public class PeltTests : System.IDisposable
     {
+        /// <summary>The run outlasts a test; other tests play on a fresh run.</summary>
+        public void Dispose() => RunState.Run = new RunState();
+
         private static string Trade(string pelt, int teeth = 0, params string[] lines)
         {
             _ = Loaded.Output;
