@@ -29,6 +29,7 @@ namespace GALROVIA.CrimsonRush
             try
             {
                 CrimsonRushAPI.Init();
+                new HarmonyLib.Harmony(PluginGuid).PatchAll();
 
                 Debug.Log(
                     "[GALROVIA Crimson Rush] Crimson Rush registered."

@@ -8,3 +8,4 @@ namespace InscryptionAPI.Saves { internal static class NamespaceMarker { } }
 namespace InscryptionAPI.Ascension { internal static class NamespaceMarker { } }
 namespace InscryptionAPI.Sound { internal static class NamespaceMarker { } }
 namespace InscryptionAPI.Slots { internal static class NamespaceMarker { } }
+namespace InscryptionAPI.Helpers.Extensions { internal static class NamespaceMarker { } }
