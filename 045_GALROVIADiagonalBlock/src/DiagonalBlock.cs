@@ -78,7 +78,7 @@ namespace GALROVIA.DiagonalBlock
 
         public int OnModifyDamageTaken(PlayableCard card, int damage, PlayableCard attacker, int amount)
         {
-            if (damage == lastResult)
+            if (damage == lastDamage)
                 return lastResult;
 
             lastDamage = damage;
