@@ -174,13 +174,13 @@ namespace DiskCardGame
         public IEnumerator AddBones(int amount, CardSlot slot = null)
         {
             PlayerBones += amount;
-            yield break;
+            yield return ShowAddBones(amount, slot);
         }
 
         public IEnumerator SpendBones(int amount)
         {
             PlayerBones -= amount;
-            yield break;
+            yield return ShowSpendBones(amount);
         }
     }
 

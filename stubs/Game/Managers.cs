@@ -14,6 +14,7 @@ namespace DiskCardGame
         {
             get
             {
+                if (instance == null) instance = FindObjectOfType<T>(); // one the scene holds already, such as the first act's kind
                 if (instance == null)
                 {
                     instance = new GameObject(typeof(T).Name).AddComponent<T>();
@@ -32,8 +33,12 @@ namespace DiskCardGame
         public static void New()
         {
             Engine.Clear();
+            // The last battle's cards leave the table with it.
+            foreach (var card in System.Linq.Enumerable.Concat(Singleton<BoardManager>.Instance.CardsOnBoard, Singleton<PlayerHand>.Instance.CardsInHand))
+                Object.Destroy(card.gameObject);
             foreach (var go in Managers) Object.Destroy(go);
             Managers.Clear();
+            Managers.Add(new GameObject("ResourcesManager").AddComponent<Part1ResourcesManager>().gameObject);
             Singleton<BoardManager>.Instance.Initialize();
         }
     }

@@ -54,7 +54,7 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type);
     }
 
-    public class GameObject : Object
+    public partial class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         public bool activeSelf { get; private set; } = true;
@@ -99,7 +99,7 @@ namespace UnityEngine
         }
     }
 
-    public class Component : Object
+    public partial class Component : Object
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject?.transform;
