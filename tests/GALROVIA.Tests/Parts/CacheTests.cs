@@ -1,15 +1,19 @@
+using System;
 using DiskCardGame;
 using Xunit;
 
 namespace GALROVIA.Tests.Parts
 {
-    public class CacheTests
+    public class CacheTests : IDisposable
     {
+        /// <summary>Each test starts a new run and leaves a new one behind, so no items reach other tests' printouts.</summary>
+        public CacheTests() => RunState.Run = new RunState();
+        public void Dispose() => RunState.Run = new RunState();
+
         [Fact]
         public void KillGivesTheRunARandomItem()
         {
             Assert.Contains("plugin GALROVIA Cache 1.0.0 (GALROVIA.Cache)", Loaded.Output);
-            RunState.Run = new RunState();
             var printed = Loaded.Battle("player 0 Bullfrog 3/3 Cache", "opponent 0 Bullfrog 1/1", "turn player");
             Assert.Single(RunState.Run.consumables);
             Assert.Contains("items:    " + RunState.Run.consumables[0], printed);
@@ -18,7 +22,6 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void KillWithTheItemSlotsFullDrawsTheConsumableSquirrel()
         {
-            RunState.Run = new RunState();
             RunState.Run.consumables.AddRange(new[] { "SquirrelBottle", "GooBottle", "SpecialDagger" });
             Loaded.Battle("player 0 Bullfrog 3/3 Cache", "opponent 0 Bullfrog 1/1", "turn player");
             Assert.Equal(3, RunState.Run.consumables.Count);
