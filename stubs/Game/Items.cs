@@ -106,7 +106,7 @@ namespace DiskCardGame
     }
 
     public enum GameState { Map, CardBattle, SpecialCardSequence }
-    public enum MechanicsConcept { ConsumableItems, ItemSelectionRefresh }
+    public enum MechanicsConcept { ConsumableItems, ItemSelectionRefresh, ResourcesManager }
     public enum StoryEvent { TutorialRunCheckpoint, MermarseRescue, FactoryRescue, TutorialRunCompleted }
 
     public partial class GameFlowManager : Singleton<GameFlowManager>
@@ -144,7 +144,8 @@ namespace DiskCardGame
 
     public partial class ProgressionData
     {
-        public HashSet<MechanicsConcept> learnedMechanics = new HashSet<MechanicsConcept>();
+        /// <summary>A save past the first tutorial battle: bones have been taught.</summary>
+        public HashSet<MechanicsConcept> learnedMechanics = new HashSet<MechanicsConcept> { MechanicsConcept.ResourcesManager };
         public static bool LearnedMechanic(MechanicsConcept mechanic) => Data.learnedMechanics.Contains(mechanic);
         public static void SetMechanicLearned(MechanicsConcept mechanic) => Data.learnedMechanics.Add(mechanic);
     }
