@@ -14,6 +14,9 @@ namespace GALROVIA.Tests
 
         static Loaded()
         {
+            // A new player's data: nothing seen or saved by earlier runs on this machine.
+            foreach (var save in new[] { "GALROVIA_Save.json", "SaveFile.gwsave" })
+                File.Delete(Path.Combine(UnityEngine.Application.persistentDataPath, save));
             var writer = new StringWriter();
             Plugins.Load(writer);
             Output = writer.ToString();
