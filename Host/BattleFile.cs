@@ -259,7 +259,7 @@ namespace GALROVIA.Host
         private static string Describe(PlayableCard card)
         {
             if (card == null) return "-";
-            var sigils = card.GetAbilities().Distinct().Where(a => !card.Status.hiddenAbilities.Contains(a)).Select(a => AbilitiesUtil.GetInfo(a)?.rulebookName ?? a.ToString()).ToList();
+            var sigils = card.GetAbilities().Concat(Enum.GetValues<Ability>()).Distinct().Where(a => card.HasAbility(a) && !card.Status.hiddenAbilities.Contains(a)).Select(a => AbilitiesUtil.GetInfo(a)?.rulebookName ?? a.ToString()).ToList();
             return $"{card.Info.name} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "");
         }
     }
