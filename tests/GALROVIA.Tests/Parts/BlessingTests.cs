@@ -7,6 +7,8 @@ namespace GALROVIA.Tests.Parts
 {
     public class BlessingTests
     {
+        public BlessingTests() => _ = Loaded.Output;
+
         [Fact]
         public void WindBlessedCardCountsAsSubmergedUntilTheOtherSidesUpkeep()
         {
