@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using GALROVIA.Host;
 using Xunit;
 
@@ -12,6 +14,11 @@ namespace GALROVIA.Tests
     {
         public static readonly string Output;
 
+        /// <summary>Each test run keeps the game's data (save files) in a fresh folder of its own.</summary>
+        [ModuleInitializer]
+        internal static void FreshDataFolder() =>
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("galrovia-tests").FullName);
+
         static Loaded()
         {
             // A new player's data: nothing seen or saved by earlier runs on this machine.
@@ -20,6 +27,14 @@ namespace GALROVIA.Tests
             var writer = new StringWriter();
             Plugins.Load(writer);
             Output = writer.ToString();
+        }
+
+        /// <summary>A save file with no line seen, read back as the game initialises its save.</summary>
+        public static void NoLineSeen()
+        {
+            _ = Output;
+            File.WriteAllText(Path.Combine(UnityEngine.Application.persistentDataPath, "GALROVIA_Save.json"), "{}");
+            DiskCardGame.SaveManager.SaveFile.Initialize();
         }
 
         /// <summary>A new battle with the given lines played; returns what the host printed.</summary>

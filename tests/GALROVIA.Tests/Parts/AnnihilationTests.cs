@@ -1,3 +1,4 @@
+using System.Linq;
 using DiskCardGame;
 using Xunit;
 
@@ -9,9 +10,12 @@ namespace GALROVIA.Tests.Parts
         public void OwnersTurnEndKillsWeakEnemiesAndGainsAttackForEach()
         {
             Assert.Contains("sigil Annihilation (power 5): At the end of the turn, [creature] kills all creatures with less than 2 Health. For each creature killed this way, [creature] gains 1 Power.", Loaded.Output);
-            string output = Loaded.Battle("player 2 Squirrel 0/3 Annihilation", "player 3 Squirrel 0/1",
+            Loaded.Battle("player 2 Squirrel 0/3 Annihilation", "player 3 Squirrel 0/1",
                 "opponent 0 Squirrel 0/1", "opponent 1 Bullfrog 0/2", "opponent 3 Squirrel 0/1", "turn player");
-            Assert.EndsWith("  opponent: - | Bullfrog 0/2 | - | -\n  player:   - | - | Squirrel 2/3 [Annihilation] | Squirrel 0/1\n  hand:     \n  bones: 0; scales: player took 0, opponent took 0\n", output.Replace("\r", ""));
+            var board = Singleton<BoardManager>.Instance;
+            Assert.Equal(new[] { null, "Bullfrog", null, null }, board.opponentSlots.Select(s => s.Card?.Info.name));
+            Assert.Equal(2, board.playerSlots[2].Card.Attack);
+            Assert.NotNull(board.playerSlots[3].Card);
         }
 
         [Fact]

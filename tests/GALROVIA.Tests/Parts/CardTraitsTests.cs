@@ -112,6 +112,7 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void TraitLineIsShownOnceAndSavedInTheSaveFile()
         {
+            Loaded.NoLineSeen();
             const string jackal = "player 0 Squirrel {GALROVIA_Jackal=true, GALROVIA_TraitConditionCard=Bullfrog, GALROVIA_TraitTransformCard=Bee, "
                 + "GALROVIA_TraitDialogueID=TEST_JACKAL_LINE, GALROVIA_TraitDialogue=They become one.}";
             Assert.Contains("dialogue: They become one.", Loaded.Battle("player 1 Bullfrog", jackal));

@@ -34,10 +34,7 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void StarterChallengesChangeTheNewDeckAndSayTheirIntroLinesOnce()
         {
-            _ = Loaded.Output;
-            // A fresh save: the lines seen in earlier runs on this machine are forgotten.
-            System.AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType("PritaTor.ChallengeDialogueSaveData")).First(t => t != null)
-                .GetMethod("LoadFromList").Invoke(null, new object[] { null });
+            Loaded.NoLineSeen();
             var output = Loaded.Battle("newrun Dizzy Starters, Broken Start, Bad Things");
             Assert.Equal(2, Deck.Count(n => n == "Broken Pelt"));
             Assert.All(RunState.Run.playerDeck.Cards, c => Assert.Contains("Random", c.Abilities.Select(a => AbilitiesUtil.GetInfo(a)?.rulebookName)));

@@ -13,13 +13,7 @@ namespace GALROVIA.Tests.Parts
         private const string Line = "dialogue: She shall lead her swarm to victory. (colour 1, 0.92, 0.02)";
         private static readonly string[] Fuse = { "player 0 GALROVIA_BEE_QUEEN 1/2 Hive Will", "hand Squirrel", "play 0 0" };
 
-        public HiveWillTests()
-        {
-            _ = Loaded.Output;
-            // A save file with no line seen, read back as the game initialises its save.
-            File.WriteAllText(Path.Combine(Application.persistentDataPath, "GALROVIA_Save.json"), "{}");
-            SaveManager.SaveFile.Initialize();
-        }
+        public HiveWillTests() => Loaded.NoLineSeen();
 
         [Fact]
         public void SquirrelPlayedOnTheQueenFusesIntoHerWithTheFirstTimeLine()

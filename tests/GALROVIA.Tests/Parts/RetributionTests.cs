@@ -11,6 +11,7 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void EachDirectHitCostsTheAttackerOnePowerAndTheLineShowsOnce()
         {
+            Loaded.NoLineSeen();
             string output = Loaded.Battle("player 1 Squirrel 0/2 Retribution", "opponent 0 Bullfrog 3/4", "turn opponent", "turn opponent");
             Assert.Equal(1, Singleton<BoardManager>.Instance.opponentSlots[0].Card.Attack);
             Assert.Equal(1, output.Split('\n').Count(l => l.Contains("dialogue: " + Line)));
