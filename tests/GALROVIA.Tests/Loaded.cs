@@ -14,16 +14,13 @@ namespace GALROVIA.Tests
     {
         public static readonly string Output;
 
-        /// <summary>Each test run keeps the game's data (save files) in a fresh folder of its own.</summary>
+        /// <summary>Each test run keeps the game's data (save files) in a fresh folder of its own: a new player's data.</summary>
         [ModuleInitializer]
         internal static void FreshDataFolder() =>
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("galrovia-tests").FullName);
 
         static Loaded()
         {
-            // A new player's data: nothing seen or saved by earlier runs on this machine.
-            foreach (var save in new[] { "GALROVIA_Save.json", "SaveFile.gwsave" })
-                File.Delete(Path.Combine(UnityEngine.Application.persistentDataPath, save));
             var writer = new StringWriter();
             Plugins.Load(writer);
             Output = writer.ToString();
