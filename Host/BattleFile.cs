@@ -75,6 +75,9 @@ namespace GALROVIA.Host
                     if (words.Length < 2 || (words[1] != "player" && words[1] != "opponent"))
                         throw new FormatException("expected: turn player|opponent");
                     return Singleton<TurnManager>.Instance.PlayTurn(words[1] == "player");
+                case "activate":
+                    if (words.Length < 2) throw new FormatException("expected: activate SLOT");
+                    return Activate(Slot(board.playerSlots, words[1]).Card ?? throw new FormatException("no card in slot " + words[1]));
                 case "save":
                     return Save();
                 case "newrun":
@@ -163,6 +166,13 @@ namespace GALROVIA.Host
             board.OnSlotSelected(slot);
             if (board.LastSelectedSlot == null) board.CancelSlotSelection();
             yield return playing;
+        }
+
+        /// <summary>The player clicks each activated sigil of the card.</summary>
+        private static IEnumerator Activate(PlayableCard card)
+        {
+            foreach (var sigil in card.GetComponents<ActivatedAbilityBehaviour>())
+                yield return sigil.OnActivatedAbility();
         }
 
         /// <summary>Saves the game as the game does.</summary>

@@ -32,6 +32,8 @@ namespace DiskCardGame
         SquirrelStrafe,
         Submerge,
         RandomAbility,
+        TriStrike,
+        ActivatedStatsUp,
         NUM_ABILITIES = 100
     }
 

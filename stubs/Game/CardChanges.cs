@@ -63,9 +63,12 @@ namespace DiskCardGame
         /// <summary>An attack on a card that cannot be attacked (a repulsive one) is blocked.</summary>
         public bool AttackIsBlocked(CardSlot opposingSlot) => opposingSlot.Card != null && opposingSlot.Card.HasAbility(Ability.PreventAttack);
 
-        /// <summary>The attack its neighbours give it: one for each adjacent card that buffs its neighbours.</summary>
+        /// <summary>The attack others give it: one for each adjacent card that buffs its neighbours, one from an opposing card that
+        /// buffs its enemy, and one less from an opposing card that debuffs its enemy, unless this card is made of stone.</summary>
         private int GetPassiveAttackBuffs() => !OnBoard ? 0 :
-            Singleton<BoardManager>.Instance.GetAdjacentSlots(Slot).Count(s => s.Card != null && s.Card.HasAbility(Ability.BuffNeighbours));
+            Singleton<BoardManager>.Instance.GetAdjacentSlots(Slot).Count(s => s.Card != null && s.Card.HasAbility(Ability.BuffNeighbours))
+            + (Slot.opposingSlot.Card != null && Slot.opposingSlot.Card.HasAbility(Ability.BuffEnemy) ? 1 : 0)
+            - (Slot.opposingSlot.Card != null && Slot.opposingSlot.Card.HasAbility(Ability.DebuffEnemy) && !HasAbility(Ability.MadeOfStone) ? 1 : 0);
 
         /// <summary>No base sigil buffs a neighbour's health.</summary>
         private int GetPassiveHealthBuffs() => 0;

@@ -80,6 +80,7 @@ namespace DiskCardGame
             AllData.Add(BaseInfo(Ability.RandomAbility, 0, AbilityMetaCategory.Part1Rulebook));
             BehaviourTypes[Ability.Evolve] = typeof(Evolve);
             BehaviourTypes[Ability.RandomAbility] = typeof(RandomAbility);
+            AddStrikeAndAuraSigils();
         }
 
         /// <summary>A base sigil's rulebook entry, named as its id.</summary>

@@ -41,7 +41,8 @@ namespace DiskCardGame
         public bool OpponentCard { get; set; }
         public PlayableCardStatus Status { get; } = new PlayableCardStatus();
         public CardAnimationController Anim { get; private set; }
-        public CardTriggerHandler TriggerHandler { get; } = new CardTriggerHandler();
+        private CardTriggerHandler triggerHandler;
+        public CardTriggerHandler TriggerHandler => triggerHandler ??= gameObject.AddComponent<CardTriggerHandler>();
         private List<CardModificationInfo> temporaryMods = new List<CardModificationInfo>();
         public List<CardModificationInfo> TemporaryMods => temporaryMods;
 
@@ -84,7 +85,7 @@ namespace DiskCardGame
 
         public void OnStatsChanged() { }
 
-        public virtual List<CardSlot> GetOpposingSlots() => new List<CardSlot> { Slot.opposingSlot };
+        public virtual List<CardSlot> GetOpposingSlots() => GetStrikeSlots();
 
         /// <summary>An empty slot, or a card that does not reach a flying attacker.</summary>
         public bool CanAttackDirectly(CardSlot opposingSlot) =>

@@ -73,18 +73,20 @@ namespace DiskCardGame
     }
 
     /// <summary>Sends a trigger to the receivers on one card.</summary>
-    public partial class CardTriggerHandler
+    public partial class CardTriggerHandler : ManagedBehaviour
     {
         public readonly List<TriggerReceiver> receivers = new List<TriggerReceiver>();
+
+        private List<TriggerReceiver> GetAllReceivers() => new List<TriggerReceiver>(receivers);
 
         public bool RespondsToTrigger(Trigger trigger, params object[] otherArgs) =>
             receivers.Any(r => GlobalTriggerHandler.ReceiverRespondsToTrigger(trigger, r, otherArgs));
 
         public IEnumerator OnTrigger(Trigger trigger, params object[] otherArgs)
         {
-            foreach (var receiver in receivers.OrderByDescending(r => r.Priority).ToList())
+            foreach (var receiver in GetAllReceivers().OrderByDescending(r => r.Priority).ToList())
                 if (receiver != null && GlobalTriggerHandler.ReceiverRespondsToTrigger(trigger, receiver, otherArgs))
-                    yield return GlobalTriggerHandler.TriggerSequence(trigger, receiver, otherArgs);
+                    yield return Singleton<GlobalTriggerHandler>.Instance.TriggerSequence(trigger, receiver, otherArgs);
         }
     }
 
@@ -97,7 +99,7 @@ namespace DiskCardGame
         public static bool ReceiverRespondsToTrigger(Trigger trigger, TriggerReceiver receiver, params object[] otherArgs) =>
             receiver != null && (bool)Find(receiver, "RespondsTo" + trigger).Invoke(receiver, otherArgs);
 
-        public static IEnumerator TriggerSequence(Trigger trigger, TriggerReceiver receiver, object[] otherArgs) =>
+        public IEnumerator TriggerSequence(Trigger trigger, TriggerReceiver receiver, object[] otherArgs) =>
             (IEnumerator)Find(receiver, "On" + trigger).Invoke(receiver, otherArgs);
 
         /// <summary>Sends the trigger to every card on the board, in slot order, player's row first.</summary>
