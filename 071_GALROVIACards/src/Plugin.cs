@@ -19,6 +19,7 @@ namespace GALROVIA.Cards
             CardManager.New("GALROVIA", "GALROVIA_PUPPET", "Puppet", 1, 2);
             CardManager.New("GALROVIA", "GALROVIA_CONSUMABLE_SQUIRREL", "Consumable Squirrel", 0, 1);
             CardManager.New("GALROVIA", "GALROVIA_RAT_EMPEROR", "Rat Emperor", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_BROKEN_FLESH", "Broken Flesh", 1, 1);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace DiskCardGame
 
     public enum AbilityMetaCategory
     {
-        Part1Rulebook, Part1Modular, Part3Rulebook, Part3Modular, Part3BuildACard, GrimoraRulebook, MagnificusRulebook, AscensionUnlock, BountyHunter
+        Part1Rulebook, Part1Modular, Part3Rulebook, Part3Modular, Part3BuildACard, GrimoraRulebook, MagnificusRulebook, AscensionUnlock, BountyHunter, Rulebook, PixelRulebook
     }
 
     public partial class AbilityInfo : ScriptableObject

@@ -74,7 +74,7 @@ namespace DiskCardGame
         private int GetPassiveHealthBuffs() => 0;
     }
 
-    public static partial class CardSpawner
+    public partial class CardSpawner : Singleton<CardSpawner>
     {
         /// <summary>A new card carrying copies of another card's temporary mods, less the ability named.</summary>
         public static PlayableCard SpawnPlayableCardWithCopiedMods(CardInfo info, PlayableCard copyFrom, Ability abilityToExclude)

@@ -62,6 +62,8 @@ namespace DiskCardGame
             Base("RatKing", 1, 1),
             Base("PackRat", 1, 1),
             Base("PeltHare", 0, 1),
+            Base("Tadpole", 0, 1, tribes: Tribe.Reptile),
+            Base("Skeleton", 1, 1),
         };
 
         private static CardInfo Base(string name, int attack, int health, int cost = 0, int bones = 0, CardMetaCategory[] categories = null, params Tribe[] tribes) => new CardInfo

@@ -3,3 +3,7 @@ namespace GBC
 {
     internal static class NamespaceMarker { }
 }
+namespace Pixelplacement.TweenSystem
+{
+    internal static class NamespaceMarker { }
+}

@@ -132,7 +132,7 @@ namespace DiskCardGame
         }
     }
 
-    public static partial class CardSpawner
+    public partial class CardSpawner : Singleton<CardSpawner>
     {
         public static PlayableCard SpawnPlayableCard(CardInfo info)
         {
