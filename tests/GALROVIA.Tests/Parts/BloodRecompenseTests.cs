@@ -1,22 +1,27 @@
 using System.Linq;
+using System;
 using DiskCardGame;
+using HarmonyLib;
 using Xunit;
 
 namespace GALROVIA.Tests.Parts
 {
-    public class BloodRecompenseTests
+    public class BloodRecompenseTests : IDisposable
     {
+        // The run's seed as it was before the test, put back after it: the sigil advances it.
+        private readonly int runSeed = SaveManager.SaveFile.GetCurrentRandomSeed();
+        public void Dispose() => AccessTools.Field(typeof(SaveFile), "randomSeed").SetValue(SaveManager.SaveFile, runSeed);
+
         [Fact]
         public void KillsGiveThePropertysCardElseTheTablesElseSkeleton()
         {
             Assert.Contains("sigil Blood Recompense (power 3, learned): When [creature] kills another creature, a card is created.", Loaded.Output);
-            int seed = SaveManager.SaveFile.GetCurrentRandomSeed();
             Loaded.Battle("player 0 Squirrel 2/5 Blood Recompense {GALROVIA.BloodRecompenseInfo=GALROVIA_BROKEN_FLESH}", "player 1 Bullfrog 2/5 Blood Recompense",
                 "player 2 Squirrel 2/5 Blood Recompense, Entangle", "opponent 0 Squirrel 0/1", "opponent 1 Squirrel 0/1", "opponent 2 Bullfrog 0/1", "turn player");
             var hand = Singleton<PlayerHand>.Instance.CardsInHand;
             Assert.Equal(new[] { "GALROVIA_BROKEN_FLESH", "Tadpole", "Skeleton" }, hand.Select(c => c.Info.name));
             Assert.Equal(new[] { "Entangle" }, hand[2].Info.Abilities.Select(a => AbilitiesUtil.GetInfo(a).rulebookName));
-            Assert.Equal(seed + 2, SaveManager.SaveFile.GetCurrentRandomSeed());
+            Assert.Equal(runSeed + 2, SaveManager.SaveFile.GetCurrentRandomSeed());
         }
 
         [Fact]
