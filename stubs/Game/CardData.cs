@@ -7,7 +7,7 @@ namespace DiskCardGame
 {
     public enum CardMetaCategory { ChoiceNode, TraderOffer, Rare, GBCPack, GBCPlayable, AscensionUnlock, Part3Random }
     public enum CardTemple { Nature, Undead, Tech, Wizard }
-    public enum Trait { None, Terrain, Pelt, Goat, Ant, KillsSurvivors }
+    public enum Trait { None, Terrain, Pelt, Goat, Ant, KillsSurvivors, Giant }
 
     public partial class CardModificationInfo
     {

@@ -42,6 +42,7 @@ namespace DiskCardGame
         {
             var copy = (CardInfo)MemberwiseClone();
             copy.abilities = new List<Ability>(abilities);
+            copy.traits = new List<Trait>(traits);
             copy.tribes = new List<Tribe>(tribes);
             copy.specialAbilities = new List<SpecialTriggeredAbility>(specialAbilities);
             copy.mods = new List<CardModificationInfo>(mods);
