@@ -239,6 +239,7 @@ namespace GALROVIA.Host
                 output.WriteLine("  items:    " + string.Join(" | ", RunState.Run.consumables));
             var life = Singleton<LifeManager>.Instance;
             output.WriteLine($"  bones: {Singleton<ResourcesManager>.Instance.PlayerBones}; scales: player took {life.PlayerDamage}, opponent took {life.OpponentDamage}");
+            if (RunState.Run.currency > 0) output.WriteLine($"  teeth: {RunState.Run.currency}");
             PrintDialogue();
         }
 

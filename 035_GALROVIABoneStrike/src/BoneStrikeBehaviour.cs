@@ -20,7 +20,7 @@ namespace GALROVIA.BoneStrike
         /// </summary>
         private int bonesSpent = 0;
 
-        public override Ability Ability => ability;
+        public override Ability Ability => BoneStrikeAPI.ability.Id;
 
         public IEnumerator OnAttack()
         {

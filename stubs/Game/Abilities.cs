@@ -34,6 +34,7 @@ namespace DiskCardGame
         RandomAbility,
         TriStrike,
         ActivatedStatsUp,
+        Sentry,
         NUM_ABILITIES = 100
     }
 

@@ -61,7 +61,8 @@ namespace DiskCardGame
             card.OpponentCard = !slot.IsPlayerSlot;
             slot.Card = card;
             tweenCompleteCallback?.Invoke();
-            yield break;
+            if (resolveTriggers)
+                yield return Singleton<GlobalTriggerHandler>.Instance.TriggerCardsOnBoard(Trigger.OtherCardAssignedToSlot, false, card);
         }
 
         public IEnumerator ResolveCardOnBoard(PlayableCard card, CardSlot slot, float tweenLength = 0.1f, System.Action landOnBoardCallback = null, bool resolveTriggers = true)
@@ -105,7 +106,7 @@ namespace DiskCardGame
     public partial class CombatPhaseManager : Singleton<CombatPhaseManager>
     {
         public bool CombatInProgress { get; private set; }
-        /// <summary>Damage the attacks of this combat phase dealt straight to the scales.</summary>
+        /// <summary>Damage the attacks of this combat phase dealt straight to the scales, which take it when the phase ends.</summary>
         public int DamageDealtThisPhase { get; private set; }
 
         public IEnumerator DoCombatPhase(bool playerIsAttacker)
@@ -115,6 +116,8 @@ namespace DiskCardGame
             foreach (var slot in Singleton<BoardManager>.Instance.GetSlots(playerIsAttacker))
                 if (slot.Card != null && !slot.Card.Dead && slot.Card.Attack > 0)
                     yield return SlotAttackSequence(slot);
+            if (DamageDealtThisPhase > 0)
+                yield return Singleton<LifeManager>.Instance.ShowDamageSequence(DamageDealtThisPhase, DamageDealtThisPhase, !playerIsAttacker);
             CombatInProgress = false;
         }
 
@@ -133,7 +136,6 @@ namespace DiskCardGame
             if (attacker.CanAttackDirectly(opposingSlot))
             {
                 DamageDealtThisPhase += attacker.Attack;
-                yield return Singleton<LifeManager>.Instance.ShowDamageSequence(attacker.Attack, attacker.Attack, !attackingSlot.IsPlayerSlot);
                 yield break;
             }
             PlayableCard target = opposingSlot.Card;
@@ -147,10 +149,12 @@ namespace DiskCardGame
                 yield return DealOverkillDamage(overkill, attackingSlot, opposingSlot);
         }
 
-        /// <summary>Damage past the card's health goes on to a card queued behind it; the plain board has no queue, so it is dropped.</summary>
+        /// <summary>Damage past the card's health goes on to the card queued behind it, if any.</summary>
         public IEnumerator DealOverkillDamage(int damage, CardSlot attackingSlot, CardSlot opposingSlot)
         {
-            yield break;
+            PlayableCard queued = Singleton<BoardManager>.Instance.GetCardQueuedForSlot(opposingSlot);
+            if (queued != null)
+                yield return queued.TakeDamage(damage, attackingSlot.Card);
         }
     }
 

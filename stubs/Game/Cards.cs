@@ -59,6 +59,7 @@ namespace DiskCardGame
             Base("Squirrel", 0, 1, tribes: Tribe.Squirrel),
             Base("Bullfrog", 1, 2, cost: 1, categories: new[] { CardMetaCategory.ChoiceNode, CardMetaCategory.TraderOffer, CardMetaCategory.GBCPack }, tribes: Tribe.Reptile),
             Base("Bee", 1, 1, tribes: Tribe.Insect),
+            Base("Ant", 1, 1, tribes: Tribe.Insect),
             Base("FieldMouse", 1, 1),
             Base("RatKing", 1, 1),
             Base("PackRat", 1, 1),

@@ -81,12 +81,13 @@ namespace DiskCardGame
             BehaviourTypes[Ability.Evolve] = typeof(Evolve);
             BehaviourTypes[Ability.RandomAbility] = typeof(RandomAbility);
             AddStrikeAndAuraSigils();
+            AddDrawAndMoveSigils();
         }
 
         /// <summary>A base sigil's rulebook entry, named as its id.</summary>
         private static AbilityInfo BaseInfo(Ability ability, int powerLevel, params AbilityMetaCategory[] categories) => new AbilityInfo
         {
-            ability = ability, rulebookName = ability.ToString(), powerLevel = powerLevel, opponentUsable = true,
+            ability = ability, name = ability.ToString(), rulebookName = ability.ToString(), powerLevel = powerLevel, opponentUsable = true,
             metaCategories = categories.ToList()
         };
 

@@ -1,7 +1,7 @@
 // Stand-in for the card game's camera views: switching views and locking them does nothing visible here.
 namespace DiskCardGame
 {
-    public enum View { Default, Board, Hand, CardAbilities, BoardCenter, Backpack }
+    public enum View { Default, Board, Hand, CardAbilities, BoardCenter, Backpack, OpponentQueue }
     public enum ViewLockState { Unlocked, Locked }
     public enum ViewControlMode { Default, ChoosingSlot }
 

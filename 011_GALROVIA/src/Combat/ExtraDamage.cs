@@ -133,8 +133,9 @@ public static class ExtraDamageResolver
             );
         }
 
-        // Stops once either side has reached the 5-point end of the scales.
-        if (Mathf.Abs(LifeManager.Instance.Balance) >= 5)
+        // Stops once either side has reached the 5-point end of the scales, unless the player's hit went past it: the excess
+        // always brings the scales to 5, so stopping there too left the coins below never given.
+        if (excessDamage == 0 && Mathf.Abs(LifeManager.Instance.Balance) >= 5)
         {
             yield break;
         }

@@ -83,7 +83,9 @@ namespace GALROVIA.OpportunistStrike
 
 			bool hasPig = OpportunistStrikeAPI.ability != null
 				&& __instance.HasAbility(OpportunistStrikeAPI.ability.Id);
-			bool hasWolf = HasWolf(__instance);
+			// 028's own GetOpposingSlots patch already repeats a Wolf and Warg card's strikes; repeating them here too
+			// struck twice more (Double Strike five times).
+			bool hasWolf = false;
 
 			if (!hasPig && !hasWolf)
 				return;
