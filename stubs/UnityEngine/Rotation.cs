@@ -16,6 +16,7 @@ namespace UnityEngine
     {
         public Quaternion rotation { get; set; } = Quaternion.identity;
         public Quaternion localRotation { get; set; } = Quaternion.identity;
+        public void Rotate(Vector3 axis, float angle) => rotation *= Quaternion.Euler(axis.x * angle, axis.y * angle, axis.z * angle);
     }
 
     public partial class Object
