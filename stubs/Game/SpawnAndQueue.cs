@@ -1,4 +1,4 @@
-// Stand-in for the card game's card spawner putting a new card into the hand, and the opponent queueing a new card for a slot.
+// Stand-in for the card game's card spawner putting a new card into the hand (the opponent queueing a new card is in ExtraCombat.cs).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -15,15 +15,4 @@ namespace DiskCardGame
         }
     }
 
-    public partial class Opponent
-    {
-        /// <summary>Makes a card from the info and queues it for the slot.</summary>
-        public IEnumerator QueueCard(CardInfo cardInfo, CardSlot slot, bool doTween = true, bool changeView = true, bool setStartPosition = true)
-        {
-            var card = CardSpawner.SpawnPlayableCard(cardInfo);
-            card.QueuedSlot = slot;
-            Queue.Add(card);
-            yield break;
-        }
-    }
 }
