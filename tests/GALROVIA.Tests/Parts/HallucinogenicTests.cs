@@ -17,7 +17,8 @@ namespace GALROVIA.Tests.Parts
             Assert.Contains("sigil Hallucinogenic (power 5): When [creature] is about to be attacked, the attacker's target is randomized.", Loaded.Output);
             Loaded.Battle("player 0 Bullfrog 2/5", "opponent 0 Squirrel 0/3 Hallucinogenic", "turn player");
             Assert.Equal(3, Singleton<BoardManager>.Instance.opponentSlots[0].Card.Health);
-            Assert.Equal(runSeed + 1, SaveManager.SaveFile.GetCurrentRandomSeed());
+            // Each reading of the attacker's targets draws once: the combat phase's, and 011's count of the attacks.
+            Assert.Equal(runSeed + 2, SaveManager.SaveFile.GetCurrentRandomSeed());
         }
     }
 }
