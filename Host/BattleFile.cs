@@ -78,6 +78,12 @@ namespace GALROVIA.Host
                 case "activate":
                     if (words.Length < 2) throw new FormatException("expected: activate SLOT");
                     return Activate(Slot(board.playerSlots, words[1]).Card ?? throw new FormatException("no card in slot " + words[1]));
+                case "deck":
+                    if (words.Length < 2) throw new FormatException("expected: deck CARD");
+                    return OntoDeck(MakeCard(line.Substring(5)));
+                case "item":
+                    if (words.Length < 2) throw new FormatException("expected: item NAME");
+                    return UseItem(ItemsUtil.GetConsumableByName(words[1]) ?? throw new FormatException("unknown item " + words[1]));
                 case "save":
                     return Save();
                 case "newrun":
@@ -118,12 +124,30 @@ namespace GALROVIA.Host
 
         private static Part1Opponent opponent;
 
-        /// <summary>A battle's start as the game sets it up: the board, then the opponent's intro (a boss builds its totem).</summary>
+        /// <summary>A battle's start as the game sets it up: the board, the opening hand, then the opponent's intro (a boss builds its totem).</summary>
         private static IEnumerator StartBattle(bool boss)
         {
             yield return Singleton<BoardManager3D>.Instance.Initialize();
+            yield return CardDrawPiles3D.Instance.DrawOpeningHand();
             opponent = boss ? new GameObject("Boss").AddComponent<Part1BossOpponent>() : null;
             if (opponent != null) yield return opponent.IntroSequence();
+        }
+
+        /// <summary>A card onto the bottom of the player's draw pile.</summary>
+        private static IEnumerator OntoDeck(CardInfo info)
+        {
+            CardDrawPiles3D.Instance.Deck.Cards.Add(info);
+            yield break;
+        }
+
+        /// <summary>The player uses a consumable item: its slot completes the activation.</summary>
+        private static IEnumerator UseItem(ConsumableItemData item)
+        {
+            var slot = new GameObject("ItemSlot").AddComponent<ConsumableItemSlot>();
+            slot.Item = item;
+            slot.CompleteItemActivation();
+            UnityEngine.Object.Destroy(slot.gameObject);
+            yield break;
         }
 
         /// <summary>Runs a map node as the map does: through the special node handler.</summary>
@@ -168,10 +192,12 @@ namespace GALROVIA.Host
             yield return playing;
         }
 
-        /// <summary>The player clicks each activated sigil of the card.</summary>
+        /// <summary>The player clicks each activated sigil of the card (one of the modding library's pays its cost first).</summary>
         private static IEnumerator Activate(PlayableCard card)
         {
             foreach (var sigil in card.GetComponents<ActivatedAbilityBehaviour>())
+                yield return sigil.OnActivatedAbility();
+            foreach (var sigil in card.GetComponents<ExtendedActivatedAbilityBehaviour>())
                 yield return sigil.OnActivatedAbility();
         }
 

@@ -21,6 +21,7 @@ namespace GALROVIA.Cards
             CardManager.New("GALROVIA", "GALROVIA_RAT_EMPEROR", "Rat Emperor", 1, 1);
             CardManager.New("GALROVIA", "GALROVIA_BROKEN_FLESH", "Broken Flesh", 1, 1);
             CardManager.New("GALROVIA", "FENTEVO_PTEROSAUR", "Wind Pterosaur", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_WORM", "Worm", 1, 1);
         }
     }
 }

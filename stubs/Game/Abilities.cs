@@ -30,6 +30,7 @@ namespace DiskCardGame
         Sniper,
         SplitStrike,
         SquirrelStrafe,
+        Strafe,
         Submerge,
         RandomAbility,
         TriStrike,

@@ -89,13 +89,14 @@ namespace DiskCardGame
         public int TurnNumber { get; private set; }
         public bool GameEnded { get; set; }
 
-        /// <summary>One side's turn: each card's upkeep, the opponent's queued cards played, combat, turn-end triggers; the battle ends once the scales tip by 5.</summary>
+        /// <summary>One side's turn: each card's upkeep, the player's draw phase, the opponent's queued cards played, combat, turn-end triggers; the battle ends once the scales tip by 5.</summary>
         public IEnumerator PlayTurn(bool playerTurn)
         {
             IsPlayerTurn = playerTurn;
             TurnNumber++;
             foreach (var card in Singleton<BoardManager>.Instance.CardsOnBoard)
                 if (card != null) yield return card.OnUpkeep(playerTurn);
+            if (playerTurn) yield return CardDrawPiles3D.Instance.DrawPhaseSequence();
             if (!playerTurn) yield return Opponent.PlayCardsInQueue();
             yield return Singleton<CombatPhaseManager>.Instance.DoCombatPhase(playerTurn);
             yield return Singleton<GlobalTriggerHandler>.Instance.TriggerCardsOnBoard(Trigger.TurnEnd, false, playerTurn);

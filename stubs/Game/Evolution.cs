@@ -82,6 +82,7 @@ namespace DiskCardGame
             BehaviourTypes[Ability.RandomAbility] = typeof(RandomAbility);
             AddStrikeAndAuraSigils();
             AddDrawAndMoveSigils();
+            AddMovementSigils();
         }
 
         /// <summary>A base sigil's rulebook entry, named as its id.</summary>

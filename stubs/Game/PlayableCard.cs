@@ -37,7 +37,7 @@ namespace DiskCardGame
     {
         public CardSlot Slot { get; set; }
         public bool Dead { get; set; }
-        public bool OnBoard => Slot != null && !Dead;
+        public bool OnBoard => Slot != null;
         public bool OpponentCard { get; set; }
         public PlayableCardStatus Status { get; } = new PlayableCardStatus();
         public CardAnimationController Anim { get; private set; }
@@ -66,7 +66,8 @@ namespace DiskCardGame
             TriggerHandler.receivers.Add((TriggerReceiver)gameObject.AddComponent(type));
         }
 
-        public List<Ability> GetAbilities() => Info.Abilities.Concat(temporaryMods.SelectMany(m => m.abilities)).ToList();
+        public List<Ability> GetAbilities() => Info.Abilities.Concat(temporaryMods.SelectMany(m => m.abilities))
+            .Where(a => !temporaryMods.Any(m => m.negateAbilities.Contains(a))).ToList();
         public bool HasAbility(Ability ability) => GetAbilities().Contains(ability);
         public bool IsPlayerCard() => !OpponentCard;
 
@@ -122,7 +123,7 @@ namespace DiskCardGame
             if (slotBeforeDeath != null)
             {
                 bool fromCombat = Singleton<CombatPhaseManager>.Instance.CombatInProgress;
-                yield return Singleton<GlobalTriggerHandler>.Instance.TriggerCardsOnBoard(Trigger.OtherCardDie, false, this, slotBeforeDeath, fromCombat, killer);
+                yield return Singleton<GlobalTriggerHandler>.Instance.TriggerAll(Trigger.OtherCardDie, false, this, slotBeforeDeath, fromCombat, killer);
                 if (slotBeforeDeath.Card == this) slotBeforeDeath.Card = null;
                 Slot = null;
                 if (!OpponentCard)

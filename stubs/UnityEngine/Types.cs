@@ -10,7 +10,7 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
     }
 
-    public struct Vector3
+    public partial struct Vector3
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }

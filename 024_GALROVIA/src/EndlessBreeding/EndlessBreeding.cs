@@ -93,7 +93,7 @@ public class EndlessBreedingBehaviour : AbilityBehaviour
 		if (ViewManager.Instance.CurrentView != View.Default)
 		{
 			yield return new WaitForSeconds(0.2f);
-			ViewManager.Instance.SwitchToView(View.Default, lockAfter: false, canGoNext: false);
+			ViewManager.Instance.SwitchToView(View.Default, false, false);
 			yield return new WaitForSeconds(0.2f);
 		}
 

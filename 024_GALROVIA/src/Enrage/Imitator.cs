@@ -14,7 +14,7 @@ using InscryptionAPI.Ascension;
 using InscryptionAPI.Encounters;
 using HarmonyLib;
 
-using GALROVIA.Trait;
+using GALROVIA.CardTraits;
 
 namespace GALROVIA.Enrage;
 /// <summary>

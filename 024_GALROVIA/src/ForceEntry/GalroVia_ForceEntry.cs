@@ -1,4 +1,4 @@
-using GALROVIA.Trait;
+using GALROVIA.CardTraits;
 using DiskCardGame;
 using InscryptionAPI.Card;
 using InscryptionAPI.Helpers;

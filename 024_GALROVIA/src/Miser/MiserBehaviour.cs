@@ -34,6 +34,7 @@ namespace GALROVIA.Miser
             }
 
             List<Rigidbody> teeth = Singleton<CurrencyBowl>.Instance.TakeWeights(4);
+            RunState.Run.currency -= 4;
 
             foreach (Rigidbody tooth in teeth)
             {

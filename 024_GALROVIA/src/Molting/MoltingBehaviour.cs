@@ -139,7 +139,7 @@ public class MoltingBehaviour : ExtendedAbilityBehaviour, IModifyDamageTaken
                 molting = false;
                 // Cards with this trait gain a LifeShield layer instead of a Death Shield mod. The
                 // component is added on first use.
-                if (GALROVIA_TraitAPI.HasGalroViaTrait(Card, "GALROVIA_BLOOD_BOLETE_ARMOR"))
+                if (CardTraitHelper.HasTrait(Card, "GALROVIA_BLOOD_BOLETE_ARMOR"))
                 {
                     GALROVIA_LifeShield shield = Card.GetComponent<GALROVIA_LifeShield>();
                     if (shield == null)
