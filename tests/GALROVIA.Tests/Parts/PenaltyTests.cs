@@ -15,9 +15,9 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void OnceTheScalesStandAtFiveAttacksDoNothing()
         {
-            string output = Loaded.Battle("player 0 Squirrel 0/1 Penalty", "opponent 1 Bullfrog 4/2", "turn opponent", "player 1 Squirrel 0/9", "turn opponent");
+            Loaded.Battle("player 0 Squirrel 0/1 Penalty", "opponent 1 Bullfrog 4/2", "turn opponent", "player 1 Squirrel 0/9", "turn opponent");
             Assert.Equal(9, Singleton<BoardManager>.Instance.playerSlots[1].Card.Health);
-            Assert.EndsWith("scales: player took 5, opponent took 0\n", output.Replace("\r", ""));
+            Assert.Equal(5, Singleton<LifeManager>.Instance.PlayerDamage);
         }
     }
 }
