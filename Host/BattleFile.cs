@@ -105,6 +105,7 @@ namespace GALROVIA.Host
             ["trader"] = () => new TradePeltsNodeData(),
             ["trapper"] = () => new BuyPeltsNodeData(),
             ["campfire"] = () => new CardStatBoostNodeData(),
+            ["woodcarver"] = () => new BuildTotemNodeData(),
             ["items"] = () => new GainConsumablesNodeData(),
         };
 
@@ -170,6 +171,10 @@ namespace GALROVIA.Host
                     + $"; knife {(trapper.KnifeShown ? "offered" : "hidden")}; bought {trapper.Bought?.name ?? "nothing"}");
                 trapper.PeltsOffered.Clear();
             }
+            var carver = Singleton<BuildTotemSequencer>.Instance.BottomChoices;
+            if (carver.Count > 0)
+                output.WriteLine("  woodcarver offered: " + string.Join(" | ", carver.Select(a => AbilitiesUtil.GetInfo(a)?.rulebookName ?? a.ToString())));
+            carver.Clear();
             var items = Singleton<GainConsumablesSequencer>.Instance.Offered;
             if (items.Count > 0) output.WriteLine("  items offered: " + string.Join(" | ", items.Select(i => i.name)) + "; pack: " + string.Join(", ", RunState.Run.consumables));
             items.Clear();

@@ -36,6 +36,7 @@ namespace DiskCardGame
         {
             TradePeltsNodeData _ => Singleton<TradePeltsSequencer>.Instance.TradePelts(),
             BuyPeltsNodeData _ => Singleton<BuyPeltsSequencer>.Instance.BuyPelts(),
+            BuildTotemNodeData data => Singleton<BuildTotemSequencer>.Instance.BuildTotem(data),
             CardStatBoostNodeData _ => Singleton<CardStatBoostSequencer>.Instance.StatBoostSequence(),
             GainConsumablesNodeData data => Singleton<GainConsumablesSequencer>.Instance.ReplenishConsumables(data),
             _ => null,

@@ -85,5 +85,13 @@ namespace GALROVIA.Tests.Parts
             Assert.True(AbilitiesUtil.GetInfo(Ability.Sniper).opponentUsable);
             Assert.False(AbilitiesUtil.GetInfo(Ability.SquirrelStrafe).opponentUsable);
         }
+
+        [Fact]
+        public void WoodcarverOffersLearnedModdedSigils()
+        {
+            string line = Loaded.Battle("node woodcarver").Split('\n').Single(l => l.Contains("woodcarver offered: "));
+            var offered = line.Substring(line.IndexOf(": ") + 2).Trim().Split(" | ");
+            Assert.Contains(offered, name => InscryptionAPI.Card.AbilityManager.NewAbilities.Any(a => a.Info.rulebookName == name && ProgressionData.LearnedAbility(a.Id)));
+        }
     }
 }
