@@ -70,7 +70,7 @@ namespace GALROVIA.BloodAcolyte
             if (currentSacrificingCard == null) return;
             // The trait is read from the card demanding the sacrifice, not the one being
             // sacrificed.
-            bool hasDevourerTrait = CardTraits.GALROVIA_TraitAPI.HasGalroViaTrait(currentSacrificingCard, "GALROVIA_BLOOD_DEVOURER");
+            bool hasDevourerTrait = CardTraits.CardTraitHelper.HasTrait(currentSacrificingCard, "GALROVIA_BLOOD_DEVOURER");
 
             BoardManager boardManager = Singleton<BoardManager>.Instance;
             List<PlayableCard> cardsToBuff = new List<PlayableCard>(); 
