@@ -217,7 +217,7 @@ namespace GALROVIA.Ambush
         }
 
         [HarmonyPrefix]
-        public static bool SlotAttackSlot(DiskCardGame.CardSlot attackingSlot, DiskCardGame.CardSlot opposingSlot, float waitAfter = 0f)
+        public static bool SlotAttackSlot(DiskCardGame.CardSlot attackingSlot, DiskCardGame.CardSlot opposingSlot, ref System.Collections.IEnumerator __result, float waitAfter = 0f)
         {
             if (attackingSlot == null || attackingSlot.Card == null) return true;
             
@@ -233,6 +233,7 @@ namespace GALROVIA.Ambush
             if (opposing != null && opposing.Card != null) return true;
 
             attacker.Anim.StrongNegationEffect();
+            __result = new object[0].GetEnumerator();
             return false;
         }
     }

@@ -136,6 +136,7 @@ namespace GALROVIA.InstinctiveContainment
         public static bool SlotAttackSlot(
             CardSlot attackingSlot,
             CardSlot opposingSlot,
+            ref System.Collections.IEnumerator __result,
             float waitAfter = 0f)
         {
             if (attackingSlot == null || attackingSlot.Card == null)
@@ -170,6 +171,7 @@ namespace GALROVIA.InstinctiveContainment
             BlockedAttackCounts[attackerCard]++;
 
             attackerCard.Anim.StrongNegationEffect();
+            __result = new object[0].GetEnumerator();
             return false;
         }
     }

@@ -240,5 +240,43 @@ namespace GALROVIA.Tests.Parts
             Loaded.Battle("player 3 Bullfrog 1/3 Bait", "opponent 1 Bee 3/9", "turn player");
             Assert.Equal(8, Opponent(3).Health);
         }
+            [Fact]
+        public void AmbushHoldsBackThenStrikesTwiceAtANewcomer()
+        {
+            Loaded.Battle("player 0 Bullfrog 1/3 Ambush", "turn player", "opponent 0 Bee 0/5");
+            Assert.Equal(0, Singleton<LifeManager>.Instance.OpponentDamage);
+            Assert.Equal(3, Opponent(0).Health);
+        }
+
+        [Fact]
+        public void InstinctiveContainmentPreventsItsAttacks()
+        {
+            Loaded.Battle("player 1 Bullfrog 1/3 Instinctive Containment", "opponent 1 Bee 0/9", "turn player");
+            Assert.Equal(9, Opponent(1).Health);
+        }
+
+        [Fact]
+        public void AntsFallPlacesAnAnt()
+        {
+            Loaded.Battle("player 2 Bullfrog 1/3 Ants Fall", "turn player");
+            Assert.Single(Singleton<BoardManager>.Instance.playerSlots, s => s.Card != null && s.Card.Info.name == "Ant");
+        }
+
+        [Fact]
+        public void OpportunistStrikeStrikesAnEmptySlotTwice()
+        {
+            Loaded.Battle("player 3 Bullfrog 1/3 Opportunist Strike", "turn player");
+            Assert.Equal(2, Singleton<LifeManager>.Instance.OpponentDamage);
+        }
+
+        [Fact]
+        public void ArmorStrikeStrikesOnceMorePerShield()
+        {
+            int teeth = RunState.Run.currency;
+            RunState.Run.currency = 4;
+            Loaded.Battle("player 0 Bullfrog 1/3 Armor Strike, Miser", "activate 0", "turn player");
+            Assert.Equal(2, Singleton<LifeManager>.Instance.OpponentDamage);
+            RunState.Run.currency = teeth;
+        }
     }
 }
