@@ -1,10 +1,16 @@
+using System;
 using DiskCardGame;
+using HarmonyLib;
 using Xunit;
 
 namespace GALROVIA.Tests.Parts
 {
-    public class EnrageTests
+    public class EnrageTests : IDisposable
     {
+        // Arbiter, Malformed Spikes, Ants Fall and Force Entry advance the run's seed; it is put back after each test.
+        private readonly int runSeed = SaveManager.SaveFile.GetCurrentRandomSeed();
+        public void Dispose() => AccessTools.Field(typeof(SaveFile), "randomSeed").SetValue(SaveManager.SaveFile, runSeed);
+
         private static PlayableCard Player(int slot) => Singleton<BoardManager>.Instance.playerSlots[slot].Card;
         private static PlayableCard Opponent(int slot) => Singleton<BoardManager>.Instance.opponentSlots[slot].Card;
 
@@ -70,8 +76,10 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void PackThiefGrowsWhenAnItemIsUsed()
         {
+            var items = new System.Collections.Generic.List<string>(RunState.Run.consumables);
             Loaded.Battle("player 2 Bullfrog 1/3 Pack Thief", "item SquirrelBottle");
             Assert.Equal((2, 4), (Player(2).Attack, Player(2).Health));
+            RunState.Run.consumables = items;
         }
 
         [Fact]
