@@ -36,6 +36,7 @@ namespace DiskCardGame
         TriStrike,
         ActivatedStatsUp,
         Sentry,
+        TailOnHit,
         NUM_ABILITIES = 100
     }
 

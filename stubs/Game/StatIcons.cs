@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace DiskCardGame
 {
-    public enum SpecialStatIcon { None, Ants, Bones, Mirror, CardsInHand, SacrificesThisTurn, GreenGems, NUM_ICONS }
+    public enum SpecialStatIcon { None, Ants, Bones, Mirror, CardsInHand, SacrificesThisTurn, GreenGems, Bell, NUM_ICONS }
 
     public enum SpecialTriggeredAbility { None, NUM_ABILITIES = 100 }
 

@@ -1,0 +1,35 @@
+// Stand-in for the card game's bells: Bell Proximity's attack is the number of bells beside the card, and
+// Daus strikes back at a card that damages a bell.
+using System.Collections;
+
+namespace DiskCardGame
+{
+    public partial class BellProximity : VariableStatBehaviour
+    {
+        protected override SpecialStatIcon IconType => SpecialStatIcon.Bell;
+
+        protected override int[] GetStatValues()
+        {
+            int bells = 0;
+            foreach (bool left in new[] { true, false })
+            {
+                CardSlot slot = Singleton<BoardManager>.Instance.GetAdjacent(PlayableCard.Slot, left);
+                if (slot != null && IsBell(slot.Card)) bells++;
+            }
+            return new[] { bells, 0 };
+
+            bool IsBell(PlayableCard card) => card != null && card.Info.name == "DausBell";
+        }
+    }
+
+    public partial class Daus : SpecialCardBehaviour
+    {
+        public override bool RespondsToOtherCardDealtDamage(PlayableCard attacker, int amount, PlayableCard target) =>
+            attacker != null && !attacker.Dead && target.Info.name == "DausBell";
+
+        public override IEnumerator OnOtherCardDealtDamage(PlayableCard attacker, int amount, PlayableCard target)
+        {
+            yield return attacker.TakeDamage(PlayableCard.Attack, PlayableCard);
+        }
+    }
+}
