@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using DiskCardGame;
+using InscryptionAPI.Ascension;
 using InscryptionAPI.Card;
 using InscryptionAPI.Slots;
 using UnityEngine;
@@ -84,6 +85,10 @@ namespace GALROVIA.Host
                 case "item":
                     if (words.Length < 2) throw new FormatException("expected: item NAME");
                     return UseItem(ItemsUtil.GetConsumableByName(words[1]) ?? throw new FormatException("unknown item " + words[1]));
+                case "language":
+                    if (words.Length < 2 || !Enum.TryParse<Language>(words[1], out var language))
+                        throw new FormatException("expected: language " + string.Join("|", Enum.GetNames<Language>()));
+                    return SetLanguage(language);
                 case "save":
                     return Save();
                 case "newrun":
@@ -114,9 +119,18 @@ namespace GALROVIA.Host
                 AscensionChallengesUtil.challengeInfos.FirstOrDefault(c => string.Equals(c.title, t, StringComparison.OrdinalIgnoreCase))?.challengeType
                 ?? throw new FormatException("unknown challenge " + t)).ToList();
 
-        /// <summary>A new challenge run as the game starts one: the challenges chosen, the starter deck, then the run's intro.</summary>
+        /// <summary>What the challenge screen showed for each challenge chosen, until the run is printed.</summary>
+        private static readonly List<string> challengeScreen = new List<string>();
+
+        /// <summary>A new challenge run as the game starts one: the challenges chosen on the challenge screen, the starter deck, then the run's intro.</summary>
         private static IEnumerator NewRun(List<AscensionChallenge> challenges)
         {
+            var screen = new GameObject("ChallengeScreen").AddComponent<ChallengeDisplayerPlus>();
+            foreach (var challenge in challenges)
+            {
+                screen.DisplayChallenge(AscensionChallengesUtil.GetInfo(challenge), true);
+                challengeScreen.Add($"{screen.Title}: {screen.Description} {screen.Footer}".TrimEnd());
+            }
             SaveFile.IsAscension = true;
             AscensionSaveData.Data.activeChallenges = challenges;
             AscensionSaveData.Data.NewRun(new[] { "Bullfrog", "Bee", "Squirrel" }.Select(CardLoader.GetCardByName).ToList());
@@ -161,6 +175,8 @@ namespace GALROVIA.Host
         /// <summary>What the trader and the trapper offered and what the player took, then the run's deck and teeth.</summary>
         private void PrintRun()
         {
+            foreach (var shown in challengeScreen) output.WriteLine("  challenge screen: " + shown);
+            challengeScreen.Clear();
             foreach (var offer in Singleton<TradePeltsSequencer>.Instance.Offers)
                 output.WriteLine("  trader offered: " + string.Join(" | ", offer.Select(c => $"{c.DisplayedNameEnglish} {c.Attack}/{c.Health}")));
             Singleton<TradePeltsSequencer>.Instance.Offers.Clear();
@@ -204,6 +220,13 @@ namespace GALROVIA.Host
                 yield return sigil.OnActivatedAbility();
             foreach (var sigil in card.GetComponents<ExtendedActivatedAbilityBehaviour>())
                 yield return sigil.OnActivatedAbility();
+        }
+
+        /// <summary>The game's language, for every text shown from now on.</summary>
+        private static IEnumerator SetLanguage(Language language)
+        {
+            Localization.CurrentLanguage = language;
+            yield break;
         }
 
         /// <summary>Saves the game as the game does.</summary>
@@ -290,19 +313,21 @@ namespace GALROVIA.Host
             return info == null ? "" : $" ({info.Name})";
         }
 
-        private static string Name(Ability ability) => AbilitiesUtil.GetInfo(ability)?.rulebookName ?? ability.ToString();
+        private static string Name(Ability ability) => Localization.Translate(AbilitiesUtil.GetInfo(ability)?.rulebookName ?? ability.ToString());
 
         private static string Describe(CardInfo card)
         {
             var sigils = card.Abilities.Distinct().Select(Name).ToList();
-            return $"{card.DisplayedNameEnglish} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "");
+            return $"{card.DisplayedNameLocalized} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "");
         }
 
         private static string Describe(PlayableCard card)
         {
             if (card == null) return "-";
-            var sigils = card.GetAbilities().Concat(Enum.GetValues<Ability>()).Distinct().Where(a => card.HasAbility(a) && !card.Status.hiddenAbilities.Contains(a)).Select(a => AbilitiesUtil.GetInfo(a)?.rulebookName ?? a.ToString()).ToList();
-            return $"{card.Info.name} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "");
+            var sigils = card.GetAbilities().Concat(Enum.GetValues<Ability>()).Distinct().Where(a => card.HasAbility(a) && !card.Status.hiddenAbilities.Contains(a)).Select(Name).ToList();
+            // In English the board names each card as a battle file does; in another language, as the game shows it.
+            var name = Localization.CurrentLanguage == Language.English ? card.Info.name : card.Info.DisplayedNameLocalized;
+            return $"{name} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "");
         }
     }
 }

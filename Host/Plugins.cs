@@ -1,5 +1,5 @@
 // Loads the parts as the game would, through the chainloader over the plugins folder, and prints what
-// each plugin registered.
+// each plugin registered, its texts in the game's language.
 using System;
 using System.IO;
 using System.Linq;
@@ -48,12 +48,12 @@ namespace GALROVIA.Host
             foreach (var ability in AbilityManager.NewAbilities.Skip(abilitiesSeen))
             {
                 var learned = ProgressionData.LearnedAbility(ability.Id) ? ", learned" : "";
-                output.WriteLine($"  sigil {ability.Info.rulebookName} (power {ability.Info.powerLevel}{learned}): {Description(ability.Info)}");
+                output.WriteLine($"  sigil {Localization.Translate(ability.Info.rulebookName)} (power {ability.Info.powerLevel}{learned}): {Localization.Translate(Description(ability.Info))}");
             }
             foreach (var icon in StatIconManager.AllStatIcons.Skip(iconsSeen))
-                output.WriteLine($"  stat icon {icon.Info.rulebookName}: {icon.Info.rulebookDescription}");
+                output.WriteLine($"  stat icon {Localization.Translate(icon.Info.rulebookName)}: {Localization.Translate(icon.Info.rulebookDescription)}");
             foreach (var card in CardLoader.AllData.Skip(cardsSeen))
-                output.WriteLine($"  card {card.name} \"{card.displayedName}\" {card.baseAttack}/{card.baseHealth}");
+                output.WriteLine($"  card {card.name} \"{Localization.Translate(card.displayedName)}\" {card.baseAttack}/{card.baseHealth}");
             foreach (var pelt in PeltManager.AllNewPelts.Skip(peltsSeen))
                 output.WriteLine($"  pelt {pelt.peltCardName} ({pelt.peltTierName}): buy {pelt.BuyPrice}, sell {pelt.baseSellPrice}" + (pelt.isSoldByTrapper ? ", sold by the trapper" : ""));
             foreach (var look in CardAppearanceBehaviourManager.NewAppearances.Skip(appearancesSeen))
@@ -61,8 +61,8 @@ namespace GALROVIA.Host
             foreach (var challenge in ChallengeManager.NewChallenges.Skip(challengesSeen))
             {
                 var not = challenge.IncompatibleChallengeGetter?.Invoke(ChallengeManager.AllChallenges.ToArray())
-                    .Select(c => AscensionChallengesUtil.GetInfo(c)?.title ?? c.ToString()).ToList();
-                output.WriteLine($"  challenge {challenge.Challenge.title} ({challenge.Challenge.pointValue}): {challenge.Challenge.description}"
+                    .Select(c => Localization.Translate(AscensionChallengesUtil.GetInfo(c)?.title ?? c.ToString())).ToList();
+                output.WriteLine($"  challenge {Localization.Translate(challenge.Challenge.title)} ({challenge.Challenge.pointValue}): {Localization.Translate(challenge.Challenge.description)}"
                     + (not?.Count > 0 ? " Not with: " + string.Join(", ", not) : ""));
             }
             foreach (var slot in SlotModificationManager.AllSlotModifications.Skip(slotsSeen))

@@ -67,7 +67,7 @@ namespace DiskCardGame
         public static void TryShowActivation(AscensionChallenge challenge)
         {
             if (AscensionSaveData.Data.ChallengeIsActive(challenge))
-                Shown.Add(AscensionChallengesUtil.GetInfo(challenge)?.title ?? challenge.ToString());
+                Shown.Add(Localization.Translate(AscensionChallengesUtil.GetInfo(challenge)?.title ?? challenge.ToString()));
         }
     }
 

@@ -32,10 +32,4 @@ namespace DiskCardGame
         public static List<CardInfo> GetUnlockedCards(CardMetaCategory category, CardTemple temple) =>
             AllData.Where(c => c.metaCategories.Contains(category) && c.temple == temple).Select(c => (CardInfo)c.Clone()).ToList();
     }
-
-    public static partial class Localization
-    {
-        /// <summary>The text in the game's language; English is the text itself.</summary>
-        public static string Translate(string englishText) => englishText;
-    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the card game's dialogue box: each line shown is printed to the console (with its colour
+// Stand-in for the card game's dialogue box: each line shown, in the game's language, is printed to the console (with its colour
 // when it is not the default) and kept for the host, then it waits a frame for the player's input.
 using System;
 using System.Collections;
@@ -31,6 +31,7 @@ namespace DiskCardGame
 
         public void ShowMessage(string message, Emotion emotion = Emotion.Neutral, LetterAnimation letterAnimation = LetterAnimation.None, DialogueEvent.Speaker speaker = DialogueEvent.Speaker.Single, string[] formatStrings = null)
         {
+            message = Localization.Translate(message);
             textMesh.text = formatStrings == null ? message : string.Format(message, formatStrings);
             textMesh.color = Color.white;
         }
