@@ -9,7 +9,7 @@ namespace GALROVIA.Tempest
     {
         public static Ability ability;
 
-        public override Ability Ability => ability;
+        public override Ability Ability => TempestAPI.ability.Id;
 
         public override bool RespondsToGetOpposingSlots() => true;
 
