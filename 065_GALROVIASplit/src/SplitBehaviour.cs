@@ -21,7 +21,7 @@ public class SplitBehaviour : ExtendedAbilityBehaviour
     /// </summary>
     public override bool RespondsToOtherCardDie(PlayableCard card, CardSlot deathSlot, bool fromCombat, PlayableCard killer)
     {
-        if (Card == null || Card.Dead) return false;
+        if (Card == null) return false;
         if (card == null) return false;
         if (!fromCombat) return false;
         return card == Card;
