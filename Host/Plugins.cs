@@ -31,7 +31,7 @@ namespace GALROVIA.Host
             }
         }
 
-        /// <summary>Loads every plugin once per process, then initialises the game's save file.</summary>
+        /// <summary>Loads every plugin once per process, runs the routines they started, then initialises the game's save file.</summary>
         public static void Load(TextWriter output)
         {
             if (loaded) return;
@@ -39,6 +39,8 @@ namespace GALROVIA.Host
             cardsSeen = CardLoader.AllData.Count;
             Chainloader.PluginLoaded += info => Report(info, output);
             Chainloader.Start(Folder, typeof(AbilityManager).Assembly);
+            // The game's first frames: the routines the plugins started run to their end.
+            UnityEngine.Engine.Run(Enumerable.Empty<object>().GetEnumerator());
             SaveManager.SaveFile.Initialize();
         }
 

@@ -23,6 +23,7 @@ namespace GALROVIA.Cards
             CardManager.New("GALROVIA", "FENTEVO_PTEROSAUR", "Wind Pterosaur", 1, 1);
             CardManager.New("GALROVIA", "GALROVIA_WORM", "Worm", 1, 1);
             CardManager.New("GALROVIA", "GALROVIA_BELL_TOES", "Bell Toes", 0, 2);
+            CardManager.New("GALROVIA", "GALROVIA_ABERRATION_FLESH", "Aberration Flesh", 1, 1);
         }
     }
 }

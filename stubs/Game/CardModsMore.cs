@@ -45,6 +45,6 @@ namespace DiskCardGame
 
     public partial class CardRenderInfo
     {
-        public void OverrideAbilityIcon(Ability ability, Texture newIcon) { }
+        public void OverrideAbilityIcon(Ability ability, Texture newIcon) => overriddenAbilityIcons[ability] = newIcon;
     }
 }

@@ -32,7 +32,8 @@ namespace DiskCardGame
 
         public static void New()
         {
-            Engine.Clear();
+            // A battle is a scene of its own: loading it drops the running routines.
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Battle");
             // The last battle's cards leave the table with it.
             foreach (var card in System.Linq.Enumerable.Concat(Singleton<BoardManager>.Instance.CardsOnBoard, Singleton<PlayerHand>.Instance.CardsInHand))
                 Object.Destroy(card.gameObject);

@@ -56,6 +56,7 @@ namespace DiskCardGame
             Anim ??= gameObject.AddComponent<CardAnimationController>();
             foreach (var ability in info.Abilities) AddAbilityBehaviour(ability);
             AddSpecialBehaviours(info);
+            RenderCard();
         }
 
         private void AddAbilityBehaviour(Ability ability)

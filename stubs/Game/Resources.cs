@@ -3,7 +3,8 @@ namespace DiskCardGame
 {
     public static partial class ResourceBank
     {
-        /// <summary>The stand-in ships no game resources, so every lookup finds nothing, as a missing path would.</summary>
-        public static T Get<T>(string pathName) where T : UnityEngine.Object => null;
+        /// <summary>The stand-in ships no game resources but the game's art textures, each a plain texture named after its file; any other lookup finds nothing, as a missing path would.</summary>
+        public static T Get<T>(string pathName) where T : UnityEngine.Object =>
+            typeof(T) == typeof(UnityEngine.Texture) && pathName.StartsWith("Art/") ? new UnityEngine.Texture2D(0, 0) { name = System.IO.Path.GetFileName(pathName) } as T : null;
     }
 }
