@@ -92,7 +92,8 @@ namespace GALROVIA.Host
                 case "save":
                     return Save();
                 case "newrun":
-                    return NewRun(Challenges(words.Length > 1 ? line.Substring(6) : ""));
+                    var run = line.Substring(6).Split(':', 2);
+                    return NewRun(run.Length > 1 ? StarterDeck(run[0].Trim()) : null, Challenges(run[run.Length - 1]));
                 case "battle":
                     return StartBattle(words.Length > 1 && words[1] == "boss");
                 case "node":
@@ -122,8 +123,13 @@ namespace GALROVIA.Host
         /// <summary>What the challenge screen showed for each challenge chosen, until the run is printed.</summary>
         private static readonly List<string> challengeScreen = new List<string>();
 
-        /// <summary>A new challenge run as the game starts one: the challenges chosen on the challenge screen, the starter deck, then the run's intro.</summary>
-        private static IEnumerator NewRun(List<AscensionChallenge> challenges)
+        /// <summary>The cards of the starter deck with that title.</summary>
+        private static List<string> StarterDeck(string title) =>
+            StarterDeckManager.NewDecks.FirstOrDefault(d => string.Equals(d.Info.title, title, StringComparison.OrdinalIgnoreCase))?.CardNames
+            ?? throw new FormatException("unknown starter deck " + title);
+
+        /// <summary>A new challenge run as the game starts one: the challenges chosen on the challenge screen, the starter deck chosen (else a plain one), then the run's intro.</summary>
+        private static IEnumerator NewRun(List<string> deck, List<AscensionChallenge> challenges)
         {
             var screen = new GameObject("ChallengeScreen").AddComponent<ChallengeDisplayerPlus>();
             foreach (var challenge in challenges)
@@ -133,7 +139,7 @@ namespace GALROVIA.Host
             }
             SaveFile.IsAscension = true;
             AscensionSaveData.Data.activeChallenges = challenges;
-            AscensionSaveData.Data.NewRun(new[] { "Bullfrog", "Bee", "Squirrel" }.Select(CardLoader.GetCardByName).ToList());
+            AscensionSaveData.Data.NewRun((deck ?? new List<string> { "Bullfrog", "Bee", "Squirrel" }).Select(CardLoader.GetCardByName).ToList());
             yield return Singleton<RunIntroSequencer>.Instance.RunIntroSequence();
         }
 

@@ -17,7 +17,7 @@ namespace GALROVIA.Host
     public static class Plugins
     {
         private static bool loaded;
-        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen, iconsSeen, challengesSeen, slotsSeen;
+        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen, iconsSeen, challengesSeen, slotsSeen, decksSeen;
 
         /// <summary>The plugins folder that the build fills: plugins/ at the root of the checkout.</summary>
         public static string Folder
@@ -69,6 +69,9 @@ namespace GALROVIA.Host
             }
             foreach (var slot in SlotModificationManager.AllSlotModifications.Skip(slotsSeen))
                 output.WriteLine($"  slot modification {slot.Name}");
+            foreach (var deck in StarterDeckManager.NewDecks.Skip(decksSeen))
+                output.WriteLine($"  starter deck {deck.Info.title}: {string.Join(", ", deck.CardNames)}");
+            decksSeen = StarterDeckManager.NewDecks.Count;
             challengesSeen = ChallengeManager.NewChallenges.Count;
             slotsSeen = SlotModificationManager.AllSlotModifications.Count;
             peltsSeen = PeltManager.AllNewPelts.Count;

@@ -24,6 +24,27 @@ namespace GALROVIA.Cards
             CardManager.New("GALROVIA", "GALROVIA_WORM", "Worm", 1, 1);
             CardManager.New("GALROVIA", "GALROVIA_BELL_TOES", "Bell Toes", 0, 2);
             CardManager.New("GALROVIA", "GALROVIA_ABERRATION_FLESH", "Aberration Flesh", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_BEE_WORKER", "Bee Worker", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_DART_FROG", "Dart Frog", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_ANTELOPE", "Antelope", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_LYNX", "Lynx", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_CAT_OF_ULTHAR", "Cat Of Ulthar", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_FILES", "Files", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_BONEGULL", "Bonegull", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_STAG_BEETLE", "Stag Beetle", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_MANTIS_SHRIMP", "Mantis shrimp", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_HONEY_BADGER", "Honey Badger", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_SNAIL", "Snail", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_TRICERATOPS", "Triceratops", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_OSTRICH", "Ostrich", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_CHEETAH", "Cheetah", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_SILVERFISH", "Silverfish", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_SEAGULL", "Seagull", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_WHITE_WOLF", "White Wolf", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_CRYSTALLINE_ORCHID", "Crystalline Orchid", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_OWL", "Owl", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_BOAR", "Boar", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_SHOEBILL", "Shoebill", 1, 1);
         }
     }
 }

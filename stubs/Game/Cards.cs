@@ -66,6 +66,17 @@ namespace DiskCardGame
             Base("PeltHare", 0, 1),
             Base("Tadpole", 0, 1, tribes: Tribe.Reptile),
             Base("Skeleton", 1, 1),
+            Base("Beehive", 0, 2, tribes: Tribe.Insect),
+            Base("Skink", 1, 2, tribes: Tribe.Reptile),
+            Base("Adder", 1, 1, tribes: Tribe.Reptile),
+            Base("ElkCub", 1, 1, tribes: Tribe.Hooved),
+            Base("Bull", 3, 2, tribes: Tribe.Hooved),
+            Base("Cat", 0, 1),
+            Base("Lammergeier", 3, 4, tribes: Tribe.Bird),
+            Base("Mantis", 1, 1, tribes: Tribe.Insect),
+            Base("SquirrelBall", 0, 1, tribes: Tribe.Squirrel),
+            Base("SquidCards", 1, 1),
+            Base("Cockroach", 1, 1, tribes: Tribe.Insect),
         };
 
         private static CardInfo Base(string name, int attack, int health, int cost = 0, int bones = 0, CardMetaCategory[] categories = null, params Tribe[] tribes) => new CardInfo
