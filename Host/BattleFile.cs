@@ -113,6 +113,7 @@ namespace GALROVIA.Host
             ["campfire"] = () => new CardStatBoostNodeData(),
             ["woodcarver"] = () => new BuildTotemNodeData(),
             ["items"] = () => new GainConsumablesNodeData(),
+            ["bossreward"] = () => new ChooseRareCardNodeData(),
         };
 
         private static List<AscensionChallenge> Challenges(string titles) =>
@@ -145,11 +146,12 @@ namespace GALROVIA.Host
 
         private static Part1Opponent opponent;
 
-        /// <summary>A battle's start as the game sets it up: the board, the opening hand, then the opponent's intro (a boss builds its totem).</summary>
+        /// <summary>A battle's start as the game sets it up: the board, the opening hand, the run's boons, then the opponent's intro (a boss builds its totem).</summary>
         private static IEnumerator StartBattle(bool boss)
         {
             yield return Singleton<BoardManager3D>.Instance.Initialize();
             yield return CardDrawPiles3D.Instance.DrawOpeningHand();
+            yield return Singleton<BoonsHandler>.Instance.ActivatePreCombatBoons();
             opponent = boss ? new GameObject("Boss").AddComponent<Part1BossOpponent>() : null;
             if (opponent != null) yield return opponent.IntroSequence();
         }
@@ -175,8 +177,15 @@ namespace GALROVIA.Host
         private static IEnumerator StartNode(SpecialNodeData node)
         {
             Singleton<SpecialNodeHandler>.Instance.StartSpecialNodeSequence(node);
+            // The player clicks the first of the cards laid out for a click (the boss reward's boons).
+            var choices = Resources.FindObjectsOfTypeAll<SelectableCard>().Where(c => c.CursorSelectEnded != null).ToList();
+            rewardOffered.AddRange(choices.Select(c => c.name));
+            choices.FirstOrDefault()?.OnCursorSelectEnd();
             yield break;
         }
+
+        /// <summary>What the boss reward offered, until the run is printed.</summary>
+        private static readonly List<string> rewardOffered = new List<string>();
 
         /// <summary>What the trader and the trapper offered and what the player took, then the run's deck and teeth.</summary>
         private void PrintRun()
@@ -200,6 +209,10 @@ namespace GALROVIA.Host
             var items = Singleton<GainConsumablesSequencer>.Instance.Offered;
             if (items.Count > 0) output.WriteLine("  items offered: " + string.Join(" | ", items.Select(i => i.name)) + "; pack: " + string.Join(", ", RunState.Run.consumables));
             items.Clear();
+            if (rewardOffered.Count > 0) output.WriteLine("  boss reward offered: " + string.Join(" | ", rewardOffered));
+            rewardOffered.Clear();
+            if (RunState.Run.playerDeck.boonIds.Count > 0)
+                output.WriteLine("  boons:    " + string.Join(" | ", RunState.Run.playerDeck.Boons.Select(b => b?.displayedName)));
             output.WriteLine("  deck:     " + string.Join(" | ", RunState.Run.playerDeck.Cards.Select(Describe)));
             output.WriteLine($"  teeth: {RunState.Run.currency}");
             PrintDialogue();

@@ -9,6 +9,7 @@ using BepInEx.Bootstrap;
 using DiskCardGame;
 using InscryptionAPI.Card;
 using InscryptionAPI.Ascension;
+using InscryptionAPI.Boons;
 using InscryptionAPI.Pelts;
 using InscryptionAPI.Slots;
 
@@ -17,7 +18,7 @@ namespace GALROVIA.Host
     public static class Plugins
     {
         private static bool loaded;
-        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen, iconsSeen, challengesSeen, slotsSeen, decksSeen;
+        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen, iconsSeen, challengesSeen, slotsSeen, decksSeen, boonsSeen;
 
         /// <summary>The plugins folder that the build fills: plugins/ at the root of the checkout.</summary>
         public static string Folder
@@ -72,6 +73,9 @@ namespace GALROVIA.Host
             foreach (var deck in StarterDeckManager.NewDecks.Skip(decksSeen))
                 output.WriteLine($"  starter deck {deck.Info.title}: {string.Join(", ", deck.CardNames)}");
             decksSeen = StarterDeckManager.NewDecks.Count;
+            foreach (var boon in BoonManager.NewBoons.Skip(boonsSeen))
+                output.WriteLine($"  boon {Localization.Translate(boon.boon.displayedName)}: {Localization.Translate(boon.boon.description)}");
+            boonsSeen = BoonManager.NewBoons.Count;
             challengesSeen = ChallengeManager.NewChallenges.Count;
             slotsSeen = SlotModificationManager.AllSlotModifications.Count;
             peltsSeen = PeltManager.AllNewPelts.Count;

@@ -45,6 +45,7 @@ namespace GALROVIA.Cards
             CardManager.New("GALROVIA", "GALROVIA_OWL", "Owl", 1, 1);
             CardManager.New("GALROVIA", "GALROVIA_BOAR", "Boar", 1, 1);
             CardManager.New("GALROVIA", "GALROVIA_SHOEBILL", "Shoebill", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_GRAVE", "Grave", 0, 1);
         }
     }
 }

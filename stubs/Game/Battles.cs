@@ -32,13 +32,16 @@ namespace DiskCardGame
 
     public partial class GlobalTriggerHandler
     {
-        /// <summary>Sends the trigger to every card on the board and in the hand.</summary>
+        /// <summary>Sends the trigger to every card on the board and in the hand, then to the battle's boons.</summary>
         public IEnumerator TriggerAll(Trigger trigger, bool triggerFacedown, params object[] otherArgs)
         {
             yield return TriggerCardsOnBoard(trigger, triggerFacedown, otherArgs);
             foreach (var card in Singleton<PlayerHand>.Instance.CardsInHand.ToList())
                 if (card != null && card.TriggerHandler.RespondsToTrigger(trigger, otherArgs))
                     yield return card.TriggerHandler.OnTrigger(trigger, otherArgs);
+            foreach (var boon in Singleton<BoonsHandler>.Instance.ActiveBoons.ToList())
+                if (GlobalTriggerHandler.ReceiverRespondsToTrigger(trigger, boon, otherArgs))
+                    yield return TriggerSequence(trigger, boon, otherArgs);
         }
     }
 

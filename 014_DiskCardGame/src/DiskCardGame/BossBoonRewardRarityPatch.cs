@@ -230,14 +230,14 @@ namespace DiskCardGame
             // A missing seed field throws here rather than rolling with an unchanging seed.
             FieldInfo seedField =
                 AccessTools.Field(
-                    typeof(global::SaveFile),
+                    typeof(SaveFile),
                     "randomSeed"
                 );
 
             if (seedField == null)
             {
                 throw new MissingFieldException(
-                    typeof(global::SaveFile).FullName,
+                    typeof(SaveFile).FullName,
                     "randomSeed"
                 );
             }
@@ -268,7 +268,7 @@ namespace DiskCardGame
                 // A new Random is seeded from the save's seed for each pick, and the seed is then
                 // raised by one. This makes the picks reproducible but different from each other.
                 int seed =
-                    global::SaveManager
+                    SaveManager
                         .SaveFile
                         .GetCurrentRandomSeed();
 
@@ -279,7 +279,7 @@ namespace DiskCardGame
                     random.Next(totalWeight);
 
                 seedField.SetValue(
-                    global::SaveManager.SaveFile,
+                    SaveManager.SaveFile,
                     seed + 1
                 );
 
