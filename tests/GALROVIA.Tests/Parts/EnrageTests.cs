@@ -46,10 +46,11 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
-        public void OsteophagiaNeedsABone()
+        public void OsteophagiaTurnsABoneIntoHealthAndNeedsOne()
         {
-            Loaded.Battle("player 0 Bullfrog 0/3 Osteophagia", "activate 0");
-            Assert.Equal(3, Player(0).Health);
+            Loaded.Battle("player 0 Bullfrog 0/3 Osteophagia", "activate 0", "player 1 Bullfrog 0/1", "opponent 1 Bee 1/1", "turn opponent", "activate 0");
+            Assert.Equal(4, Player(0).Health);
+            Assert.Equal(0, Singleton<ResourcesManager>.Instance.PlayerBones);
         }
 
         [Fact]
@@ -203,6 +204,14 @@ namespace GALROVIA.Tests.Parts
         {
             Loaded.Battle("player 2 Bullfrog 1/3 Parasite", "opponent 2 Bee 1/3", "turn opponent");
             Assert.Equal("GALROVIA_WORM", Assert.Single(Singleton<PlayerHand>.Instance.CardsInHand).Info.name);
+        }
+
+        [Fact]
+        public void OpportunistMovesToTheSideTheScalesTipTowards()
+        {
+            Loaded.Battle("player 2 Bullfrog 0/3 Opportunist", "opponent 0 Bee 2/1", "turn opponent");
+            Assert.Null(Player(2));
+            Assert.True(Opponent(2).OpponentCard);
         }
 
         [Fact]
