@@ -46,6 +46,11 @@ namespace GALROVIA.Cards
             CardManager.New("GALROVIA", "GALROVIA_BOAR", "Boar", 1, 1);
             CardManager.New("GALROVIA", "GALROVIA_SHOEBILL", "Shoebill", 1, 1);
             CardManager.New("GALROVIA", "GALROVIA_GRAVE", "Grave", 0, 1);
+            CardManager.New("GALROVIA", "GALROVIA_SHRUBGRASS", "Shrubgrass", 0, 2);
+            CardManager.New("GALROVIA", "GALROVIA_MARVELOUS_BEAR", "Marvelous bear", 2, 3);
+            CardManager.New("GALROVIA", "GALROVIA_SKELETON_SELLSWORD", "Skeleton Sellsword", 2, 1);
+            CardManager.New("GALROVIA", "GALROVIA_TALKING_CENTIPEDE", "Centipede", 1, 2);
+            CardManager.New("GALROVIA", "GALROVIA_SAKURA_CAT", "Sakura Cat", 1, 1);
         }
     }
 }

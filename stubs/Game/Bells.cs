@@ -1,5 +1,6 @@
 // Stand-in for the card game's bells: Bell Proximity's attack is the number of bells beside the card, and
-// Daus strikes back at a card that damages a bell.
+// Daus strikes back at a card that damages a bell. The base cards that carry them: Daus, its bell, and the
+// Bell Proximity card SquidBell.
 using System.Collections;
 
 namespace DiskCardGame
@@ -30,6 +31,17 @@ namespace DiskCardGame
         public override IEnumerator OnOtherCardDealtDamage(PlayableCard attacker, int amount, PlayableCard target)
         {
             yield return attacker.TakeDamage(PlayableCard.Attack, PlayableCard);
+        }
+    }
+
+    public static partial class CardLoader
+    {
+        /// <summary>A base card with a special ability, and the stat icon it shows if any.</summary>
+        private static CardInfo With(CardInfo card, SpecialTriggeredAbility special, SpecialStatIcon icon = SpecialStatIcon.None)
+        {
+            card.specialAbilities.Add(special);
+            card.specialStatIcon = icon;
+            return card;
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the card game's campfire: the survivors buff the first card of the deck twice; on a
-// challenge run the second buff may end with the card eaten. Dialogue events show their id.
+// challenge run the second buff may end with the card eaten.
 using System;
 using System.Collections;
 using System.Linq;
@@ -17,10 +17,10 @@ namespace DiskCardGame
         public enum MessageAdvanceMode { Auto, Input }
         public enum EventIntersectMode { Wait, Interrupt }
 
-        /// <summary>Plays a dialogue event; the stand-in has no event texts, so it shows the event's id.</summary>
+        /// <summary>Plays a dialogue event: its lines, or its id when the game has no such event.</summary>
         public IEnumerator PlayDialogueEvent(string eventId, MessageAdvanceMode advanceMode, EventIntersectMode intersectMode = EventIntersectMode.Wait, string[] variableStrings = null, Action<DialogueEvent.Line> newLineCallback = null)
         {
-            yield return ShowUntilInput("(" + eventId + ")");
+            yield return PlayEventLines(eventId);
         }
     }
 

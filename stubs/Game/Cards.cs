@@ -77,6 +77,9 @@ namespace DiskCardGame
             Base("SquirrelBall", 0, 1, tribes: Tribe.Squirrel),
             Base("SquidCards", 1, 1),
             Base("Cockroach", 1, 1, tribes: Tribe.Insect),
+            Base("DausBell", 0, 1),
+            With(Base("Daus", 2, 2), SpecialTriggeredAbility.Daus),
+            With(Base("SquidBell", 0, 2), SpecialTriggeredAbility.BellProximity, SpecialStatIcon.Bell),
         };
 
         private static CardInfo Base(string name, int attack, int health, int cost = 0, int bones = 0, CardMetaCategory[] categories = null, params Tribe[] tribes) => new CardInfo

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace DiskCardGame
 {
-    public enum Emotion { Neutral, Laughter, Anger, Surprise, Curious }
+    public enum Emotion { Neutral, Laughter, Anger, Surprise, Curious, Quiet }
 
     public partial class DialogueEvent
     {

@@ -9,7 +9,7 @@ namespace DiskCardGame
 {
     public enum SpecialStatIcon { None, Ants, Bones, Mirror, CardsInHand, SacrificesThisTurn, GreenGems, Bell, NUM_ICONS }
 
-    public enum SpecialTriggeredAbility { None, NUM_ABILITIES = 100 }
+    public enum SpecialTriggeredAbility { None, BellProximity, Daus, NUM_ABILITIES = 100 }
 
     public partial class StatIconInfo : ScriptableObject
     {
@@ -22,7 +22,10 @@ namespace DiskCardGame
         public bool appliesToHealth;
 
         /// <summary>Every stat icon the game knows; the modding library adds its own.</summary>
-        public static readonly List<StatIconInfo> AllIconInfo = new List<StatIconInfo>();
+        public static readonly List<StatIconInfo> AllIconInfo = new List<StatIconInfo>
+        {
+            new StatIconInfo { iconType = SpecialStatIcon.Bell, rulebookName = "Bell Proximity", appliesToAttack = true },
+        };
     }
 
     public partial class CardInfo
@@ -35,7 +38,11 @@ namespace DiskCardGame
     public static partial class AbilitiesUtil
     {
         /// <summary>The behaviour type a card gets for each special ability; the modding library fills it.</summary>
-        public static readonly Dictionary<SpecialTriggeredAbility, Type> SpecialBehaviourTypes = new Dictionary<SpecialTriggeredAbility, Type>();
+        public static readonly Dictionary<SpecialTriggeredAbility, Type> SpecialBehaviourTypes = new Dictionary<SpecialTriggeredAbility, Type>
+        {
+            [SpecialTriggeredAbility.BellProximity] = typeof(BellProximity),
+            [SpecialTriggeredAbility.Daus] = typeof(Daus),
+        };
     }
 
     public partial class SpecialCardBehaviour : TriggerReceiver

@@ -18,6 +18,11 @@ namespace GALROVIA.CardHelper
         {
             var harmony = new Harmony("GALROVIA.CardHelper");
             harmony.PatchAll();
+            TalkingCards.TalkingCardRegister.Register();
+            TalkingCards.MarvelousBearTalkingCardRegister.Register();
+            TalkingCards.SkeletonSellswordTalkingCardRegister.Register();
+            TalkingCards.CentipedeTalkingCardRegister.Register();
+            TalkingCards.BloomCatTalkingCardRegister.Register();
         }
     }
 }

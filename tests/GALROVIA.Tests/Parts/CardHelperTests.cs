@@ -16,5 +16,26 @@ namespace GALROVIA.Tests.Parts
             Assert.Equal("Squirrel", Player(0).Info.name);
             Assert.Equal("Squirrel", Player(0).Info.GetExtendedProperty("GALROVIA.ShieldTransform.OneShield"));
         }
+
+        [Fact]
+        public void BellToesCountsAsABellForBellProximity()
+        {
+            Loaded.Battle("player 0 SquidBell", "player 1 GALROVIA_BELL_TOES");
+            Assert.Equal(1, Player(0).Attack);
+        }
+
+        [Fact]
+        public void DausStrikesBackAtTheCardThatDamagesBellToes()
+        {
+            Loaded.Battle("player 0 Daus", "player 1 GALROVIA_BELL_TOES", "opponent 1 Bullfrog 1/3", "turn opponent");
+            Assert.Equal(1, Singleton<BoardManager>.Instance.opponentSlots[1].Card.Health);
+        }
+
+        [Fact]
+        public void ShrubgrassSpeaksOneLineOfItsOwnWhenPlayed()
+        {
+            string output = Loaded.Battle("hand GALROVIA_SHRUBGRASS", "play 0 1");
+            Assert.Single(new[] { "I'll do my best!", "Nice play, buddy!", "Shrubgrass incoming!" }, line => output.Contains("dialogue: " + line));
+        }
     }
 }
