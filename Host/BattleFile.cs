@@ -44,6 +44,8 @@ namespace GALROVIA.Host
                 return false;
             }
             Engine.Run(action);
+            // The game runs on: one more frame, in which each behaviour's Update sees the step's outcome.
+            Engine.Run(OneFrame());
             if (line.StartsWith("node") || line.StartsWith("newrun")) PrintRun(); else PrintBoard();
             return true;
         }
@@ -241,6 +243,11 @@ namespace GALROVIA.Host
                 yield return sigil.OnActivatedAbility();
         }
 
+        private static IEnumerator OneFrame()
+        {
+            yield return null;
+        }
+
         /// <summary>The game's language, for every text shown from now on.</summary>
         private static IEnumerator SetLanguage(Language language)
         {
@@ -307,6 +314,8 @@ namespace GALROVIA.Host
             output.WriteLine("  player:   " + string.Join(" | ", board.playerSlots.Select(s => Describe(s.Card) + SlotModification(s))));
             if (opponent != null && opponent.Totem != null)
                 output.WriteLine($"  boss: totem bottom {Name(opponent.Totem.bottom.effectParams.ability)}; grizzly phase {(((Part1BossOpponent)opponent).GrizzlyPhase ? "yes" : "no")}");
+            var portraits = board.CardsOnBoard.Where(c => c.RenderInfo.portrait != null).Select(c => $"{c.Info.name} {c.RenderInfo.portrait.name}").ToList();
+            if (portraits.Count > 0) output.WriteLine("  portraits: " + string.Join(" | ", portraits));
             output.WriteLine("  hand:     " + string.Join(" | ", Singleton<PlayerHand>.Instance.CardsInHand.Select(Describe)));
             if (RunState.Run.consumables.Count > 0)
                 output.WriteLine("  items:    " + string.Join(" | ", RunState.Run.consumables));

@@ -78,6 +78,7 @@ namespace DiskCardGame
             Base("SquidCards", 1, 1),
             Base("Cockroach", 1, 1, tribes: Tribe.Insect),
             Base("DausBell", 0, 1),
+            Base("Tail", 0, 2),
             With(Base("Daus", 2, 2), SpecialTriggeredAbility.Daus),
             With(Base("SquidBell", 0, 2), SpecialTriggeredAbility.BellProximity, SpecialStatIcon.Bell),
         };

@@ -71,6 +71,8 @@ namespace DiskCardGame
             AllData.Add(BaseInfo(Ability.Submerge, 1, AbilityMetaCategory.Part1Rulebook, AbilityMetaCategory.Part1Modular));
             BehaviourTypes[Ability.Strafe] = typeof(Strafe);
             BehaviourTypes[Ability.Submerge] = typeof(Submerge);
+            AllData.Add(BaseInfo(Ability.TailOnHit, 1, AbilityMetaCategory.Part1Rulebook));
+            BehaviourTypes[Ability.TailOnHit] = typeof(TailOnHit);
         }
     }
 }

@@ -18,6 +18,23 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
+        public void PortraitIsArmoredWhileTheShieldHolds()
+        {
+            string output = Loaded.Battle("player 0 Bullfrog 1/3 Molting {GALROVIA.NormalPortrait=Shrubgrass_Face, GALROVIA.ArmoredPortrait=Centipede_Face}",
+                "turn player", "turn opponent", "turn player", "opponent 0 Bullfrog 1/3", "turn opponent");
+            Assert.Contains("portraits: Bullfrog Centipede_Face.png", output);
+            Assert.Equal("Shrubgrass_Face.png", Player(0).RenderInfo.portrait.name);
+        }
+
+        [Fact]
+        public void LostTailSwitchesToTheLostTailPortrait()
+        {
+            Loaded.Battle("player 2 Bullfrog 1/3 TailOnHit {GALROVIA.TailLostPortrait=SakuraCat_Face}", "opponent 2 Bullfrog 1/3", "turn opponent");
+            Assert.Equal("Tail", Player(2).Info.name);
+            Assert.Equal("SakuraCat_Face.png", Player(1).RenderInfo.portrait.name);
+        }
+
+        [Fact]
         public void BellToesCountsAsABellForBellProximity()
         {
             Loaded.Battle("player 0 SquidBell", "player 1 GALROVIA_BELL_TOES");

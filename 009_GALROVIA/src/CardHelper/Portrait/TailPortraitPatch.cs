@@ -44,27 +44,27 @@ namespace GALROVIA.CardHelper.Portrait
         }
 
         /// <summary>
-        /// Reads the owning card by reflection from the AbilityBehaviour field "Card". Returns null
-        /// if that field is not found.
+        /// Reads the owning card by reflection from the AbilityBehaviour property "Card". Returns null
+        /// if that property is not found.
         /// </summary>
         private static PlayableCard GetCard(
             TailOnHit behaviour
         )
         {
-            FieldInfo field =
-                typeof(AbilityBehaviour).GetField(
+            PropertyInfo property =
+                typeof(AbilityBehaviour).GetProperty(
                     "Card",
                     BindingFlags.Instance |
                     BindingFlags.NonPublic |
                     BindingFlags.Public
                 );
 
-            if (field == null)
+            if (property == null)
             {
                 return null;
             }
 
-            return field.GetValue(behaviour)
+            return property.GetValue(behaviour)
                 as PlayableCard;
         }
     }
