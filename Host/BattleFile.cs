@@ -355,7 +355,8 @@ namespace GALROVIA.Host
             var sigils = card.GetAbilities().Concat(Enum.GetValues<Ability>()).Distinct().Where(a => card.HasAbility(a) && !card.Status.hiddenAbilities.Contains(a)).Select(Name).ToList();
             // In English the board names each card as a battle file does; in another language, as the game shows it.
             var name = Localization.CurrentLanguage == Language.English ? card.Info.name : card.Info.DisplayedNameLocalized;
-            return $"{name} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "");
+            return $"{name} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "")
+                + (card.RenderInfo.baseTextureOverride != null ? $" (background {card.RenderInfo.baseTextureOverride.name})" : "");
         }
     }
 }

@@ -1,6 +1,7 @@
 // Loads the parts as the game would, through the chainloader over the plugins folder, and prints what
 // each plugin registered, its texts in the game's language.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -18,7 +19,8 @@ namespace GALROVIA.Host
     public static class Plugins
     {
         private static bool loaded;
-        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen, iconsSeen, challengesSeen, slotsSeen, decksSeen, boonsSeen;
+        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen, iconsSeen, challengesSeen, slotsSeen, decksSeen, boonsSeen, tribesAdded;
+        private static Dictionary<CardInfo, string> tribesSeen;
 
         /// <summary>The plugins folder that the build fills: plugins/ at the root of the checkout.</summary>
         public static string Folder
@@ -38,6 +40,7 @@ namespace GALROVIA.Host
             if (loaded) return;
             loaded = true;
             cardsSeen = CardLoader.AllData.Count;
+            tribesSeen = CardLoader.AllData.ToDictionary(c => c, Tribes);
             Chainloader.PluginLoaded += info => Report(info, output);
             Chainloader.Start(Folder, typeof(AbilityManager).Assembly);
             // The game's first frames: the routines the plugins started run to their end.
@@ -76,6 +79,12 @@ namespace GALROVIA.Host
             foreach (var boon in BoonManager.NewBoons.Skip(boonsSeen))
                 output.WriteLine($"  boon {Localization.Translate(boon.boon.displayedName)}: {Localization.Translate(boon.boon.description)}");
             boonsSeen = BoonManager.NewBoons.Count;
+            foreach (var tribe in TribeManager.NewTribes.Skip(tribesAdded))
+                output.WriteLine($"  tribe {tribe.name}" + (tribe.tribeChoice ? ", offered in the tribe choice" : ""));
+            foreach (var card in CardLoader.AllData.Where(c => tribesSeen.TryGetValue(c, out var t) && t != Tribes(c)))
+                output.WriteLine($"  card {card.name} tribes: {Tribes(card)}");
+            tribesAdded = TribeManager.NewTribes.Count;
+            tribesSeen = CardLoader.AllData.ToDictionary(c => c, Tribes);
             challengesSeen = ChallengeManager.NewChallenges.Count;
             slotsSeen = SlotModificationManager.AllSlotModifications.Count;
             peltsSeen = PeltManager.AllNewPelts.Count;
@@ -84,6 +93,9 @@ namespace GALROVIA.Host
             cardsSeen = CardLoader.AllData.Count;
             iconsSeen = StatIconManager.AllStatIcons.Count;
         }
+
+        private static string Tribes(CardInfo card) =>
+            string.Join(", ", card.tribes.Select(t => TribeManager.NewTribes.Find(n => n.tribe == t)?.name ?? t.ToString()));
 
         /// <summary>The rulebook text, which the game keeps in a non-public field.</summary>
         public static string Description(AbilityInfo info) =>

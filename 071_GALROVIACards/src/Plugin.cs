@@ -51,6 +51,14 @@ namespace GALROVIA.Cards
             CardManager.New("GALROVIA", "GALROVIA_SKELETON_SELLSWORD", "Skeleton Sellsword", 2, 1);
             CardManager.New("GALROVIA", "GALROVIA_TALKING_CENTIPEDE", "Centipede", 1, 2);
             CardManager.New("GALROVIA", "GALROVIA_SAKURA_CAT", "Sakura Cat", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_NEPENTHES", "Nepenthes", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_STRANGLEVIEN", "Stranglevien", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_GEARGRASS", "Geargrass", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_RATATOSK", "Ratatosk", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_NIDHOGG", "Nidhogg", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_VEDRFOLNIR", "Vedrfolnir", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_HOLLOWGAZE", "Hollowgaze", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_SIREN", "Siren", 1, 1);
         }
     }
 }

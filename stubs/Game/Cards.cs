@@ -81,6 +81,16 @@ namespace DiskCardGame
             Base("Tail", 0, 2),
             With(Base("Daus", 2, 2), SpecialTriggeredAbility.Daus),
             With(Base("SquidBell", 0, 2), SpecialTriggeredAbility.BellProximity, SpecialStatIcon.Bell),
+            Base("DeadTree", 0, 3),
+            Base("Stump", 0, 3),
+            Base("Tree", 0, 3),
+            Base("Tree_Hologram", 0, 3),
+            Base("Tree_SnowCovered", 0, 3),
+            Base("BaitBucket", 0, 1),
+            Base("Otter", 1, 1),
+            Base("Kraken", 1, 1),
+            Base("Shark", 1, 1),
+            Base("Hodag", 1, 1),
         };
 
         private static CardInfo Base(string name, int attack, int health, int cost = 0, int bones = 0, CardMetaCategory[] categories = null, params Tribe[] tribes) => new CardInfo

@@ -32,7 +32,7 @@ namespace GALROVIA.Tribes
             Mollusca = TribeManager.Add("GALROVIA", "Mollusca", TextureHelper.GetImageAsTexture("GalroVia_Mollusca.png", FilterMode.Point), true, null);
 
             //Adding Cat
-            var cat = CardLoader.GetCardByName("Cat");
+            var cat = CardManager.BaseGameCards.CardByName("Cat");
             // A card that cannot be found is skipped, so a missing name does not stop the
             // remaining cards from being assigned.
             if (cat != null)
@@ -46,7 +46,7 @@ namespace GALROVIA.Tribes
             }
 
             //Adding DeadTree, Stump, Tree, Tree_Hologram and Tree_SnowCovered
-            var deadTree = CardLoader.GetCardByName("DeadTree");
+            var deadTree = CardManager.BaseGameCards.CardByName("DeadTree");
             if (deadTree != null)
             {
                 if (!deadTree.tribes.Contains(Plant))
@@ -57,7 +57,7 @@ namespace GALROVIA.Tribes
 
             // Stump, Tree, Tree_Hologram and Tree_SnowCovered go through the same lookup, null
             // check and duplicate check as DeadTree.
-            var stump = CardLoader.GetCardByName("Stump");
+            var stump = CardManager.BaseGameCards.CardByName("Stump");
             if (stump != null)
             {
                 if (!stump.tribes.Contains(Plant))
@@ -66,7 +66,7 @@ namespace GALROVIA.Tribes
                 }
             }
 
-            var tree = CardLoader.GetCardByName("Tree");
+            var tree = CardManager.BaseGameCards.CardByName("Tree");
             if (tree != null)
             {
                 if (!tree.tribes.Contains(Plant))
@@ -75,7 +75,7 @@ namespace GALROVIA.Tribes
                 }
             }
 
-            var treeHolo = CardLoader.GetCardByName("Tree_Hologram");
+            var treeHolo = CardManager.BaseGameCards.CardByName("Tree_Hologram");
             if (treeHolo != null)
             {
                 if (!treeHolo.tribes.Contains(Plant))
@@ -84,7 +84,7 @@ namespace GALROVIA.Tribes
                 }
             }
 
-            var treeSnow = CardLoader.GetCardByName("Tree_SnowCovered");
+            var treeSnow = CardManager.BaseGameCards.CardByName("Tree_SnowCovered");
             if (treeSnow != null)
             {
                 if (!treeSnow.tribes.Contains(Plant))
@@ -94,7 +94,7 @@ namespace GALROVIA.Tribes
             }
 
             //Adding BaitBucket, Bullfrog, Otter, SquidBell and SquidCards
-            var baitBucket = CardLoader.GetCardByName("BaitBucket");
+            var baitBucket = CardManager.BaseGameCards.CardByName("BaitBucket");
             if (baitBucket != null)
             {
                 if (!baitBucket.tribes.Contains(Water))
@@ -103,7 +103,7 @@ namespace GALROVIA.Tribes
                 }
             }
 
-            var bullfrog = CardLoader.GetCardByName("Bullfrog");
+            var bullfrog = CardManager.BaseGameCards.CardByName("Bullfrog");
             if (bullfrog != null)
             {
                 if (!bullfrog.tribes.Contains(Water))
@@ -112,7 +112,7 @@ namespace GALROVIA.Tribes
                 }
             }
 
-            var otter = CardLoader.GetCardByName("Otter");
+            var otter = CardManager.BaseGameCards.CardByName("Otter");
             if (otter != null)
             {
                 if (!otter.tribes.Contains(Water))
@@ -123,7 +123,7 @@ namespace GALROVIA.Tribes
 
             // A card may hold several tribes, so each tribe gets its own duplicate check. Here the
             // card joins both Water and Mollusca.
-            var squidbell = CardLoader.GetCardByName("SquidBell");
+            var squidbell = CardManager.BaseGameCards.CardByName("SquidBell");
             if (squidbell != null)
             {
                 if (!squidbell.tribes.Contains(Water))
@@ -136,7 +136,7 @@ namespace GALROVIA.Tribes
                 }
             }
 
-            var squidcards = CardLoader.GetCardByName("SquidCards");
+            var squidcards = CardManager.BaseGameCards.CardByName("SquidCards");
             if (squidcards != null)
             {
                 if (!squidcards.tribes.Contains(Water))
@@ -149,7 +149,7 @@ namespace GALROVIA.Tribes
                 }
             }
 
-            var squidbell2 = CardLoader.GetCardByName("SquidBell");
+            var squidbell2 = CardManager.BaseGameCards.CardByName("SquidBell");
             if (squidbell2 != null)
             {
                 if (!squidbell2.tribes.Contains(Water))
@@ -163,7 +163,7 @@ namespace GALROVIA.Tribes
             }
 
             //Adding Tadpole, Kraken and Shark
-            var tadpole = CardLoader.GetCardByName("Tadpole");
+            var tadpole = CardManager.BaseGameCards.CardByName("Tadpole");
             if (tadpole != null)
             {
                 if (!tadpole.tribes.Contains(Water))
@@ -173,7 +173,7 @@ namespace GALROVIA.Tribes
             }
 
             // Kraken joins both Water and Mollusca, like the squid cards.
-            var kraken = CardLoader.GetCardByName("Kraken");
+            var kraken = CardManager.BaseGameCards.CardByName("Kraken");
             if (kraken != null)
             {
                 if (!kraken.tribes.Contains(Water))
@@ -186,7 +186,7 @@ namespace GALROVIA.Tribes
                 }
             }
 
-            var shark = CardLoader.GetCardByName("Shark");
+            var shark = CardManager.BaseGameCards.CardByName("Shark");
             if (shark != null)
             {
                 if (!shark.tribes.Contains(Water))
@@ -196,7 +196,7 @@ namespace GALROVIA.Tribes
             }
 
             //Adding Hodag
-            var hodag = CardLoader.GetCardByName("Hodag");
+            var hodag = CardManager.BaseGameCards.CardByName("Hodag");
             if (hodag != null)
             {
                 // This uses the game's existing Hooved tribe rather than one of the tribes added

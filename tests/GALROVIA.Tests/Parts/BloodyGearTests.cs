@@ -10,11 +10,11 @@ namespace GALROVIA.Tests.Parts
         public void StruckCardDyingGivesBrokenFleshWithItsHitsTribesAndSigils()
         {
             Assert.Contains("sigil Bloody Gear (power 4, learned)", Loaded.Output);
-            Loaded.Battle("player 0 Squirrel 1/5 Bloody Gear", "opponent 0 Bullfrog 1/2 Flying", "turn player", "turn player");
+            Loaded.Battle("player 0 Squirrel 1/5 Bloody Gear", "opponent 0 Bee 1/2 Flying", "turn player", "turn player");
             var flesh = Assert.Single(Singleton<PlayerHand>.Instance.CardsInHand);
             Assert.Equal("GALROVIA_BROKEN_FLESH", flesh.Info.name);
             Assert.Equal(new[] { 2, 2 }, new[] { flesh.Attack, flesh.Health });
-            Assert.Equal(new[] { Tribe.Reptile }, flesh.Info.tribes);
+            Assert.Equal(new[] { Tribe.Insect }, flesh.Info.tribes);
             Assert.Equal(new[] { Ability.Flying }, flesh.Info.Abilities.ToArray());
         }
 

@@ -9,7 +9,7 @@ namespace GALROVIA.Tests.Parts
         public void AttackIsTwiceTheTribesOnTheBoard()
         {
             Assert.Contains("stat icon Royalty: This creature's attack is determined by the number of different tribes present on the board.", Loaded.Output);
-            Loaded.Battle("player 0 Squirrel 0/2 Royalty", "opponent 0 Bullfrog 0/5", "turn player");
+            Loaded.Battle("player 0 Squirrel 0/2 Royalty", "opponent 0 Bee 0/5", "turn player");
             var board = Singleton<BoardManager>.Instance;
             Assert.Equal(4, board.playerSlots[0].Card.Attack);
             Assert.Equal(1, board.opponentSlots[0].Card.Health);
@@ -18,7 +18,7 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void RoyaltyBonusReplacesTheDoubling()
         {
-            Loaded.Battle("player 0 Squirrel 0/2 Royalty {GALROVIA.RoyaltyBonus=1}", "opponent 0 Bullfrog 0/5");
+            Loaded.Battle("player 0 Squirrel 0/2 Royalty {GALROVIA.RoyaltyBonus=1}", "opponent 0 Bee 0/5");
             Assert.Equal(3, Singleton<BoardManager>.Instance.playerSlots[0].Card.Attack);
         }
     }
