@@ -97,7 +97,10 @@ namespace GALROVIA.Host
                     var run = line.Substring(6).Split(':', 2);
                     return NewRun(run.Length > 1 ? StarterDeck(run[0].Trim()) : null, Challenges(run[run.Length - 1]));
                 case "battle":
-                    return StartBattle(words.Length > 1 && words[1] == "boss");
+                    var region = words.Length > 1 && words[1] != "boss" ? RegionData.Regions.Find(r => r.name == words[1]) ?? throw new FormatException("unknown region " + words[1]) : null;
+                    int difficulty = 0;
+                    if (words.Length > 2 && !int.TryParse(words[2], out difficulty)) throw new FormatException("expected: battle [boss|REGION [DIFFICULTY]]");
+                    return StartBattle(words.Length > 1 && words[1] == "boss", region, difficulty);
                 case "node":
                     if (words.Length < 2 || !Nodes.TryGetValue(words[1], out var node))
                         throw new FormatException("expected: node " + string.Join("|", Nodes.Keys));
@@ -148,10 +151,15 @@ namespace GALROVIA.Host
 
         private static Part1Opponent opponent;
 
-        /// <summary>A battle's start as the game sets it up: the board, the opening hand, the run's boons, then the opponent's intro (a boss builds its totem).</summary>
-        private static IEnumerator StartBattle(bool boss)
+        /// <summary>A battle's start as the game sets it up: the board, for a map node of a region its encounter, the opening hand, the run's boons, then the opponent's intro (a boss builds its totem).</summary>
+        private static IEnumerator StartBattle(bool boss, RegionData region, int difficulty)
         {
             yield return Singleton<BoardManager3D>.Instance.Initialize();
+            if (region != null)
+            {
+                RunState.CurrentMapRegion = region;
+                yield return Singleton<TurnManager>.Instance.SetupEncounter(new CardBattleNodeData { difficulty = difficulty });
+            }
             yield return CardDrawPiles3D.Instance.DrawOpeningHand();
             yield return Singleton<BoonsHandler>.Instance.ActivatePreCombatBoons();
             opponent = boss ? new GameObject("Boss").AddComponent<Part1BossOpponent>() : null;
@@ -312,6 +320,10 @@ namespace GALROVIA.Host
                 output.WriteLine("  queue:    " + string.Join(" | ", queue.Select(c => $"{c.QueuedSlot?.Index}: {Describe(c)}")));
             output.WriteLine("  opponent: " + string.Join(" | ", board.opponentSlots.Select(s => Describe(s.Card))));
             output.WriteLine("  player:   " + string.Join(" | ", board.playerSlots.Select(s => Describe(s.Card) + SlotModification(s))));
+            var foe = Singleton<TurnManager>.Instance.Opponent;
+            if (foe.Blueprint != null)
+                output.WriteLine($"  encounter: {foe.Blueprint.name} ({foe.Blueprint.minDifficulty}-{foe.Blueprint.maxDifficulty}); to come: "
+                    + string.Join(" | ", foe.TurnPlan.Select(t => string.Join(", ", t.Select(c => c.name)))) + $"; offers surrender: {(foe.CanOfferSurrender() ? "yes" : "no")}");
             if (opponent != null && opponent.Totem != null)
                 output.WriteLine($"  boss: totem bottom {Name(opponent.Totem.bottom.effectParams.ability)}; grizzly phase {(((Part1BossOpponent)opponent).GrizzlyPhase ? "yes" : "no")}");
             var portraits = board.CardsOnBoard.Where(c => c.RenderInfo.portrait != null).Select(c => $"{c.Info.name} {c.RenderInfo.portrait.name}").ToList();

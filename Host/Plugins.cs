@@ -11,6 +11,7 @@ using DiskCardGame;
 using InscryptionAPI.Card;
 using InscryptionAPI.Ascension;
 using InscryptionAPI.Boons;
+using InscryptionAPI.Encounters;
 using InscryptionAPI.Pelts;
 using InscryptionAPI.Slots;
 
@@ -19,7 +20,7 @@ namespace GALROVIA.Host
     public static class Plugins
     {
         private static bool loaded;
-        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen, iconsSeen, challengesSeen, slotsSeen, decksSeen, boonsSeen, tribesAdded;
+        private static int abilitiesSeen, cardsSeen, peltsSeen, appearancesSeen, iconsSeen, challengesSeen, slotsSeen, decksSeen, boonsSeen, tribesAdded, encountersSeen;
         private static Dictionary<CardInfo, string> tribesSeen;
 
         /// <summary>The plugins folder that the build fills: plugins/ at the root of the checkout.</summary>
@@ -85,6 +86,10 @@ namespace GALROVIA.Host
                 output.WriteLine($"  card {card.name} tribes: {Tribes(card)}");
             tribesAdded = TribeManager.NewTribes.Count;
             tribesSeen = CardLoader.AllData.ToDictionary(c => c, Tribes);
+            foreach (var encounter in EncounterManager.NewEncounters.Skip(encountersSeen))
+                output.WriteLine($"  encounter {encounter.name} (difficulty {encounter.minDifficulty}-{encounter.maxDifficulty}) in "
+                    + string.Join(", ", RegionData.Regions.Where(r => r.encounters.Contains(encounter)).Select(r => r.name)));
+            encountersSeen = EncounterManager.NewEncounters.Count;
             challengesSeen = ChallengeManager.NewChallenges.Count;
             slotsSeen = SlotModificationManager.AllSlotModifications.Count;
             peltsSeen = PeltManager.AllNewPelts.Count;

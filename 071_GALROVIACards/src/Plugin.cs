@@ -4,9 +4,10 @@ using InscryptionAPI.Card;
 namespace GALROVIA.Cards
 {
     /// <summary>
-    /// The cards that the other parts name but no file defines, with plain stats.
+    /// The cards that the other parts name but no file defines, with plain stats. Its GUID sorts before every
+    /// part's, so the cards exist before any part starts, even one a dependency loads early.
     /// </summary>
-    [BepInPlugin("GALROVIA.Cards", "GALROVIA Cards", "1.0.0")]
+    [BepInPlugin("GALROVIA.AllCards", "GALROVIA Cards", "1.0.0")]
     public class Plugin : BaseUnityPlugin
     {
         private void Awake()
@@ -59,6 +60,26 @@ namespace GALROVIA.Cards
             CardManager.New("GALROVIA", "GALROVIA_VEDRFOLNIR", "Vedrfolnir", 1, 1);
             CardManager.New("GALROVIA", "GALROVIA_HOLLOWGAZE", "Hollowgaze", 1, 1);
             CardManager.New("GALROVIA", "GALROVIA_SIREN", "Siren", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_WARG", "Warg", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_WHORLTOOTH_WORM", "Whorltooth Worm", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_WASP", "Wasp", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_GULPER_EEL", "Gulper eel", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_ARMORED_CATFISH", "Armored catfish", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_PUPPET_SAD", "Puppeteer Sad", 1, 1);
+            CardManager.New("GALROVIA", "QUALEREL_FEAR", "Puppeteer Fear", 1, 1);
+            CardManager.New("GALROVIA", "QUALEREL_HAPPY", "Puppeteer Happy", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_BLACK_PANTHER", "Black Panther", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_LION", "Lion", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_INK_ADDER", "Ink Adder", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_HUNTER_DOVE", "Hunter Dove", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_MOSQUITO_DUKE_1", "Mosquito Duke", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_MOSQUITO_DUKE", "Mosquito Duke", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_MOSQUITO_DUKE_2", "Mosquito Duke", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_CRAB", "Crab", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_LOBSTER", "Lobster", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_HERMIT_CRAB", "Hermit Crab", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_DEFORMED_ANTLER_ELK_CUB", "Deformed Antler Elk Cub", 1, 1);
+            CardManager.New("GALROVIA", "GALROVIA_DEFORMED_ANTLER_ELK", "Deformed Antler Elk", 1, 1);
         }
     }
 }

@@ -89,7 +89,7 @@ namespace DiskCardGame
         public int TurnNumber { get; private set; }
         public bool GameEnded { get; set; }
 
-        /// <summary>One side's turn: each card's upkeep, the player's draw phase, the opponent's queued cards played, combat, turn-end triggers; the battle ends once the scales tip by 5.</summary>
+        /// <summary>One side's turn: each card's upkeep, the player's draw phase, the opponent's queued cards played, combat, turn-end triggers; the battle ends once the scales tip by 5; the opponent then queues its plan's next turn.</summary>
         public IEnumerator PlayTurn(bool playerTurn)
         {
             IsPlayerTurn = playerTurn;
@@ -101,6 +101,7 @@ namespace DiskCardGame
             yield return Singleton<CombatPhaseManager>.Instance.DoCombatPhase(playerTurn);
             yield return Singleton<GlobalTriggerHandler>.Instance.TriggerCardsOnBoard(Trigger.TurnEnd, false, playerTurn);
             if (!GameEnded && Mathf.Abs(Singleton<LifeManager>.Instance.Balance) >= 5) GameEnded = true;
+            if (!playerTurn) yield return Opponent.QueueNextTurn();
         }
     }
 

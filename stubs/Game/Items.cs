@@ -20,7 +20,7 @@ namespace DiskCardGame
 
     public partial class RunState
     {
-        public static RegionData CurrentMapRegion { get; } = new RegionData { name = "Woodlands" };
+        public static RegionData CurrentMapRegion { get; set; } = new RegionData { name = "Woodlands" };
         public int MaxConsumables => 3;
         public EyeballState eyeState;
         public int regionTier;

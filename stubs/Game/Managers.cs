@@ -37,6 +37,7 @@ namespace DiskCardGame
             // The last battle's cards leave the table with it.
             foreach (var card in System.Linq.Enumerable.Concat(Singleton<BoardManager>.Instance.CardsOnBoard, Singleton<PlayerHand>.Instance.CardsInHand))
                 Object.Destroy(card.gameObject);
+            Singleton<TurnManager>.Instance.Opponent.ClearBattle();
             foreach (var go in Managers) Object.Destroy(go);
             Managers.Clear();
             Managers.Add(new GameObject("ResourcesManager").AddComponent<Part1ResourcesManager>().gameObject);

@@ -8,7 +8,7 @@ namespace GALROVIA.Battle {
     using System.Collections.Generic;
     using System.Linq;
     using UnityEngine;
-    using GALROVIA.Features.Card;
+    //using GALROVIA.Features.Card;
     using GALROVIA.Tribes;
     using InscryptionAPI;
 

@@ -2,7 +2,7 @@ namespace GALROVIA.Battle
 {
     using BepInEx;
     using HarmonyLib;
-    using GALROVIA.Features.Card;
+    //using GALROVIA.Features.Card;
     using UnityEngine;
 
     /// <summary>
