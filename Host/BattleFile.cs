@@ -368,7 +368,8 @@ namespace GALROVIA.Host
             // In English the board names each card as a battle file does; in another language, as the game shows it.
             var name = Localization.CurrentLanguage == Language.English ? card.Info.name : card.Info.DisplayedNameLocalized;
             return $"{name} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "")
-                + (card.RenderInfo.baseTextureOverride != null ? $" (background {card.RenderInfo.baseTextureOverride.name})" : "");
+                + (card.RenderInfo.baseTextureOverride != null ? $" (background {card.RenderInfo.baseTextureOverride.name})" : "")
+                + (card.FaceDown ? " (face down)" : "");
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the card game's Sprinter (Strafe: at its owner's turn end the card steps one slot, turning
 // at the edge or at a card) and Waterborne (Submerge: under the water at its owner's turn end, back up at
-// its owner's next upkeep), and their rulebook entries.
+// its owner's next upkeep, face down meanwhile), and their rulebook entries.
 using System.Collections;
 
 namespace DiskCardGame
@@ -44,11 +44,13 @@ namespace DiskCardGame
         public override Ability Ability => Ability.Submerge;
         public bool Submerged { get; private set; }
 
-        public override bool RespondsToTurnEnd(bool playerTurnEnd) => Card.OpponentCard != playerTurnEnd;
+        /// <summary>Only while the card has the sigil: one granted (a blessing, a slot) may be gone by then.</summary>
+        public override bool RespondsToTurnEnd(bool playerTurnEnd) => Card.OpponentCard != playerTurnEnd && Card.HasAbility(Ability.Submerge);
 
         public override IEnumerator OnTurnEnd(bool playerTurnEnd)
         {
             Submerged = true;
+            Card.SetFaceDown(true);
             yield break;
         }
 
@@ -59,6 +61,7 @@ namespace DiskCardGame
         public IEnumerator OnResurface()
         {
             Submerged = false;
+            Card.SetFaceDown(false);
             yield break;
         }
     }

@@ -1,4 +1,7 @@
-// Stand-in for the card game's card rendering: redrawing a card and its on-board effects shows nothing here.
+// Stand-in for the card game's card rendering: redrawing a card shows nothing here; refreshing its
+// on-board effects gives it the behaviours of the sigils it has come to have.
+using System.Linq;
+
 namespace DiskCardGame
 {
     public partial class Card
@@ -8,6 +11,13 @@ namespace DiskCardGame
 
     public partial class PlayableCard
     {
-        public void UpdateFaceUpOnBoardEffects() { }
+        /// <summary>A sigil the card has come to have other than from its info or a mod (granted through
+        /// HasAbility) takes hold: the card gets its behaviour.</summary>
+        public void UpdateFaceUpOnBoardEffects()
+        {
+            foreach (var ability in AbilitiesUtil.BehaviourTypes.Keys.Except(GetAbilities()).ToList())
+                if (!TriggerHandler.receivers.Any(r => r is AbilityBehaviour b && b.Ability == ability) && HasAbility(ability))
+                    AddAbilityBehaviour(ability);
+        }
     }
 }

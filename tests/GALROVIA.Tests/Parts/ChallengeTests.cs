@@ -55,6 +55,22 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
+        public void WaterForestsSubmergeSlotKeepsItsCardUnderWhileItStaysThere()
+        {
+            var cards = Enumerable.Range(0, 4).SelectMany(i => new[] { $"player {i} Bee 1/3", $"opponent {i} Bullfrog 1/5" });
+            Loaded.Battle(new[] { "newrun Water Forest", "battle" }.Concat(cards).Concat(new[] { "turn player", "turn opponent" }).ToArray());
+            var board = Singleton<BoardManager>.Instance;
+            var slot = board.playerSlots.Single(s => s.GetSlotModification() != SlotModificationManager.ModificationType.NoModification);
+            Assert.All(board.playerSlots, s => Assert.Equal(s == slot ? 3 : 2, s.Card.Health));
+            var bee = slot.Card;
+            var other = board.playerSlots.First(s => s != slot);
+            Engine.Run(other.Card.Die(false));
+            Engine.Run(board.AssignCardToSlot(bee, other));
+            Engine.NextFrame();
+            Assert.False(bee.HasAbility(Ability.Submerge));
+        }
+
+        [Fact]
         public void BrokenBagOffersNoForbiddenItemAndHidesTheKnife()
         {
             var output = Loaded.Battle("newrun Broken Bag", "node items", "node trapper");

@@ -215,10 +215,10 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
-        public void DeathbornSurvivesAFatalHit()
+        public void DeathbornSurvivesAFatalHitAndTheHitCountsOnce()
         {
-            Loaded.Battle("player 0 Bullfrog 3/3", "opponent 0 Bee 1/1 Deathborn", "turn player");
-            Assert.Equal(1, Opponent(0).Health);
+            Loaded.Battle("player 0 Bullfrog 3/3 Enrage", "opponent 0 Bee 1/1 Deathborn", "turn player");
+            Assert.Equal((2, 1), (Opponent(0).Attack, Opponent(0).Health));
         }
 
         [Fact]
@@ -266,10 +266,13 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
-        public void InstinctiveContainmentPreventsItsAttacks()
+        public void InstinctiveContainmentPreventsItsAttacksThenStrikesThemAsItDies()
         {
-            Loaded.Battle("player 1 Bullfrog 1/3 Instinctive Containment", "opponent 1 Bee 0/9", "turn player");
+            Loaded.Battle("player 1 Bullfrog 1/3 Instinctive Containment", "opponent 1 Bee 3/9", "turn player", "turn player");
             Assert.Equal(9, Opponent(1).Health);
+            UnityEngine.Engine.Run(Singleton<TurnManager>.Instance.PlayTurn(false));
+            Assert.Null(Player(1));
+            Assert.Equal(7, Opponent(1).Health);
         }
 
         [Fact]

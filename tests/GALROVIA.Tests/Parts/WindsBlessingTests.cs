@@ -29,7 +29,7 @@ namespace GALROVIA.Tests.Parts
             string output;
             try { output = Loaded.Battle(Board.Append("turn player").ToArray()); }
             finally { Console.SetOut(console); }
-            Assert.Contains("player:   Squirrel 0/1 [Submerge] | FENTEVO_PTEROSAUR 1/1 [Wind's Blessing, Submerge] | Squirrel 1/1 [Flying] | -", output);
+            Assert.Contains("player:   Squirrel 0/1 [Submerge] (face down) | FENTEVO_PTEROSAUR 1/1 [Wind's Blessing, Submerge] (face down) | Squirrel 1/1 [Flying] | -", output);
             Assert.Contains(Line, output);
             Assert.Contains("Playing wind sound", sounds.ToString());
             Assert.Contains("Playing pterosaur roar", sounds.ToString());

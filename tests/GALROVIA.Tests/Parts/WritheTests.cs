@@ -15,6 +15,13 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
+        public void AVampireHittingItHealsOnce()
+        {
+            Loaded.Battle("player 0 Squirrel 3/5 Vampire", "opponent 0 Bullfrog 2/9", "turn opponent", "opponent 0 Bullfrog 3/2 Writhe", "turn player");
+            Assert.Equal(4, Singleton<BoardManager>.Instance.playerSlots[0].Card.Health);
+        }
+
+        [Fact]
         public void ExcessAboveAttackKillsTheCard()
         {
             Loaded.Battle("player 0 Squirrel 0/2 Writhe", "opponent 0 Bullfrog 3/5", "turn opponent");
