@@ -151,9 +151,15 @@ namespace GALROVIA.Host
 
         private static Part1Opponent opponent;
 
-        /// <summary>A battle's start as the game sets it up: the board, for a map node of a region its encounter, the opening hand, the run's boons, then the opponent's intro (a boss builds its totem).</summary>
+        /// <summary>Whether a battle ended at the last step, until the board is printed.</summary>
+        private static bool battleEnded;
+
+        /// <summary>The battle in progress ends (its clean-up); the next one starts as the game sets it up: the board, for a map node of a region its encounter, the opening hand, the run's boons, then the opponent's intro (a boss builds its totem).</summary>
         private static IEnumerator StartBattle(bool boss, RegionData region, int difficulty)
         {
+            yield return Singleton<TurnManager>.Instance.CleanupPhase();
+            battleEnded = true;
+            Singleton<TurnManager>.Instance.GameEnded = false;
             yield return Singleton<BoardManager3D>.Instance.Initialize();
             if (region != null)
             {
@@ -314,6 +320,8 @@ namespace GALROVIA.Host
 
         private void PrintBoard()
         {
+            if (battleEnded) output.WriteLine("  the battle in progress ended");
+            battleEnded = false;
             var board = Singleton<BoardManager>.Instance;
             var queue = Singleton<TurnManager>.Instance.Opponent.Queue;
             if (queue.Count > 0)
@@ -328,7 +336,7 @@ namespace GALROVIA.Host
                 output.WriteLine($"  boss: totem bottom {Name(opponent.Totem.bottom.effectParams.ability)}; grizzly phase {(((Part1BossOpponent)opponent).GrizzlyPhase ? "yes" : "no")}");
             var portraits = board.CardsOnBoard.Where(c => c.RenderInfo.portrait != null).Select(c => $"{c.Info.name} {c.RenderInfo.portrait.name}").ToList();
             if (portraits.Count > 0) output.WriteLine("  portraits: " + string.Join(" | ", portraits));
-            output.WriteLine("  hand:     " + string.Join(" | ", Singleton<PlayerHand>.Instance.CardsInHand.Select(Describe)));
+            output.WriteLine("  hand:     " + string.Join(" | ", Singleton<PlayerHand>.Instance.CardsInHand.Select(c => Describe(c) + Cost(c))));
             if (RunState.Run.consumables.Count > 0)
                 output.WriteLine("  items:    " + string.Join(" | ", RunState.Run.consumables));
             var life = Singleton<LifeManager>.Instance;
@@ -359,6 +367,13 @@ namespace GALROVIA.Host
         {
             var sigils = card.Abilities.Distinct().Select(Name).ToList();
             return $"{card.DisplayedNameLocalized} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "");
+        }
+
+        /// <summary>What playing the card costs, where it costs anything.</summary>
+        private static string Cost(PlayableCard card)
+        {
+            var costs = new[] { (card.BloodCost(), "blood"), (card.Info.BonesCost, "bones") }.Where(c => c.Item1 > 0).Select(c => $"{c.Item1} {c.Item2}").ToList();
+            return costs.Count > 0 ? " (cost " + string.Join(", ", costs) + ")" : "";
         }
 
         private static string Describe(PlayableCard card)

@@ -113,10 +113,10 @@ namespace GALROVIA.Writhe
             if (overflow > 0)
             {
                 CardModificationInfo attackLoss = new CardModificationInfo();
-                attackLoss.attackAdjustment = -overflow;
-                // The singletonId names this modifier; the attack loss is added as a temporary
-                // mod.
+                // The singletonId names this modifier, so it replaces an earlier one: it carries
+                // the earlier loss on.
                 attackLoss.singletonId = "GALROVIA_Writhe_AttackLoss";
+                attackLoss.attackAdjustment = -overflow + (card.TemporaryMods.Find(m => m.singletonId == attackLoss.singletonId)?.attackAdjustment ?? 0);
 
                 card.AddTemporaryMod(attackLoss);
             }

@@ -1,5 +1,5 @@
-// Stand-in for the card game's battle start: the board laid out, and the opponent with its totem and,
-// for a boss, the grizzly phase.
+// Stand-in for the card game's battle start and end: the board laid out, the opponent with its totem and,
+// for a boss, the grizzly phase; at the end the clean-up.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,6 +27,24 @@ namespace DiskCardGame
         {
             Singleton<BoardManager>.Instance.Initialize();
             yield return new WaitForSeconds(0.1f);
+        }
+    }
+
+    public partial class TurnManager
+    {
+        /// <summary>A battle's end: the game is over, the cards and boons clean up, the scales are cleared, the
+        /// table is cleared (board, hand, the opponent's queue and plan, bones), and the run's seed moves on.</summary>
+        public IEnumerator CleanupPhase()
+        {
+            GameEnded = true;
+            yield return Singleton<GlobalTriggerHandler>.Instance.TriggerAll(Trigger.PostBattleCleanup, false);
+            yield return Singleton<LifeManager>.Instance.CleanUp();
+            var hand = Singleton<PlayerHand>.Instance.CardsInHand;
+            foreach (var card in Singleton<BoardManager>.Instance.CardsOnBoard.Concat(hand).ToList()) Destroy(card.gameObject);
+            hand.Clear();
+            Opponent.ClearBattle();
+            yield return Singleton<ResourcesManager>.Instance.SpendBones(Singleton<ResourcesManager>.Instance.PlayerBones);
+            SaveManager.SaveFile.NextRandomSeed();
         }
     }
 

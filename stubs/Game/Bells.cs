@@ -12,6 +12,8 @@ namespace DiskCardGame
         protected override int[] GetStatValues()
         {
             int bells = 0;
+            // A card off the board counts no bells.
+            if (PlayableCard.Slot == null) return new[] { bells, 0 };
             foreach (bool left in new[] { true, false })
             {
                 CardSlot slot = Singleton<BoardManager>.Instance.GetAdjacent(PlayableCard.Slot, left);

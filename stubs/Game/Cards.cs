@@ -36,7 +36,7 @@ namespace DiskCardGame
         public int Health => baseHealth + Mods.Sum(m => m.healthAdjustment);
         public List<Ability> Abilities => abilities.Concat(Mods.SelectMany(m => m.abilities)).Where(a => !Mods.Any(m => m.negateAbilities.Contains(a))).ToList();
         public int BloodCost => cost;
-        public int BonesCost => bonesCost;
+        public int BonesCost => Mathf.Max(0, bonesCost + Mods.Sum(m => m.bonesCostAdjustment));
 
         public object Clone()
         {

@@ -7,8 +7,8 @@ namespace DiskCardGame
 {
     public abstract partial class AbilityBehaviour
     {
-        /// <summary>A seed from the run's seed and the turn, so each turn draws anew.</summary>
-        protected int GetRandomSeed() => SaveManager.SaveFile.GetCurrentRandomSeed() + Singleton<TurnManager>.Instance.TurnNumber;
+        /// <summary>A seed from the run's seed, which each call moves on, and the turn, so each draw is new.</summary>
+        protected int GetRandomSeed() => SaveManager.SaveFile.NextRandomSeed() + Singleton<TurnManager>.Instance.TurnNumber;
 
         /// <summary>The mods of the card's info, less those that give one of the abilities named.</summary>
         protected List<CardModificationInfo> GetNonDefaultModsFromSelf(params Ability[] abilitiesToRemove) =>

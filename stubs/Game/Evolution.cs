@@ -27,11 +27,15 @@ namespace DiskCardGame
 
         public override bool RespondsToUpkeep(bool playerUpkeep) => Card.OpponentCard != playerUpkeep;
 
-        /// <summary>Counts its owner's upkeeps; at the card's turns to evolve it becomes its evolution.</summary>
+        /// <summary>Counts its owner's upkeeps, the card redrawn with each; at the card's turns to evolve it becomes its evolution.</summary>
         public override IEnumerator OnUpkeep(bool playerUpkeep)
         {
             numTurnsInPlay++;
-            if (numTurnsInPlay < (Card.Info.evolveParams?.turnsToEvolve ?? 1)) yield break;
+            if (numTurnsInPlay < (Card.Info.evolveParams?.turnsToEvolve ?? 1))
+            {
+                Card.RenderCard();
+                yield break;
+            }
             yield return PreSuccessfulTriggerSequence();
             yield return Card.TransformIntoCard(GetTransformCardInfo());
         }

@@ -29,7 +29,14 @@ namespace DiskCardGame
         public void StartSpecialNodeSequence(SpecialNodeData nodeData)
         {
             var routine = StartSequence(nodeData);
-            if (routine != null) StartCoroutine(routine);
+            if (routine != null) StartCoroutine(ThenMoveSeedOn(routine));
+        }
+
+        /// <summary>The node's sequence, then the run's seed moves on, so the next node draws anew.</summary>
+        private System.Collections.IEnumerator ThenMoveSeedOn(System.Collections.IEnumerator sequence)
+        {
+            yield return sequence;
+            SaveManager.SaveFile.NextRandomSeed();
         }
 
         private System.Collections.IEnumerator StartSequence(SpecialNodeData nodeData) => nodeData switch

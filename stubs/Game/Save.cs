@@ -5,6 +5,8 @@ namespace DiskCardGame
     {
         private int randomSeed;
         public int GetCurrentRandomSeed() => randomSeed;
+        /// <summary>The stand-in's own handle: the seed as it is, then moved on, as the run moves it after each draw, node and battle.</summary>
+        internal int NextRandomSeed() => randomSeed++;
     }
 
     public static partial class SaveManager

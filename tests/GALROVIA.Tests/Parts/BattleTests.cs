@@ -21,6 +21,8 @@ namespace GALROVIA.Tests.Parts
         }
 
         private static void Seed(int seed) => AccessTools.Field(typeof(SaveFile), "randomSeed").SetValue(SaveManager.SaveFile, seed);
+        /// <summary>The seed that the next battle draws with: the battle in progress ends first, which moves the seed on by one.</summary>
+        private static void NextBattleSeed(int seed) => Seed(seed - 1);
 
         private static Opponent Foe => Singleton<TurnManager>.Instance.Opponent;
 
@@ -29,7 +31,7 @@ namespace GALROVIA.Tests.Parts
         {
             Assert.Contains("encounter GALROVIA_BATTLE_MOSQUITO (difficulty 4-20) in Forest, Wetlands, Alpine", Loaded.Output);
             Assert.Equal(12, Loaded.Output.Split('\n').Count(l => l.StartsWith("  encounter GALROVIA_BATTLE_")));
-            Seed(0);
+            NextBattleSeed(0);
             Loaded.Battle("battle Alpine 15");
             Assert.Equal("GALROVIA_BATTLE_MOSQUITO", Foe.Blueprint.name);
             Assert.Equal("GALROVIA_MOSQUITO_DUKE_2", Assert.Single(Foe.Queue).Info.name);
@@ -38,7 +40,7 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void ABlueprintOutOfItsBandIsPickedAgain()
         {
-            Seed(0);
+            NextBattleSeed(0);
             Loaded.Battle("battle Forest 10");
             Assert.Equal("GALROVIA_BATTLE_MOSQUITO", Foe.Blueprint.name);
             Loaded.Battle("battle Forest 3");
@@ -52,7 +54,7 @@ namespace GALROVIA.Tests.Parts
             card.traits.Add(Trait.Terrain);
             card.SetExtendedProperty("GALROVIA_CanAppearAsTerrain", "true").SetExtendedProperty("GALROVIA_TerrainDifficulty", "2,5").SetExtendedProperty("GALROVIA_TerrainSide", "Opponent");
             // With this seed the terrain drawn for both sides is the custom card.
-            Seed(9);
+            NextBattleSeed(9);
             Loaded.Battle("battle Forest 3");
             var board = Singleton<BoardManager>.Instance;
             Assert.Equal("TEST_TERRAIN", board.opponentSlots[1].Card.Info.name);
@@ -78,7 +80,7 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void TheMosquitoBattleNeverOffersSurrender()
         {
-            Seed(0);
+            NextBattleSeed(0);
             var text = Loaded.Battle("battle Wetlands 10", "turn opponent");
             Assert.Contains("encounter: GALROVIA_BATTLE_MOSQUITO (4-20); to come:  |  |  |  |  |  |  |  |  | ; offers surrender: no", text);
             // Another opponent with nothing left to play offers it.

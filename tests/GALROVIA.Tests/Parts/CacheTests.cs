@@ -11,12 +11,13 @@ namespace GALROVIA.Tests.Parts
         public void Dispose() => RunState.Run = new RunState();
 
         [Fact]
-        public void KillGivesTheRunARandomItem()
+        public void EachKillGivesTheRunARandomItemDrawnAnew()
         {
             Assert.Contains("plugin GALROVIA Cache 1.0.0 (GALROVIA.Cache)", Loaded.Output);
-            var printed = Loaded.Battle("player 0 Bullfrog 3/3 Cache", "opponent 0 Bullfrog 1/1", "turn player");
-            Assert.Single(RunState.Run.consumables);
-            Assert.Contains("items:    " + RunState.Run.consumables[0], printed);
+            var printed = Loaded.Battle("player 0 Bullfrog 3/3 Cache", "opponent 0 Bullfrog 1/1", "player 1 Bullfrog 3/3 Cache", "opponent 1 Bullfrog 1/1", "turn player");
+            Assert.Equal(2, RunState.Run.consumables.Count);
+            Assert.NotEqual(RunState.Run.consumables[0], RunState.Run.consumables[1]);
+            Assert.Contains("items:    " + string.Join(" | ", RunState.Run.consumables), printed);
         }
 
         [Fact]

@@ -37,8 +37,10 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void BellToesCountsAsABellForBellProximity()
         {
-            Loaded.Battle("player 0 SquidBell", "player 1 GALROVIA_BELL_TOES");
+            var output = Loaded.Battle("player 0 SquidBell", "player 1 GALROVIA_BELL_TOES", "hand SquidBell");
             Assert.Equal(1, Player(0).Attack);
+            // In the hand it has no neighbours.
+            Assert.Contains("hand:     SquidBell 0/2", output);
         }
 
         [Fact]

@@ -84,6 +84,8 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void FireOfFamineLetsTheSurvivorsEatTheCardAtTheFirstVisit()
         {
+            // The run's seed gives the roll: 0.73 at seed 0, over the 0.5 that keeps the card.
+            HarmonyLib.AccessTools.Field(typeof(SaveFile), "randomSeed").SetValue(SaveManager.SaveFile, 0);
             var output = Loaded.Battle("newrun Fire of Famine", "node campfire");
             Assert.DoesNotContain("Bullfrog", Deck);
             Assert.Contains("dialogue: (StatBoostCardEaten)", output);

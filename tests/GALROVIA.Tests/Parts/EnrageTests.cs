@@ -1,6 +1,7 @@
 using System;
 using DiskCardGame;
 using HarmonyLib;
+using InscryptionAPI.Card;
 using Xunit;
 
 namespace GALROVIA.Tests.Parts
@@ -43,6 +44,8 @@ namespace GALROVIA.Tests.Parts
             string output = Loaded.Battle("player 2 Bullfrog 0/3 Hover", "activate 2", "activate 2");
             Assert.Contains("Bullfrog 0/3 [Hover, Flying]", output);
             Assert.False(Player(2).HasAbility(Ability.Flying));
+            Loaded.Battle("player 2 Bullfrog 0/3 Hover", "activate 2", "activate 2", "activate 2");
+            Assert.True(Player(2).HasAbility(Ability.Flying));
         }
 
         [Fact]
@@ -61,10 +64,16 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
-        public void BrittleCopyPutsABrittleCopyInTheHand()
+        public void BrittleCopyPutsABrittleCopyAtReducedCostsInTheHand()
         {
-            Loaded.Battle("player 1 Bullfrog 2/3 Brittle Copy", "opponent 1 Bee 1/1", "turn player");
-            Assert.Contains(Singleton<PlayerHand>.Instance.CardsInHand, c => c.HasAbility(Ability.Brittle));
+            var card = CardManager.New("GALROVIA", "TEST_COSTLY", "Costly", 2, 3);
+            (card.cost, card.bonesCost) = (2, 4);
+            try
+            {
+                string output = Loaded.Battle("player 1 TEST_COSTLY Brittle Copy", "opponent 1 Bee 1/1", "turn player");
+                Assert.Contains("hand:     TEST_COSTLY 2/3 [Brittle Copy, Brittle] (cost 1 blood, 1 bones)", output);
+            }
+            finally { CardLoader.AllData.Remove(card); }
         }
 
         [Fact]

@@ -32,6 +32,7 @@ namespace GALROVIA.Tests.Parts
             text.LinesShown.Clear();
             Engine.Run(Singleton<TurnManager>.Instance.PlayTurn(true));
             Assert.Equal("TestEgg", board.playerSlots[0].Card.Info.name);
+            Assert.Equal("ability_evolve_1", board.playerSlots[0].Card.RenderInfo.overriddenAbilityIcons[Ability.Evolve].name);
             Engine.Run(Singleton<TurnManager>.Instance.PlayTurn(true));
             Assert.Equal("GALROVIA_ABERRATION_FLESH", board.playerSlots[0].Card.Info.name);
             Assert.Equal("GALROVIA_ABERRATION_FLESH", board.playerSlots[1].Card.Info.name);

@@ -49,6 +49,9 @@ namespace GALROVIA.Tests.Parts
         {
             Loaded.Battle("queue 0 Bullfrog 1/6", "opponent 0 Squirrel 0/1", "player 0 Squirrel 5/9", "turn player");
             Assert.Equal(2, Singleton<TurnManager>.Instance.Opponent.Queue[0].Health);
+            // A queued card it kills leaves the queue.
+            Loaded.Battle("queue 0 Bullfrog 1/4", "opponent 0 Squirrel 0/1", "player 0 Squirrel 5/9", "turn player");
+            Assert.Empty(Singleton<TurnManager>.Instance.Opponent.Queue);
         }
 
         [Fact]

@@ -8,10 +8,11 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void LethalHitLeavesOneHealthAndTakesTheExcessFromAttack()
         {
-            Loaded.Battle("player 0 Squirrel 3/2 Writhe", "opponent 0 Bullfrog 3/5", "turn opponent");
+            var output = Loaded.Battle("player 0 Squirrel 3/2 Writhe", "opponent 0 Bullfrog 3/5", "turn opponent", "opponent 0 Bee 1/5", "turn opponent");
+            Assert.Contains("player:   Squirrel 1/1 [Writhe]", output);
+            // A second lethal hit takes its excess on top of the first loss.
             var card = Singleton<BoardManager>.Instance.playerSlots[0].Card;
-            Assert.Equal(1, card.Health);
-            Assert.Equal(1, card.Attack);
+            Assert.Equal((0, 1), (card.Attack, card.Health));
         }
 
         [Fact]
