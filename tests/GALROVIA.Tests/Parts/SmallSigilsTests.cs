@@ -30,5 +30,14 @@ namespace GALROVIA.Tests.Parts
             Engine.Run(Singleton<TurnManager>.Instance.PlayTurn(true));
             Assert.True(bearer.Dead); // 7 more: the second and third triggers, then death
         }
+
+        [Fact]
+        public void GluttonyGivenDuringAnAttackIsProcessedAfterIt()
+        {
+            Loaded.Battle("player 0 Otter 2/20 Bloodlust Rising", "opponent 0 Squirrel 0/1", "turn player", "opponent 0 Squirrel 0/1", "turn player");
+            var otter = Singleton<BoardManager>.Instance.playerSlots[0].Card;
+            Assert.Equal(3, otter.Attack); // two kills, 4 Gluttony: one trigger
+            Assert.Equal(21, otter.Health);
+        }
     }
 }
