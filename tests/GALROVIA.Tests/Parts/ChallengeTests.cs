@@ -32,6 +32,12 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
+        public void BadThingsIsIncompatibleWithBothItsPairs()
+        {
+            Assert.Contains("Broken Pelt. Incompatible with: Dizzy Starters, Waterborne Squirrels", Loaded.Battle("newrun Bad Things"));
+        }
+
+        [Fact]
         public void StarterChallengesChangeTheNewDeckAndSayTheirIntroLinesOnce()
         {
             Loaded.NoLineSeen();
