@@ -135,7 +135,7 @@ public class SplitBehaviour : ExtendedAbilityBehaviour
         // Adjustments are relative to the spawned card's current stats so the result lands exactly
         // on the halved values.
         splitStatMod.attackAdjustment = attack - splitCard.Attack;
-        splitStatMod.healthAdjustment = health - splitCard.Info.Health;
+        splitStatMod.healthAdjustment = health - splitCard.MaxHealth;
         splitCard.AddTemporaryMod(splitStatMod);
         splitCard.RenderCard();
 

@@ -18,6 +18,13 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
+        public void HalvesOfAGrownCardLandOnTheHalvedStats()
+        {
+            Loaded.Battle("player 0 Squirrel", "hand Otter 2/2 Split, Gorebound", "play 0 1 0", "opponent 1 Bullfrog 5/9", "turn opponent");
+            Assert.Equal((1, 1), (Board.playerSlots[0].Card.Attack, Board.playerSlots[0].Card.Health)); // from 3/3; the copied +1/+1 counted
+        }
+
+        [Fact]
         public void DeathOutsideCombatLeavesNothing()
         {
             Loaded.Battle("player 1 Squirrel 4/4 Split");
