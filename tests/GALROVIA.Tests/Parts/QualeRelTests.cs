@@ -55,6 +55,16 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
+        public void EachHappyPuppetCopiesItsOwnersChangeOnceAndAPlainPuppetNone()
+        {
+            Loaded.Battle("player 1 Squirrel 4/9 Puppeteer, Stubborn Resistance", "player 2 Bullfrog 4/4", "player 3 Bullfrog 4/4");
+            Board.playerSlots[2].Card.AddTemporaryMod(Sigil("Puppet Happy"));
+            Board.playerSlots[3].Card.AddTemporaryMod(Sigil("Puppet Happy"));
+            Board.playerSlots[1].Card.AddTemporaryMod(new CardModificationInfo(-2, 0));
+            Assert.Equal(new[] { 1, 2, 2, 2 }, Board.playerSlots.Select(s => s.Card.Attack));
+        }
+
+        [Fact]
         public void RageGivesTheChosenAllyOneAttackBeforeAnAllyTakesDamage()
         {
             Loaded.Battle("player 0 Squirrel 0/5 Puppet Rage", "player 1 Bullfrog", "opponent 1 Bullfrog 1/2", "turn opponent");
