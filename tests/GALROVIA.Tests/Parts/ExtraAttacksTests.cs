@@ -63,6 +63,14 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
+        public void CardQueuedByADrawSigilSurvivesTheOverkillOfTheStrikeThatMadeIt()
+        {
+            Loaded.Battle("queue 0 Bullfrog", "queue 1 Bullfrog", "opponent 2 Squirrel 0/1 BeesOnHit", "player 2 Squirrel 5/9", "turn player");
+            var bee = Singleton<TurnManager>.Instance.Opponent.Queue.Single(c => c.QueuedSlot.Index == 2);
+            Assert.Equal(("Bee", false), (bee.Info.name, bee.Dead));
+        }
+
+        [Fact]
         public void SquirrelLeftByStrafeKeepsTheMoversSigilMods()
         {
             Loaded.Battle("player 1 Squirrel 1/3 SquirrelStrafe");
