@@ -46,7 +46,9 @@ namespace GALROVIA.Host
             Engine.Run(action);
             // The game runs on: one more frame, in which each behaviour's Update sees the step's outcome.
             Engine.Run(OneFrame());
-            if (line.StartsWith("node") || line.StartsWith("newrun")) PrintRun(); else PrintBoard();
+            if (line.StartsWith("node") || line.StartsWith("newrun")) PrintRun();
+            else if (line == "rulebook") PrintRulebook();
+            else PrintBoard();
             return true;
         }
 
@@ -100,7 +102,18 @@ namespace GALROVIA.Host
                     var region = words.Length > 1 && words[1] != "boss" ? RegionData.Regions.Find(r => r.name == words[1]) ?? throw new FormatException("unknown region " + words[1]) : null;
                     int difficulty = 0;
                     if (words.Length > 2 && !int.TryParse(words[2], out difficulty)) throw new FormatException("expected: battle [boss|REGION [DIFFICULTY]]");
+                    EndBattle();
                     return StartBattle(words.Length > 1 && words[1] == "boss", region, difficulty);
+                case "rulebook":
+                    return OneFrame();
+                case "card":
+                    if (words.Length < 3) throw new FormatException("expected: card NAME {KEY=VALUE, ...}");
+                    SetProperties(CardLoader.AllData.Find(c => c.name == words[1]) ?? throw new FormatException("unknown card " + words[1]), words[2].Trim().TrimStart('{').TrimEnd('}'));
+                    return OneFrame();
+                case "slot":
+                    if (words.Length < 3) throw new FormatException("expected: slot SLOT NAME");
+                    var modification = SlotModificationManager.AllSlotModifications.Find(m => m.Name == words[2]) ?? throw new FormatException("unknown slot modification " + words[2]);
+                    return Slot(board.playerSlots, words[1]).SetSlotModification(modification.ModificationType);
                 case "node":
                     if (words.Length < 2 || !Nodes.TryGetValue(words[1], out var node))
                         throw new FormatException("expected: node " + string.Join("|", Nodes.Keys));
@@ -154,11 +167,17 @@ namespace GALROVIA.Host
         /// <summary>Whether a battle ended at the last step, until the board is printed.</summary>
         private static bool battleEnded;
 
-        /// <summary>The battle in progress ends (its clean-up); the next one starts as the game sets it up: the board, for a map node of a region its encounter, the opening hand, the run's boons, then the opponent's intro (a boss builds its totem).</summary>
+        /// <summary>The battle in progress ends (its clean-up), then the next battle's scene loads.</summary>
+        private static void EndBattle()
+        {
+            Engine.Run(Singleton<TurnManager>.Instance.CleanupPhase());
+            battleEnded = true;
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Battle");
+        }
+
+        /// <summary>A battle's start as the game sets it up: the board, for a map node of a region its encounter, the opening hand, the run's boons, then the opponent's intro (a boss builds its totem).</summary>
         private static IEnumerator StartBattle(bool boss, RegionData region, int difficulty)
         {
-            yield return Singleton<TurnManager>.Instance.CleanupPhase();
-            battleEnded = true;
             Singleton<TurnManager>.Instance.GameEnded = false;
             yield return Singleton<BoardManager3D>.Instance.Initialize();
             if (region != null)
@@ -313,9 +332,24 @@ namespace GALROVIA.Host
                     ?? throw new FormatException("unknown sigil " + name);
                 info.abilities.Add(ability.ability);
             }
-            foreach (var pair in Regex.Split(m.Groups[5].Value, @",(?=[^,]*=)").Where(p => p.Contains('=')))
-                info.SetExtendedProperty(pair.Split('=', 2)[0].Trim(), pair.Split('=', 2)[1].Trim());
+            SetProperties(info, m.Groups[5].Value);
             return info;
+        }
+
+        /// <summary>KEY=VALUE, ... as the card's extended properties (a value may be a list: A, B).</summary>
+        private static void SetProperties(CardInfo info, string pairs)
+        {
+            foreach (var pair in Regex.Split(pairs, @",(?=[^,]*=)").Where(p => p.Contains('=')))
+                info.SetExtendedProperty(pair.Split('=', 2)[0].Trim(), pair.Split('=', 2)[1].Trim());
+        }
+
+        /// <summary>Every registered sigil's and stat icon's rulebook entry, in the game's language, as the rulebook shows them.</summary>
+        private void PrintRulebook()
+        {
+            foreach (var sigil in AbilityManager.NewAbilities.Select(a => a.Info).Where(i => i.metaCategories.Contains(AbilityMetaCategory.Part1Rulebook)))
+                output.WriteLine($"  {Name(sigil.ability)}: {Localization.Translate(Plugins.Description(sigil))}");
+            foreach (var icon in StatIconManager.AllStatIcons.Select(i => i.Info).Where(i => i.metaCategories.Contains(AbilityMetaCategory.Part1Rulebook)))
+                output.WriteLine($"  {Localization.Translate(icon.rulebookName)}: {Localization.Translate(icon.rulebookDescription)}");
         }
 
         private void PrintBoard()
@@ -379,12 +413,13 @@ namespace GALROVIA.Host
         private static string Describe(PlayableCard card)
         {
             if (card == null) return "-";
-            var sigils = card.GetAbilities().Concat(Enum.GetValues<Ability>()).Distinct().Where(a => card.HasAbility(a) && !card.Status.hiddenAbilities.Contains(a)).Select(Name).ToList();
+            var sigils = card.GetAbilities().Concat(Enum.GetValues<Ability>()).Distinct().Where(a => card.HasAbility(a) && !card.Status.hiddenAbilities.Contains(a))
+                .Select(a => Name(a) + (card.RenderInfo.overriddenAbilityIcons.GetValueOrDefault(a) is Texture icon ? $" ({icon.name})" : "")).ToList();
             // In English the board names each card as a battle file does; in another language, as the game shows it.
             var name = Localization.CurrentLanguage == Language.English ? card.Info.name : card.Info.DisplayedNameLocalized;
             return $"{name} {card.Attack}/{card.Health}" + (sigils.Count > 0 ? " [" + string.Join(", ", sigils) + "]" : "")
                 + (card.RenderInfo.baseTextureOverride != null ? $" (background {card.RenderInfo.baseTextureOverride.name})" : "")
-                + (card.FaceDown ? " (face down)" : "");
+                + (card.FaceDown ? " (face down)" : "") + (card.GetComponent("IncorporalState") != null ? " (incorporeal)" : "");
         }
     }
 }

@@ -10,6 +10,7 @@ namespace GALROVIA.SmallSigils
         {
             // Slow and Speed take effect when the bearer attacks, through SmallSigilAttackPatch.
             new Harmony("GALROVIA.SmallSigils").PatchAll();
+            SmallSigilRulebook.Register();
             Logger.LogInfo("[GALROVIA Small Sigils] Loaded.");
         }
     }

@@ -35,7 +35,7 @@ namespace InscryptionAPI.Card
             var full = new FullAbility(guid, id, info, behavior, tex);
             NewAbilities.Add(full);
             AbilitiesUtil.AllData.Add(info);
-            AbilitiesUtil.BehaviourTypes[id] = behavior;
+            if (behavior != null) AbilitiesUtil.BehaviourTypes[id] = behavior;
             return full;
         }
     }

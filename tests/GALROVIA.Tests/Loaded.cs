@@ -3,6 +3,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using GALROVIA.Host;
 using Xunit;
+using Xunit;
 
 // Tests share the game's singletons, so they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -34,12 +35,13 @@ namespace GALROVIA.Tests
             DiskCardGame.SaveManager.SaveFile.Initialize();
         }
 
-        /// <summary>A new battle with the given lines played; returns what the host printed.</summary>
+        /// <summary>A new battle with the given lines played, each of which the host must read; returns what the host printed.</summary>
         public static string Battle(params string[] lines)
         {
             _ = Output;
             var writer = new StringWriter();
             new BattleFile(writer).Play(lines);
+            Assert.DoesNotContain("  skipped: ", writer.ToString());
             return writer.ToString();
         }
     }

@@ -50,12 +50,10 @@ namespace GALROVIA.Tests.Parts
         [Fact]
         public void CustomTerrainStaysOnTheSideItAllows()
         {
-            var card = CardManager.New("GALROVIA", "TEST_TERRAIN", "Test Terrain", 0, 2);
-            card.traits.Add(Trait.Terrain);
-            card.SetExtendedProperty("GALROVIA_CanAppearAsTerrain", "true").SetExtendedProperty("GALROVIA_TerrainDifficulty", "2,5").SetExtendedProperty("GALROVIA_TerrainSide", "Opponent");
+            CardManager.New("GALROVIA", "TEST_TERRAIN", "Test Terrain", 0, 2).traits.Add(Trait.Terrain);
             // With this seed the terrain drawn for both sides is the custom card.
             NextBattleSeed(9);
-            Loaded.Battle("battle Forest 3");
+            Loaded.Battle("card TEST_TERRAIN {GALROVIA_CanAppearAsTerrain=true, GALROVIA_TerrainDifficulty=2,5, GALROVIA_TerrainSide=Opponent}", "battle Forest 3");
             var board = Singleton<BoardManager>.Instance;
             Assert.Equal("TEST_TERRAIN", board.opponentSlots[1].Card.Info.name);
             Assert.Contains(board.playerSlots[1].Card.Info.name, new[] { "Tree", "Stump" });

@@ -77,6 +77,14 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
+        public void NetherworldSlotMakesItsCardIncorporealUntilItLeaves()
+        {
+            var output = Loaded.Battle("slot 1 Netherworld Slot", "player 1 Bee 1/1 Strafe", "turn player");
+            Assert.Contains("player:   - | Bee 1/1 [Strafe] (incorporeal) (Netherworld Slot) | - | -", output);
+            Assert.Contains("player:   - | - (Netherworld Slot) | Bee 1/1 [Strafe] | -", output);
+        }
+
+        [Fact]
         public void BrokenBagOffersNoForbiddenItemAndHidesTheKnife()
         {
             var output = Loaded.Battle("newrun Broken Bag", "node items", "node trapper");

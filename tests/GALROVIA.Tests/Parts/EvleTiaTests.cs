@@ -26,6 +26,15 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
+        public void InSimplifiedChineseTheRulebookShowsTheSigilsAndStackRulesFromTheTables()
+        {
+            var output = Loaded.Battle("language ChineseSimplified", "rulebook");
+            Assert.Contains("  分裂: 当[creature]阵亡时，在左侧与右侧各放置一张分裂卡，分裂卡的数值为该卡的一半\n", output);
+            Assert.Contains("  烈火: 每有2点烈火，则受到1点伤害\n", output);
+            Assert.Contains("  王族: 该造物的攻击力由场上存在的不同种族数量决定。\n", output);
+        }
+
+        [Fact]
         public void InSimplifiedChineseTheTraderNamesABrokenPeltsCardFromTheTemplate()
         {
             _ = Loaded.Output;

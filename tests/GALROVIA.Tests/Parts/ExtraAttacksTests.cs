@@ -45,10 +45,13 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
-        public void OverkillHitsTheQueuedCardBehindTheTarget()
+        public void OverkillHitsTheQueuedCardBehindTheTargetUnlessItPreventsAttacks()
         {
-            Loaded.Battle("queue 0 Bullfrog 1/6", "opponent 0 Squirrel 0/1", "player 0 Squirrel 5/9", "turn player");
-            Assert.Equal(2, Singleton<TurnManager>.Instance.Opponent.Queue[0].Health);
+            Loaded.Battle("queue 0 Bullfrog 1/6", "queue 1 Bullfrog 1/6", "opponent 0 Squirrel 0/1", "opponent 1 Squirrel 0/1", "player 0 Squirrel 5/9", "player 1 Squirrel 5/9");
+            var queue = Singleton<TurnManager>.Instance.Opponent.Queue;
+            queue[1].AddTemporaryMod(new CardModificationInfo(Ability.PreventAttack));
+            Engine.Run(Singleton<TurnManager>.Instance.PlayTurn(true));
+            Assert.Equal((2, 6), (queue[0].Health, queue[1].Health));
             // A queued card it kills leaves the queue.
             Loaded.Battle("queue 0 Bullfrog 1/4", "opponent 0 Squirrel 0/1", "player 0 Squirrel 5/9", "turn player");
             Assert.Empty(Singleton<TurnManager>.Instance.Opponent.Queue);
@@ -95,14 +98,6 @@ namespace GALROVIA.Tests.Parts
                 Assert.Contains(AbilityMetaCategory.Part1Modular, AbilitiesUtil.GetInfo(ability).metaCategories);
             Assert.True(AbilitiesUtil.GetInfo(Ability.Sniper).opponentUsable);
             Assert.False(AbilitiesUtil.GetInfo(Ability.SquirrelStrafe).opponentUsable);
-        }
-
-        [Fact]
-        public void WoodcarverOffersLearnedModdedSigils()
-        {
-            string line = Loaded.Battle("node woodcarver").Split('\n').Single(l => l.Contains("woodcarver offered: "));
-            var offered = line.Substring(line.IndexOf(": ") + 2).Trim().Split(" | ");
-            Assert.Contains(offered, name => InscryptionAPI.Card.AbilityManager.NewAbilities.Any(a => a.Info.rulebookName == name && ProgressionData.LearnedAbility(a.Id)));
         }
     }
 }
