@@ -3,7 +3,6 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using GALROVIA.Host;
 using Xunit;
-using Xunit;
 
 // Tests share the game's singletons, so they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
