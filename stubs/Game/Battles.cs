@@ -39,10 +39,7 @@ namespace DiskCardGame
             GameEnded = true;
             yield return Singleton<GlobalTriggerHandler>.Instance.TriggerAll(Trigger.PostBattleCleanup, false);
             yield return Singleton<LifeManager>.Instance.CleanUp();
-            var hand = Singleton<PlayerHand>.Instance.CardsInHand;
-            foreach (var card in Singleton<BoardManager>.Instance.CardsOnBoard.Concat(hand).ToList()) Destroy(card.gameObject);
-            hand.Clear();
-            Opponent.ClearBattle();
+            Battle.ClearTable();
             yield return Singleton<ResourcesManager>.Instance.SpendBones(Singleton<ResourcesManager>.Instance.PlayerBones);
             SaveManager.SaveFile.NextRandomSeed();
         }

@@ -34,14 +34,21 @@ namespace DiskCardGame
         {
             // A battle is a scene of its own: loading it drops the running routines.
             UnityEngine.SceneManagement.SceneManager.LoadScene("Battle");
-            // The last battle's cards leave the table with it.
-            foreach (var card in System.Linq.Enumerable.Concat(Singleton<BoardManager>.Instance.CardsOnBoard, Singleton<PlayerHand>.Instance.CardsInHand))
-                Object.Destroy(card.gameObject);
-            Singleton<TurnManager>.Instance.Opponent.ClearBattle();
+            ClearTable();
             foreach (var go in Managers) Object.Destroy(go);
             Managers.Clear();
             Managers.Add(new GameObject("ResourcesManager").AddComponent<Part1ResourcesManager>().gameObject);
             Singleton<BoardManager>.Instance.Initialize();
+        }
+
+        /// <summary>The last battle's cards leave the table with it: the board, the hand, the opponent's queue and plan.</summary>
+        internal static void ClearTable()
+        {
+            var hand = Singleton<PlayerHand>.Instance.CardsInHand;
+            foreach (var card in System.Linq.Enumerable.Concat(Singleton<BoardManager>.Instance.CardsOnBoard, hand))
+                Object.Destroy(card.gameObject);
+            hand.Clear();
+            Singleton<TurnManager>.Instance.Opponent.ClearBattle();
         }
     }
 

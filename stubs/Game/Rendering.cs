@@ -15,9 +15,9 @@ namespace DiskCardGame
         /// HasAbility) takes hold: the card gets its behaviour.</summary>
         public void UpdateFaceUpOnBoardEffects()
         {
-            foreach (var ability in AbilitiesUtil.BehaviourTypes.Keys.Except(GetAbilities()).ToList())
-                if (!TriggerHandler.receivers.Any(r => r is AbilityBehaviour b && b.Ability == ability) && HasAbility(ability))
-                    AddAbilityBehaviour(ability);
+            var held = TriggerHandler.receivers.OfType<AbilityBehaviour>().Select(b => b.Ability);
+            foreach (var ability in AbilitiesUtil.BehaviourTypes.Keys.Except(GetAbilities()).Except(held).Where(HasAbility).ToList())
+                AddAbilityBehaviour(ability);
         }
     }
 }
