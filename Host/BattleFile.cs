@@ -244,10 +244,10 @@ namespace GALROVIA.Host
             var items = Singleton<GainConsumablesSequencer>.Instance.Offered;
             if (items.Count > 0) output.WriteLine("  items offered: " + string.Join(" | ", items.Select(i => i.name)) + "; pack: " + string.Join(", ", RunState.Run.consumables));
             items.Clear();
-            if (rewardOffered.Count > 0) output.WriteLine("  boss reward offered: " + string.Join(" | ", rewardOffered));
+            if (rewardOffered.Count > 0) output.WriteLine("  boss reward offered: " + string.Join(" | ", rewardOffered.Select(Localization.Translate)));
             rewardOffered.Clear();
             if (RunState.Run.playerDeck.boonIds.Count > 0)
-                output.WriteLine("  boons:    " + string.Join(" | ", RunState.Run.playerDeck.Boons.Select(b => b?.displayedName)));
+                output.WriteLine("  boons:    " + string.Join(" | ", RunState.Run.playerDeck.Boons.Select(b => Localization.Translate(b?.displayedName))));
             output.WriteLine("  deck:     " + string.Join(" | ", RunState.Run.playerDeck.Cards.Select(Describe)));
             output.WriteLine($"  teeth: {RunState.Run.currency}");
             PrintDialogue();
@@ -392,7 +392,7 @@ namespace GALROVIA.Host
         {
             var type = slot.GetSlotModification();
             var info = SlotModificationManager.AllSlotModifications.FirstOrDefault(m => m.ModificationType == type);
-            return info == null ? "" : $" ({info.Name})";
+            return info == null ? "" : $" ({Localization.Translate(info.Name)})";
         }
 
         private static string Name(Ability ability) => Localization.Translate(AbilitiesUtil.GetInfo(ability)?.rulebookName ?? ability.ToString());

@@ -26,9 +26,10 @@ namespace DiskCardGame
         public List<CardSlot> AllSlotsCopy => playerSlots.Concat(opponentSlots).ToList();
         public List<PlayableCard> CardsOnBoard => AllSlotsCopy.Where(s => s.Card != null).Select(s => s.Card).ToList();
 
-        /// <summary>Lays out a new board: four empty slots a side, each facing the other side's slot of the same index.</summary>
+        /// <summary>Lays out a new board: four empty slots a side, each facing the other side's slot of the same index; an earlier board's slots are gone.</summary>
         public void Initialize()
         {
+            foreach (var old in Resources.FindObjectsOfTypeAll<CardSlot>()) Object.Destroy(old.gameObject);
             playerSlots.Clear();
             opponentSlots.Clear();
             for (int i = 0; i < 4; i++)

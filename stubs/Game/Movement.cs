@@ -42,25 +42,23 @@ namespace DiskCardGame
     public partial class Submerge : AbilityBehaviour
     {
         public override Ability Ability => Ability.Submerge;
-        public bool Submerged { get; private set; }
 
         /// <summary>Only while the card has the sigil: one granted (a blessing, a slot) may be gone by then.</summary>
         public override bool RespondsToTurnEnd(bool playerTurnEnd) => Card.OpponentCard != playerTurnEnd && Card.HasAbility(Ability.Submerge);
 
         public override IEnumerator OnTurnEnd(bool playerTurnEnd)
         {
-            Submerged = true;
             Card.SetFaceDown(true);
             yield break;
         }
 
-        public override bool RespondsToUpkeep(bool playerUpkeep) => Submerged && Card.OpponentCard != playerUpkeep;
+        /// <summary>A card under the water comes up, whichever behaviour put it under (a card that changed form has a new one).</summary>
+        public override bool RespondsToUpkeep(bool playerUpkeep) => Card.FaceDown && Card.OpponentCard != playerUpkeep;
 
         public override IEnumerator OnUpkeep(bool playerUpkeep) => OnResurface();
 
         public IEnumerator OnResurface()
         {
-            Submerged = false;
             Card.SetFaceDown(false);
             yield break;
         }

@@ -102,12 +102,15 @@ namespace DiskCardGame
         public IEnumerator TriggerSequence(Trigger trigger, TriggerReceiver receiver, object[] otherArgs) =>
             (IEnumerator)Find(receiver, "On" + trigger).Invoke(receiver, otherArgs);
 
-        /// <summary>Sends the trigger to every card on the board, in slot order, player's row first.</summary>
+        /// <summary>Sends the trigger to every card on the board, in slot order, player's row first, then to the receivers on the slots (their modifications).</summary>
         public IEnumerator TriggerCardsOnBoard(Trigger trigger, bool triggerFacedown, params object[] otherArgs)
         {
             foreach (var card in Singleton<BoardManager>.Instance.CardsOnBoard)
                 if (card != null && card.TriggerHandler.RespondsToTrigger(trigger, otherArgs))
                     yield return card.TriggerHandler.OnTrigger(trigger, otherArgs);
+            foreach (var receiver in Singleton<BoardManager>.Instance.AllSlotsCopy.SelectMany(s => s.GetComponents<TriggerReceiver>()).ToList())
+                if (receiver != null && ReceiverRespondsToTrigger(trigger, receiver, otherArgs))
+                    yield return TriggerSequence(trigger, receiver, otherArgs);
         }
     }
 }

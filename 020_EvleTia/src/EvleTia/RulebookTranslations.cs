@@ -84,7 +84,7 @@ namespace EvleTia
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When a bone appears, [creature] devours one. For every 3 bones devoured, [creature] gains 1 Power and 1 Health.", "当出现骨头时，[creature]会吞掉1根，每吞掉3根，[creature]则获得1点力量与生命");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] kills another creature, randomly gain 1 Power or 2 Health.", "当[creature]击杀时，获得1点力量或者2点生命");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "At the end of the turn, [creature] kills all creatures with less than 2 Health. For each creature killed this way, [creature] gains 1 Power.", "当回合结束时，[creature]会击杀所有生命值不足2的敌方，每次击杀[creature]将获得1点力量");
-            SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "[creature] gives allies the higher stat and enemies the lower.", "[creature]会让友方造物的攻击取其数值中的最大值，敌方则取最小值");
+            SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When a creature is played, [creature] balances its stats, giving allies the highest value and enemies the lowest value.", "[creature]会让友方造物的攻击取其数值中的最大值，敌方则取最小值");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] attacks, make an additional Flying Strike.", "当[creature]攻击时，将额外攻击一次，并视为空袭效果");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] kills another creature, it and adjacent friendly creatures gain 1 Health.", "当[creature]击杀时，其相邻友方和自身获得1点生命");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When an ally deals damage, [creature] gains 1 Power until the end of the turn.", "当友方造成伤害时，[creature]获得1点力量，持续至回合结束");

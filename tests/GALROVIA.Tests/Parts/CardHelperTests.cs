@@ -18,6 +18,16 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
+        public void ASubmergedCardThatChangesFormComesUpAtItsOwnersNextUpkeep()
+        {
+            Loaded.Battle("slot 0 Submerge Slot", "player 0 Squirrel 1/3 Submerge, Molting {GALROVIA_BLOOD_BOLETE_ARMOR=true, GALROVIA.ShieldTransform.Normal=Squirrel, GALROVIA.ShieldTransform.OneShield=Bullfrog}",
+                "player 1 Bee 0/9 Water Music", "opponent 0 Bee 1/9", "turn player", "turn opponent", "turn player", "turn opponent", "turn player");
+            // Water Music gives the Bullfrog 1 power as it comes up at the last upkeep (3 → 4), and it strikes face up.
+            Assert.Equal(("Bullfrog", 4), (Player(0).Info.name, Player(0).Attack));
+            Assert.Equal(2, Singleton<BoardManager>.Instance.opponentSlots[0].Card.Health);
+        }
+
+        [Fact]
         public void PortraitIsArmoredWhileTheShieldHolds()
         {
             string output = Loaded.Battle("player 0 Bullfrog 1/3 Molting {GALROVIA.NormalPortrait=Shrubgrass_Face, GALROVIA.ArmoredPortrait=Centipede_Face}",

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using DiskCardGame;
+using GALROVIA.Incorporal;
 using InscryptionAPI.Slots;
 using UnityEngine;
 using Xunit;
@@ -77,11 +78,27 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
-        public void NetherworldSlotMakesItsCardIncorporealUntilItLeaves()
+        public void NetherworldSlotsIncorporealCardIsNotHitAndHitsNoEnemyUntilItLeaves()
         {
-            var output = Loaded.Battle("slot 1 Netherworld Slot", "player 1 Bee 1/1 Strafe", "turn player");
-            Assert.Contains("player:   - | Bee 1/1 [Strafe] (incorporeal) (Netherworld Slot) | - | -", output);
-            Assert.Contains("player:   - | - (Netherworld Slot) | Bee 1/1 [Strafe] | -", output);
+            var output = Loaded.Battle("slot 0 Netherworld Slot", "player 0 Bee 1/3 Strafe", "opponent 0 Bullfrog 2/5", "opponent 1 Bullfrog 2/5",
+                "turn opponent", "turn player", "turn opponent", "turn player");
+            Assert.Contains("player:   - (Netherworld Slot) | Bee 1/3 [Strafe] | - | -", output);
+            var board = Singleton<BoardManager>.Instance;
+            Assert.Equal((5, 1, 4), (board.opponentSlots[0].Card.Health, board.playerSlots[2].Card.Health, board.opponentSlots[1].Card.Health));
+        }
+
+        [Fact]
+        public void TheBoardsTriggersReachTheSlotsModifications()
+        {
+            Loaded.Battle("slot 1 Netherworld Slot", "player 2 Bee 1/3");
+            var board = Singleton<BoardManager>.Instance;
+            var bee = board.playerSlots[2].Card;
+            board.playerSlots[2].Card = null;
+            board.playerSlots[1].Card = bee;
+            bee.Slot = board.playerSlots[1];
+            // No frame passes, so the slot's own Update does not find the card: the trigger does.
+            Engine.Run(Singleton<GlobalTriggerHandler>.Instance.TriggerCardsOnBoard(Trigger.OtherCardAssignedToSlot, false, bee));
+            Assert.NotNull(bee.GetComponent<IncorporalState>());
         }
 
         [Fact]

@@ -224,6 +224,13 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
+        public void OpportunistFindsNoFreeSlotOnAnEarlierBattlesBoard()
+        {
+            Loaded.Battle("battle", "player 1 GALROVIA_OWL 0/9 Opportunist", "opponent 0 Wolf", "opponent 1 Wolf", "opponent 2 Wolf", "opponent 3 Wolf", "turn opponent");
+            Assert.Equal("GALROVIA_OWL", Player(1).Info.name);
+        }
+
+        [Fact]
         public void DeathbornSurvivesAFatalHitAndTheHitCountsOnce()
         {
             Loaded.Battle("player 0 Bullfrog 3/3 Enrage", "opponent 0 Bee 1/1 Deathborn", "turn player");

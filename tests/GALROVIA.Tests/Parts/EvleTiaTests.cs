@@ -32,6 +32,15 @@ namespace GALROVIA.Tests.Parts
             Assert.Contains("  分裂: 当[creature]阵亡时，在左侧与右侧各放置一张分裂卡，分裂卡的数值为该卡的一半\n", output);
             Assert.Contains("  烈火: 每有2点烈火，则受到1点伤害\n", output);
             Assert.Contains("  王族: 该造物的攻击力由场上存在的不同种族数量决定。\n", output);
+            Assert.Contains("  平衡: [creature]会让友方造物的攻击取其数值中的最大值，敌方则取最小值\n", output);
+        }
+
+        [Fact]
+        public void InSimplifiedChineseTheBoonsAndSlotsAreNamedFromTheTables()
+        {
+            var output = Loaded.Battle("language ChineseSimplified", "newrun", "node bossreward", "slot 0 Submerge Slot");
+            Assert.Matches(@"boss reward offered: \w+之奖 \| \w+之奖 \| \w+之奖\n  boons:    \w+之奖\n", output);
+            Assert.Contains("player:   - (水袭格) | - | - | -", output);
         }
 
         [Fact]
