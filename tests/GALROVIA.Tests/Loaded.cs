@@ -34,6 +34,10 @@ namespace GALROVIA.Tests
             DiskCardGame.SaveManager.SaveFile.Initialize();
         }
 
+        /// <summary>Sets the run's seed, as a save file read back would hold it.</summary>
+        public static void SetRunSeed(int seed) =>
+            HarmonyLib.AccessTools.Field(typeof(DiskCardGame.SaveFile), "randomSeed").SetValue(DiskCardGame.SaveManager.SaveFile, seed);
+
         /// <summary>A new battle with the given lines played, each of which the host must read; returns what the host printed.</summary>
         public static string Battle(params string[] lines)
         {

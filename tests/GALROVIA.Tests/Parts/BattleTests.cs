@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using DiskCardGame;
-using HarmonyLib;
 using InscryptionAPI.Card;
 using Xunit;
 
@@ -15,14 +14,13 @@ namespace GALROVIA.Tests.Parts
 
         public void Dispose()
         {
-            Seed(runSeed);
+            Loaded.SetRunSeed(runSeed);
             RunState.CurrentMapRegion = runRegion;
             CardLoader.AllData.RemoveAll(c => c.name == "TEST_TERRAIN");
         }
 
-        private static void Seed(int seed) => AccessTools.Field(typeof(SaveFile), "randomSeed").SetValue(SaveManager.SaveFile, seed);
         /// <summary>The seed that the next battle draws with: the battle in progress ends first, which moves the seed on by one.</summary>
-        private static void NextBattleSeed(int seed) => Seed(seed - 1);
+        private static void NextBattleSeed(int seed) => Loaded.SetRunSeed(seed - 1);
 
         private static Opponent Foe => Singleton<TurnManager>.Instance.Opponent;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DiskCardGame;
 using GALROVIA.Boons;
-using HarmonyLib;
 using Xunit;
 
 namespace GALROVIA.Tests.Parts
@@ -14,7 +13,7 @@ namespace GALROVIA.Tests.Parts
         /// <summary>The run (and its boons), its challenges and seed, and Gnome's pool go back as they were.</summary>
         public void Dispose()
         {
-            AccessTools.Field(typeof(SaveFile), "randomSeed").SetValue(SaveManager.SaveFile, runSeed);
+            Loaded.SetRunSeed(runSeed);
             AscensionSaveData.Data.activeChallenges.Clear();
             SaveFile.IsAscension = false;
             RunState.Run = new RunState();

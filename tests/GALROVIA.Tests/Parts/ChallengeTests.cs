@@ -116,7 +116,7 @@ namespace GALROVIA.Tests.Parts
         public void FireOfFamineLetsTheSurvivorsEatTheCardAtTheFirstVisit()
         {
             // The run's seed gives the roll: 0.73 at seed 0, over the 0.5 that keeps the card.
-            HarmonyLib.AccessTools.Field(typeof(SaveFile), "randomSeed").SetValue(SaveManager.SaveFile, 0);
+            Loaded.SetRunSeed(0);
             var output = Loaded.Battle("newrun Fire of Famine", "node campfire");
             Assert.DoesNotContain("Bullfrog", Deck);
             Assert.Contains("dialogue: (StatBoostCardEaten)", output);

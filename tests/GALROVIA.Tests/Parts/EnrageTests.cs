@@ -1,6 +1,5 @@
 using System;
 using DiskCardGame;
-using HarmonyLib;
 using InscryptionAPI.Card;
 using Xunit;
 
@@ -10,7 +9,7 @@ namespace GALROVIA.Tests.Parts
     {
         // Arbiter, Malformed Spikes, Ants Fall and Force Entry advance the run's seed; it is put back after each test.
         private readonly int runSeed = SaveManager.SaveFile.GetCurrentRandomSeed();
-        public void Dispose() => AccessTools.Field(typeof(SaveFile), "randomSeed").SetValue(SaveManager.SaveFile, runSeed);
+        public void Dispose() => Loaded.SetRunSeed(runSeed);
 
         private static PlayableCard Player(int slot) => Singleton<BoardManager>.Instance.playerSlots[slot].Card;
         private static PlayableCard Opponent(int slot) => Singleton<BoardManager>.Instance.opponentSlots[slot].Card;

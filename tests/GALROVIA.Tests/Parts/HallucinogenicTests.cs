@@ -1,6 +1,5 @@
 using System;
 using DiskCardGame;
-using HarmonyLib;
 using Xunit;
 
 namespace GALROVIA.Tests.Parts
@@ -9,7 +8,7 @@ namespace GALROVIA.Tests.Parts
     {
         // The run's seed as it was before the test, put back after it: the sigil advances it.
         private readonly int runSeed = SaveManager.SaveFile.GetCurrentRandomSeed();
-        public void Dispose() => AccessTools.Field(typeof(SaveFile), "randomSeed").SetValue(SaveManager.SaveFile, runSeed);
+        public void Dispose() => Loaded.SetRunSeed(runSeed);
 
         [Fact]
         public void AttackOnTheCarrierGoesToASeededRandomSlot()
