@@ -68,7 +68,7 @@ namespace GALROVIA.Entangle
             {
                 return false;
             }
-            else if (base.Card.Dead)
+            else if (base.Card.Dead && card != base.Card)
             {
                 return false;
             }
