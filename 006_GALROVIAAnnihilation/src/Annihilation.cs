@@ -97,10 +97,10 @@ namespace GALROVIA.Annihilation
         private List<PlayableCard> GetAnnihilationTargets()
         {
             List<PlayableCard> result = new List<PlayableCard>();
-            // The flag picks which side's slots are returned. It is negated here but not in
-            // GetRandomOpposingCreature, so the kill list and the damage pool always come from
-            // opposite sides.
-            List<CardSlot> slots = BoardManager.Instance.GetSlots(!Card.OpponentCard);
+            // The flag picks which side's slots are returned. Both sides are scanned here, so the
+            // kill list covers every creature on the board.
+            List<CardSlot> slots = new List<CardSlot>(BoardManager.Instance.GetSlots(true));
+            slots.AddRange(BoardManager.Instance.GetSlots(false));
 
             foreach (CardSlot slot in slots)
             {
