@@ -1,5 +1,6 @@
 using BepInEx;
 using HarmonyLib;
+using System.Collections;
 using System.Collections.Generic;
 using DiskCardGame;
 using UnityEngine;
@@ -89,15 +90,28 @@ namespace GALROVIA.Sweep
     public static class SweepCleanupPatch
     {
         /// <summary>
-        /// SlotAttackSlot may be a coroutine, so this postfix can run when the enumerator is
-        /// created, before any hit lands; the card then leaves the set only by this removal.
+        /// SlotAttackSlot may be a coroutine, so this postfix wraps the enumerator and the card
+        /// leaves the set only after the attack has run; this removal is the only one.
         /// </summary>
-        public static void Postfix(CardSlot attackingSlot)
+        public static void Postfix(CardSlot attackingSlot, ref IEnumerator __result)
         {
             if (attackingSlot == null || attackingSlot.Card == null)
                 return;
 
-            SweepRuntime.ActiveSweepAttackers.Remove(attackingSlot.Card);
+            __result = RemoveAfter(__result, attackingSlot.Card);
+        }
+
+        private static IEnumerator RemoveAfter(IEnumerator original, PlayableCard card)
+        {
+            try
+            {
+                while (original != null && original.MoveNext())
+                    yield return original.Current;
+            }
+            finally
+            {
+                SweepRuntime.ActiveSweepAttackers.Remove(card);
+            }
         }
     }
 }
