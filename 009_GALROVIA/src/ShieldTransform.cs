@@ -139,11 +139,11 @@ namespace GALROVIA
             List<CardModificationInfo> mods =
                 new List<CardModificationInfo>();
 
-            // Non-copyable mods are skipped and the rest are cloned, so the new card never shares
-            // mod objects with the old one.
+            // Non-copyable and temporary mods are skipped and the rest are cloned, so the new card
+            // never shares mod objects with the old one.
             foreach (CardModificationInfo mod in card.AllCardModificationInfos())
             {
-                if (mod == null || mod.nonCopyable)
+                if (mod == null || mod.nonCopyable || card.TemporaryMods.Contains(mod))
                 {
                     continue;
                 }

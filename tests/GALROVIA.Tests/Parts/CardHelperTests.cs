@@ -22,9 +22,9 @@ namespace GALROVIA.Tests.Parts
         {
             Loaded.Battle("slot 0 Submerge Slot", "player 0 Squirrel 1/3 Submerge, Molting {GALROVIA_BLOOD_BOLETE_ARMOR=true, GALROVIA.ShieldTransform.Normal=Squirrel, GALROVIA.ShieldTransform.OneShield=Bullfrog}",
                 "player 1 Bee 0/9 Water Music", "opponent 0 Bee 1/9", "turn player", "turn opponent", "turn player", "turn opponent", "turn player");
-            // Water Music gives the Bullfrog 1 power as it comes up at the last upkeep (3 → 4), and it strikes face up.
-            Assert.Equal(("Bullfrog", 4), (Player(0).Info.name, Player(0).Attack));
-            Assert.Equal(2, Singleton<BoardManager>.Instance.opponentSlots[0].Card.Health);
+            // Water Music gives the Bullfrog 1 power as it comes up at the last upkeep (2 → 3), and it strikes face up.
+            Assert.Equal(("Bullfrog", 3), (Player(0).Info.name, Player(0).Attack));
+            Assert.Equal(3, Singleton<BoardManager>.Instance.opponentSlots[0].Card.Health);
         }
 
         [Fact]
