@@ -90,7 +90,7 @@ public static class SkeletonSellswordTalkingCardRegister
                 Emotion.Laughter,
                 LoadSprite("SkeletonSellsword_Face.png"),
                 LoadFaceAnim("SkeletonSellsword_Happy_Eyes_Closed.png", "SkeletonSellsword_Happy_Eyes_Closed.png"),
-                LoadFaceAnim("SkeletonSellsword_Neutral_Eyes_Open.png", "SkeletonSellsword_Mouth_Closed.png"),
+                LoadFaceAnim("SkeletonSellsword_Mouth_Open.png", "SkeletonSellsword_Mouth_Closed.png"),
                 LoadFaceAnim("SkeletonSellsword_Neutral_Eyes_Open_Emission.png", "SkeletonSellsword_Happy_Eyes_Closed_Emission.png")
             ),
             new EmotionData(
