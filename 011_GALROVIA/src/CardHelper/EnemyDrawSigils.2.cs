@@ -15,7 +15,7 @@ namespace GALROVIA.CardHelper
             EnableEnemy(Ability.DrawCopy);
             EnableEnemy(Ability.BeesOnHit);
             EnableEnemy(Ability.DrawCopyOnDeath);
-            EnableEnemy(Ability.Submerge);
+            EnableEnemy(Ability.DrawAnt);
         }
 
         /// <summary>
