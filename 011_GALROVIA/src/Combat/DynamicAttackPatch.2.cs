@@ -54,9 +54,9 @@ namespace GALROVIA.Combat
 
                 if (card.HasAbility(ArmorStrikeAPI.ArmorStrikeAbility))
                 {
-                    // Adds GuardDog stacks as extra attacks, but only when the card also has the
-                    // ArmorStrike sigil.
-                    int armorStrikeStacks = card.GetAbilityStacks(Ability.GuardDog);
+                    // Adds an extra attack for each layer of Armor (DeathShield stack), but only when
+                    // the card has the ArmorStrike sigil.
+                    int armorStrikeStacks = card.GetAbilityStacks(Ability.DeathShield);
                     if (armorStrikeStacks > 0)
                     {
                         additionalAttacks += armorStrikeStacks;
