@@ -84,6 +84,14 @@ namespace GALROVIA.Combat
             }
 
             running = false;
+
+            if (queue.Count > 0)
+            {
+                Singleton<GameFlowManager>
+                    .Instance
+                    .StartCoroutine(
+                        ProcessQueue());
+            }
         }
     }
 }
