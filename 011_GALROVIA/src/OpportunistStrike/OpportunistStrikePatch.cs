@@ -130,6 +130,7 @@ namespace GALROVIA.OpportunistStrike
 			// Each attack is followed at once by its pig copy, so the order is A, A-copy, B,
 			// B-copy.
 			List<AttackReplicationEvent> firstRoundEvents = new List<AttackReplicationEvent>();
+			HashSet<AttackReplicationEvent> copiedEvents = new HashSet<AttackReplicationEvent>();
 
 			foreach (AttackReplicationEvent originalEvent in normalEvents)
 			{
@@ -138,6 +139,7 @@ namespace GALROVIA.OpportunistStrike
 				if (!hasPig || !CanPigCopy(__instance, originalEvent.Target))
 					continue;
 
+				copiedEvents.Add(originalEvent);
 				firstRoundEvents.Add(new AttackReplicationEvent(
 					originalEvent.Target,
 					true,
@@ -165,6 +167,7 @@ namespace GALROVIA.OpportunistStrike
 					// A wolf repeat of an attack that had no copy gets its own pig copy if the
 					// target allows one.
 					if (hasPig && !eligibleEvent.PigCopied
+						&& !copiedEvents.Contains(eligibleEvent)
 						&& CanPigCopy(__instance, eligibleEvent.Target))
 					{
 						wolfEvents.Add(new AttackReplicationEvent(
