@@ -27,7 +27,7 @@ namespace GALROVIA.Raid
                 yield break;
             }
             // Parcurgem toate sloturile inamice.
-            foreach (CardSlot slot in Singleton<BoardManager>.Instance.OpponentSlotsCopy)
+            foreach (CardSlot slot in Card.OpponentCard ? Singleton<BoardManager>.Instance.PlayerSlotsCopy : Singleton<BoardManager>.Instance.OpponentSlotsCopy)
             {
                 // Empty slots are skipped, so an empty opposing board deals no damage.
                 if (slot == null || slot.Card == null)
