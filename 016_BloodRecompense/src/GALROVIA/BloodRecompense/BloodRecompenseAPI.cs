@@ -435,6 +435,7 @@ namespace GALROVIA.BloodRecompense
 
                     foreach (Ability a in info.abilities)
                     {
+                        if (a == Ability) continue;
                         if (!mod.abilities.Contains(a))
                             mod.abilities.Add(a);
                     }
