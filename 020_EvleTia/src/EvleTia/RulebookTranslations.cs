@@ -36,7 +36,7 @@ namespace EvleTia
             // Gluttony is rendered 暴食 here, in the next entry and in the Gluttony stack rule
             // below. Keeping one term lets the sigil text and the stack rule read as the same
             // keyword.
-            SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] kills another creature, a random opposing creature gains 5 Gluttony.", "当[creature]击杀一个造物时，一个友方获得1点暴食，共5次");
+            SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] kills another creature, a random opposing creature gains 5 Gluttony.", "当[creature]击杀一个造物时，一个随机敌方获得5点暴食");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] kills a creature, it gains 2 Gluttony.", "当[creature]击杀时，获得2点暴食");
             // Blaze is rendered 烈火 here, in the next entry and in the Blaze stack rule below.
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "At the start of the end, [creature] gives the opposing creature 3 Blaze.", "回合结束时，[creature]会给予对面造物3点烈火");
@@ -70,7 +70,7 @@ namespace EvleTia
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] attacks, it targets opposing creatures first and gains 1 additional attack after a kill.", "当[creature]攻击时，优先锁定敌方造物，并且击杀后获得1次额外攻击次数");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When an ally dies, [creature] summons a card in its place.", "当友方阵亡时，[creature]在其位置召唤一张卡牌");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] takes damage, if bones are available, it consumes them to prevent that damage.", "当[creature]受到攻击时，如果数量允许，则消耗骨头来抵挡攻击");
-            SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] is on the board, it cannot be hit, and it cannot hit enemies.", "当[creature]在场时，它不会受到敌方造物的攻击，同样它对敌方造物造成伤害");
+            SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] is on the board, it cannot be hit, and it cannot hit enemies.", "当[creature]在场时，它不会受到敌方造物的攻击，同样它也无法对敌方造物造成伤害");
             // This entry and the two "Creatures on this space" entries describe board spaces, not
             // cards, so they say "this space" instead of using [creature].
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "Creatures that enter this space gain the Submerge sigil for this battle.", "进入过此格的造物将拥有水袭");
@@ -161,7 +161,7 @@ namespace EvleTia
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "Whenever a item is used, [creature] gains 1 Power and 1 Health.", "当使用道具时，[creature]获得1点力量与1点生命");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] is sacrificed, it does not perish and you gain 2 Bones.", "当[creature]被献祭时，不会死亡且给予你2根骨头");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] takes damage, it perishes.", "当[creature]受伤时，会立即死亡");
-            SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "If [creature] has not killed another creature during its turn, it perishes at the end of that turn.", "如果[creature]未在其回合中击杀，则会在下一个持牌者回合结束时阵亡");
+            SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "If [creature] has not killed another creature during its turn, it perishes at the end of that turn.", "如果[creature]未在其回合中击杀，则会在该回合结束时阵亡");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "At the end of the turn, [creature] moves once, kills any card it encounters, and draws a card.", "当回合结束时，[creature]移动一次，并杀死遇到的卡牌，然后从主牌堆再抽一张");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When [creature] kills another creature, draw a card from your deck.", "当[creature]击杀时，从你的主牌堆抽一张牌");
             SimplifiedChineseLanguagePackPlugin.Translate("GALROVIA", null, "When an ally dies, [creature] returns to your hand.", "当友方阵亡时，[creature]将回到你的手中");

@@ -33,6 +33,7 @@ namespace GALROVIA.Tests.Parts
             Assert.Contains("  烈火: 每有2点烈火，则受到1点伤害\n", output);
             Assert.Contains("  王族: 该造物的攻击力由场上存在的不同种族数量决定。\n", output);
             Assert.Contains("  平衡: [creature]会让友方造物的攻击取其数值中的最大值，敌方则取最小值\n", output);
+            Assert.Contains("  贪婪之罪: 当[creature]击杀一个造物时，一个随机敌方获得5点暴食\n", output);
         }
 
         [Fact]
