@@ -103,7 +103,8 @@ namespace GALROVIA.CentralStrike
             if (centralBoardSlot == null)
                 return;
 
-            __result.Add(centralBoardSlot);
+            if (!__result.Contains(centralBoardSlot))
+                __result.Add(centralBoardSlot);
             // Sorted by index so the added slot falls into left-to-right attack order.
             __result.Sort((CardSlot a, CardSlot b) => a.Index.CompareTo(b.Index));
         }

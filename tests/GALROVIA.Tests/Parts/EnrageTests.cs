@@ -198,6 +198,8 @@ namespace GALROVIA.Tests.Parts
         {
             Loaded.Battle("player 3 Bullfrog 1/3 Central Strike", "opponent 2 Bee 0/3", "turn player");
             Assert.Equal(2, Opponent(2).Health);
+            Loaded.Battle("player 1 Bullfrog 1/3 Central Strike", "opponent 1 Bee 0/3", "turn player");
+            Assert.Equal(2, Opponent(1).Health);
         }
 
         [Fact]
