@@ -41,8 +41,8 @@ namespace GALROVIA.ForceEntry
         }
     }
     /// <summary>
-    /// Works from the player's hand. When an opponent card dies, a random living player card is
-    /// killed, and this card is played into the freed slot with +2 attack.
+    /// Works from the player's hand. When an opponent card dies, the living player card that killed
+    /// it is killed, and this card is played into the freed slot with +2 attack.
     /// </summary>
     public class ForceEntryBehaviour : AbilityBehaviour
     {
@@ -115,7 +115,7 @@ namespace GALROVIA.ForceEntry
                 return false;
             }
 
-            // Only deaths of opponent cards qualify. The killer argument is not consulted.
+            // Only deaths of opponent cards qualify. The killer is checked once the trigger runs.
             if (card == null || !card.OpponentCard)
             {
                 return false;
@@ -147,8 +147,8 @@ namespace GALROVIA.ForceEntry
             }
 
             // 選択
-            PlayableCard targetCard = GetRandomFriendlyCard();
-            if (targetCard == null || targetCard.Dead || !targetCard.OnBoard || targetCard.Slot == null)
+            PlayableCard targetCard = killer;
+            if (targetCard == null || targetCard.Dead || !targetCard.OnBoard || targetCard.OpponentCard || targetCard.Slot == null)
             {
                 yield break;
             }

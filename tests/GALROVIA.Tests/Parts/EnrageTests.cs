@@ -7,7 +7,7 @@ namespace GALROVIA.Tests.Parts
 {
     public class EnrageTests : IDisposable
     {
-        // Arbiter, Malformed Spikes, Ants Fall and Force Entry advance the run's seed; it is put back after each test.
+        // Arbiter, Malformed Spikes and Ants Fall advance the run's seed; it is put back after each test.
         private readonly int runSeed = SaveManager.SaveFile.GetCurrentRandomSeed();
         public void Dispose() => Loaded.SetRunSeed(runSeed);
 
@@ -253,11 +253,13 @@ namespace GALROVIA.Tests.Parts
         }
 
         [Fact]
-        public void ForceEntryTakesAFriendsPlaceAfterAKill()
+        public void ForceEntryTakesThePlaceOfTheFriendThatKilled()
         {
-            Loaded.Battle("hand Bullfrog 1/1 Force Entry", "player 3 Bullfrog 1/1", "opponent 3 Bee 0/1", "turn player");
+            Loaded.SetRunSeed(1); // a random pick among the friends would take the Squirrel
+            Loaded.Battle("hand Bullfrog 1/1 Force Entry", "player 0 Squirrel 0/2", "player 3 Bullfrog 1/1", "opponent 3 Bee 0/1", "turn player");
             Assert.Empty(Singleton<PlayerHand>.Instance.CardsInHand);
             Assert.Equal(3, Player(3).Attack);
+            Assert.Equal("Squirrel", Player(0).Info.name);
         }
 
         [Fact]
