@@ -59,6 +59,8 @@ public class BalanceBehaviour : AbilityBehaviour
             card.OnStatsChanged();
             card.RenderCard();
             card.UpdateFaceUpOnBoardEffects();
+            if (card.Health <= 0 && !card.Dead)
+                yield return card.Die(false);
         }
 
         if (!Card.Dead)

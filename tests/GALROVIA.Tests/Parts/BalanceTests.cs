@@ -13,6 +13,8 @@ namespace GALROVIA.Tests.Parts
             var board = Singleton<BoardManager>.Instance;
             Assert.Equal((3, 3), (board.playerSlots[1].Card.Attack, board.playerSlots[1].Card.Health));
             Assert.Equal((2, 2), (board.opponentSlots[1].Card.Attack, board.opponentSlots[1].Card.Health));
+            Loaded.Battle("player 0 Squirrel 0/2 Balance", "opponent 1 Bee 0/2");
+            Assert.Null(Singleton<BoardManager>.Instance.opponentSlots[1].Card);
         }
 
         [Fact]
