@@ -24,7 +24,7 @@ namespace GALROVIA.BoneStrike
 
         public IEnumerator OnAttack()
         {
-            if (Card == null || Card.Dead)
+            if (Card == null || Card.Dead || Card.OpponentCard)
             {
                 yield break;
             }

@@ -13,5 +13,12 @@ namespace GALROVIA.Tests.Parts
             Assert.Equal(16, Singleton<BoardManager>.Instance.opponentSlots[1].Card.Health);
             Assert.Equal(0, Singleton<ResourcesManager>.Instance.PlayerBones);
         }
+
+        [Fact]
+        public void AnOpponentsBoneStrikeSpendsNoneOfThePlayersBones()
+        {
+            Loaded.Battle("player 1 Squirrel 0/1", "opponent 1 Bullfrog 1/20 Bone Strike", "turn opponent", "turn opponent");
+            Assert.Equal(1, Singleton<ResourcesManager>.Instance.PlayerBones);
+        }
     }
 }
