@@ -53,7 +53,7 @@ public class DeathSprayBehaviour : AbilityBehaviour
 
         if (target != null && !target.Dead)
         {
-            SmallSigilManager.AddStacks(target, SmallSigilType.OldPoison, 4);
+            SmallSigilManager.AddStacks(target, SmallSigilType.Poison, 4);
             // Poison is resolved at once rather than waiting for a later phase.
             yield return SmallSigilRuleManager.ProcessAndWait(target);
         }
