@@ -43,11 +43,11 @@ namespace GALROVIA.Immolate
             {
                 SmallSigilManager.AddStacks(
                     target,
-                    SmallSigilType.Ignite,
+                    SmallSigilType.Blaze,
                     3
                 );
 
-                // Waits until the three Ignite stacks have been processed before the ability is
+                // Waits until the three Blaze stacks have been processed before the ability is
                 // learned.
                 yield return SmallSigilRuleManager.ProcessAndWait(target);
             }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace GALROVIA.SmallSigils
 {
-    public enum SmallSigilType { Slow, Speed, Gluttony, Poison, Ignite, Blaze }
+    public enum SmallSigilType { Slow, Speed, Gluttony, Poison, Blaze }
 
     /// <summary>
     /// Gives stacks to cards. Stacks sit on the card itself, so they last for the battle and go
@@ -14,8 +14,6 @@ namespace GALROVIA.SmallSigils
     {
         public static void AddStacks(PlayableCard card, SmallSigilType type, int amount)
         {
-            // 053's text says Blaze where its code says Ignite: it counts as the stack its text names.
-            if (type == SmallSigilType.Ignite) type = SmallSigilType.Blaze;
             SmallSigilStacks stacks = card.GetComponent<SmallSigilStacks>() ?? card.gameObject.AddComponent<SmallSigilStacks>();
             stacks.counts.TryGetValue(type, out int count);
             stacks.counts[type] = count + amount;
