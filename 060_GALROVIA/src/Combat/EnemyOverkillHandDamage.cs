@@ -119,7 +119,7 @@ namespace GALROVIA.Combat {
             slotField.SetValue(__instance, board.PlayerSlotsCopy[0]);
         }
 
-        public static void Postfix(PlayableCard __instance, CardSlot __state) {
+        public static void Postfix(PlayableCard __instance, CardSlot __state, ref IEnumerator __result) {
             if (__instance == null || slotField == null) return;
 
             PlayerHand hand = PlayerHand.Instance;
@@ -127,8 +127,14 @@ namespace GALROVIA.Combat {
 
             // Only a card still listed in hand has its slot cleared, restoring the hand state
             // after Die.
-            if (hand.CardsInHand.Contains(__instance)) {
-                slotField.SetValue(__instance, null);
+            __result = ClearSlotAfter(__result, __instance);
+        }
+
+        private static IEnumerator ClearSlotAfter(IEnumerator inner, PlayableCard card) {
+            while (inner != null && inner.MoveNext()) yield return inner.Current;
+            PlayerHand hand = PlayerHand.Instance;
+            if (card != null && hand != null && hand.CardsInHand.Contains(card)) {
+                slotField.SetValue(card, null);
             }
         }
     }
