@@ -105,10 +105,10 @@ namespace GALROVIA.Combat {
         }
 
         /// <summary>
-        /// The temporary slot is cleared only if the card is still in hand, so a card already
-        /// placed on the board keeps its real slot.
+        /// The temporary slot is cleared once Die has run, and only if the card is still in hand,
+        /// so a card already placed on the board keeps its real slot.
         /// </summary>
-        public static void Postfix(PlayableCard __instance, CardSlot __state) {
+        public static void Postfix(PlayableCard __instance, CardSlot __state, ref IEnumerator __result) {
             if (__instance == null || slotField == null) {
                 return;
             }
@@ -118,8 +118,14 @@ namespace GALROVIA.Combat {
                 return;
             }
 
-            if (hand.CardsInHand.Contains(__instance)) {
-                slotField.SetValue(__instance, null);
+            __result = ClearSlotAfter(__result, __instance);
+        }
+
+        private static IEnumerator ClearSlotAfter(IEnumerator inner, PlayableCard card) {
+            while (inner != null && inner.MoveNext()) yield return inner.Current;
+            PlayerHand hand = Singleton<PlayerHand>.Instance;
+            if (card != null && hand != null && hand.CardsInHand.Contains(card)) {
+                slotField.SetValue(card, null);
             }
         }
     }
