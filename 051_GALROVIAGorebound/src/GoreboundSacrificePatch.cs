@@ -15,18 +15,18 @@ namespace GALROVIA.Gorebound
                 return;
             // Only the card currently demanding sacrifices gets the bonus; sacrifices made outside
             // that step are ignored.
-            PlayableCard attacker = BoardManager.Instance.CurrentSacrificeDemandingCard;
-            if (attacker == null)
+            PlayableCard demandingCard = BoardManager.Instance.CurrentSacrificeDemandingCard;
+            if (demandingCard == null)
                 return;
-            if (attacker == __instance)
+            if (demandingCard == __instance)
                 return;
             GoreboundBehaviour behaviour =
-                attacker.GetComponent<GoreboundBehaviour>();
+                demandingCard.GetComponent<GoreboundBehaviour>();
             if (behaviour == null)
                 return;
             // Runs on the bearer so the coroutine lives on its object, not on the card being
             // sacrificed.
-            attacker.StartCoroutine(behaviour.OnSacrifice(__instance));
+            demandingCard.StartCoroutine(behaviour.OnSacrifice(__instance));
         }
     }
 }

@@ -29,11 +29,11 @@ namespace GALROVIA.RingFort
             if (attackingSlot.Card == null) return;
 
             // Attacks from a player slot are defended by the opponent's slots, and the reverse.
-            bool defenderPlayer = attackingSlot.IsPlayerSlot;
+            bool attackerIsPlayer = attackingSlot.IsPlayerSlot;
 
             List<CardSlot> defenderSlots;
 
-            if (defenderPlayer)
+            if (attackerIsPlayer)
             {
                 defenderSlots =
                     Singleton<BoardManager>.Instance.OpponentSlotsCopy;
