@@ -68,10 +68,10 @@ namespace GALROVIA.DragonsRumble
             // Each call picks a fresh random target among living enemies, so repeated hits can
             // land on the same card or spread out; with 3 occupied slots, each hit has a 1-in-3
             // chance per card.
-            CardSlot target = validSlots[UnityEngine.Random.Range(0, validSlots.Count)];
+            CardSlot targetSlot = validSlots[UnityEngine.Random.Range(0, validSlots.Count)];
 
 
-            PlayableCard targetCard = target.Card;
+            PlayableCard targetCard = targetSlot.Card;
 
             // Re-checked after the pick so a target that died in between takes no hit.
             if (targetCard == null || targetCard.Dead)

@@ -69,21 +69,21 @@ namespace GALROVIA.FlyingStrike
                 return;
             }
 
-            FlyingStrikeBehaviour ability = card.GetComponent<FlyingStrikeBehaviour>();
+            FlyingStrikeBehaviour behaviour = card.GetComponent<FlyingStrikeBehaviour>();
 
-            if (ability == null)
+            if (behaviour == null)
             {
                 return;
             }
 
             // With no charge left the card is not marked, so its extra strike still happens but
             // without Flying.
-            if (!ability.HasCharge())
+            if (!behaviour.HasCharge())
             {
                 return;
             }
 
-            ability.ConsumeCharge();
+            behaviour.ConsumeCharge();
 
             pendingFlyingAttacks.Add(card);
         }

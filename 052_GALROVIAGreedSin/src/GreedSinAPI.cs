@@ -16,31 +16,31 @@ namespace GALROVIA.GreedSin
 
 		public static void Init()
 		{
-			AbilityInfo AbilityInfo = ScriptableObject.CreateInstance<AbilityInfo>();
-			AbilityInfo.name = "Greed's Sin";
-			AbilityInfo.rulebookName = AbilityInfo.name;
-			AbilityInfo.metaCategories = new System.Collections.Generic.List<AbilityMetaCategory>
+			AbilityInfo info = ScriptableObject.CreateInstance<AbilityInfo>();
+			info.name = "Greed's Sin";
+			info.rulebookName = info.name;
+			info.metaCategories = new System.Collections.Generic.List<AbilityMetaCategory>
 			{
 				AbilityMetaCategory.Part1Rulebook,
 				AbilityMetaCategory.Part1Modular
 			};
-			AbilityInfo.powerLevel = 5;
-			AbilityInfo.opponentUsable = true;
-			AbilityInfo.canStack = false;
+			info.powerLevel = 5;
+			info.opponentUsable = true;
+			info.canStack = false;
 
 			Texture tex = TextureHelper.GetImageAsTexture("ObnoLio_Sin.png", FilterMode.Point);
 
 			// The description is set by reflection on a non-public field; if the field is absent
 			// the ability registers without rulebook text.
-			FieldInfo rulebook = typeof(AbilityInfo).GetField("rulebookDescription", BindingFlags.NonPublic | BindingFlags.Instance);
-			if (rulebook != null)
-				rulebook.SetValue(AbilityInfo, "When [creature] kills another creature, a random opposing creature gains 5 Gluttony.");
+			FieldInfo descField = typeof(AbilityInfo).GetField("rulebookDescription", BindingFlags.NonPublic | BindingFlags.Instance);
+			if (descField != null)
+				descField.SetValue(info, "When [creature] kills another creature, a random opposing creature gains 5 Gluttony.");
 
 			// Registration takes the behaviour type, so that class is created by the API for each
 			// card carrying the ability.
 			ability = AbilityManager.Add(
 				"GALROVIA",
-				AbilityInfo,
+				info,
 				typeof(GreedSinBehaviour),
 				tex
 			);

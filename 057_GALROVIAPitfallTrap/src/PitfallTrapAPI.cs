@@ -32,7 +32,7 @@ namespace GALROVIA.PitfallTrap
             info.opponentUsable = true;
             info.canStack = false;
 
-            Texture statusIcon = TextureHelper.GetImageAsTexture(
+            Texture icon = TextureHelper.GetImageAsTexture(
                 "GalroVia_Pitfall_Trap.png",
                 FilterMode.Point
             );
@@ -70,7 +70,7 @@ namespace GALROVIA.PitfallTrap
                 "GALROVIA",
                 info,
                 typeof(PitfallTrapBehaviour),
-                statusIcon
+                icon
             );
         }
     }

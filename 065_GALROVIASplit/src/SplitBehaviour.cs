@@ -36,11 +36,11 @@ public class SplitBehaviour : ExtendedAbilityBehaviour
         // Attack is the live value, but health comes from the base info, so damage taken does not
         // shrink the halves.
         int originalAttack = card.Attack;
-        int originalMaxHealth = card.Info.Health;
+        int baseHealth = card.Info.Health;
         // Halves round down: attack 5 gives 2 and health 5 gives 2; health is floored at 1, so
         // health 1 still gives 1 rather than 0.
         int splitAttack = Mathf.Max(0, Mathf.FloorToInt(originalAttack / 2f));
-        int splitHealth = Mathf.Max(1, Mathf.FloorToInt(originalMaxHealth / 2f));
+        int splitHealth = Mathf.Max(1, Mathf.FloorToInt(baseHealth / 2f));
 
         // Extended properties Split_0 and Split_1 choose the spawned cards; when missing or empty
         // they fall back to Skeleton.
