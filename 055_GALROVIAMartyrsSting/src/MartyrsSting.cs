@@ -21,11 +21,9 @@ public class MartyrsSting : VariableStatBehaviour
         info.rulebookName = "Martyr's Sting";
         info.rulebookDescription = "The lower this creature's health, the higher its attack.";
 
-        var texture = TextureHelper.GetImageAsTexture("Martyr's Sting.png", FilterMode.Point);
-        info.iconGraphic = texture;
+        info.iconGraphic = TextureHelper.GetImageAsTexture("Martyr's Sting.png", FilterMode.Point);
 
-        var texture2 = TextureHelper.GetImageAsTexture("Martyr's Sting_px.png", FilterMode.Point);
-        info.SetPixelIcon(texture2);
+        info.SetPixelIcon(TextureHelper.GetImageAsTexture("Martyr's Sting_px.png", FilterMode.Point));
 
         info.metaCategories = new List<AbilityMetaCategory> { AbilityMetaCategory.Part1Rulebook };
 
@@ -33,8 +31,7 @@ public class MartyrsSting : VariableStatBehaviour
         info.appliesToHealth = false;
 
         // The returned Id is kept so IconType can report this icon.
-        StatIconManager.FullStatIcon newStatIcon = StatIconManager.Add("GALROVIA", info, typeof(MartyrsSting));
-        iconType = newStatIcon.Id;
+        iconType = StatIconManager.Add("GALROVIA", info, typeof(MartyrsSting)).Id;
     }
 
     protected override SpecialStatIcon IconType => MartyrsSting.iconType;

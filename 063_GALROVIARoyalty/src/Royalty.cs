@@ -15,15 +15,12 @@ namespace GALROVIA.Royalty
             StatIconInfo statIcon = ScriptableObject.CreateInstance<StatIconInfo>();
             statIcon.rulebookName = "Royalty";
             statIcon.rulebookDescription = "This creature's attack is determined by the number of different tribes present on the board.";
-            Texture2D tex = TextureHelper.GetImageAsTexture("royalty.png");
-            statIcon.iconGraphic = tex;
-            Texture2D pixelTex = TextureHelper.GetImageAsTexture("royalty_px.png");
-            statIcon.SetPixelIcon(pixelTex);
+            statIcon.iconGraphic = TextureHelper.GetImageAsTexture("royalty.png");
+            statIcon.SetPixelIcon(TextureHelper.GetImageAsTexture("royalty_px.png"));
             statIcon.metaCategories = new List<DiskCardGame.AbilityMetaCategory>(){DiskCardGame.AbilityMetaCategory.Part1Rulebook};
             statIcon.appliesToAttack = true;
             statIcon.appliesToHealth = false;
-            StatIconManager.FullStatIcon iconManager = StatIconManager.Add("GALROVIA", statIcon, typeof(Royalty));
-            iconType = iconManager.Id;
+            iconType = StatIconManager.Add("GALROVIA", statIcon, typeof(Royalty)).Id;
         }
 
         protected override SpecialStatIcon IconType => iconType;
@@ -45,18 +42,18 @@ namespace GALROVIA.Royalty
                 AddTribe(slot, tribes);
             }
 
-            int value = tribes.Count;
-            int multiplier = value; // Default multiplier is same as value
+            int tribeCount = tribes.Count;
+            int bonus = tribeCount; // Default bonus is same as the tribe count
 
             // A card-level "GALROVIA.RoyaltyBonus" property replaces the default bonus, so a value
             // of zero leaves just the tribe count.
-            int? customMultiplier = PlayableCard.Info.GetExtendedPropertyAsInt("GALROVIA.RoyaltyBonus");
-            if (customMultiplier != null)
-                multiplier = customMultiplier.Value;
+            int? customBonus = PlayableCard.Info.GetExtendedPropertyAsInt("GALROVIA.RoyaltyBonus");
+            if (customBonus != null)
+                bonus = customBonus.Value;
 
             // Attack is count plus bonus, e.g. three tribes with no property gives 3 + 3 = 6, and
             // with a bonus of 1 gives 4; health is left at zero.
-            return new int[]{value + multiplier, 0};
+            return new int[]{tribeCount + bonus, 0};
         }
 
         private void AddTribe(CardSlot slot, HashSet<string> tribes)

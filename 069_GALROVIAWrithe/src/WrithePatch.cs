@@ -82,8 +82,7 @@ namespace GALROVIA.Writhe
             // its steps are yielded one at a time so they finish before the damage is applied.
             if (writhe != null && PreSuccessfulTriggerSequenceMethod != null)
             {
-                object result = PreSuccessfulTriggerSequenceMethod.Invoke(writhe, null);
-                IEnumerator sequence = result as IEnumerator;
+                IEnumerator sequence = PreSuccessfulTriggerSequenceMethod.Invoke(writhe, null) as IEnumerator;
 
                 if (sequence != null)
                 {
