@@ -41,10 +41,10 @@ namespace GALROVIA.Hallucinogenic
                 var slot = original[i];
                 if (slot == null || slot.Card == null) continue;
 
-                var attackerCard = slot.Card;
+                var targetCard = slot.Card;
 
                 // only affect cards that have the Hallucinogenic ability
-                if (!attackerCard.HasAbility(HallucinogenicAPI.ability.Id))
+                if (!targetCard.HasAbility(HallucinogenicAPI.ability.Id))
                     continue;
 
                 // keep direct attacks always valid

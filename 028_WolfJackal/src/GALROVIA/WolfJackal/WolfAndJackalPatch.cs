@@ -85,14 +85,14 @@ namespace GALROVIA.WolfJackal
         /// </summary>
         private static List<TriggerReceiver> GetReceivers(CardTriggerHandler handler)
         {
-            MethodInfo field =
+            MethodInfo getAllReceivers =
                 typeof(CardTriggerHandler).GetMethod(
                     "GetAllReceivers",
                     BindingFlags.NonPublic | BindingFlags.Instance);
 
-            if (field == null) return null;
+            if (getAllReceivers == null) return null;
 
-            return field.Invoke(handler, null) as List<TriggerReceiver>;
+            return getAllReceivers.Invoke(handler, null) as List<TriggerReceiver>;
         }
     }
 }
