@@ -90,8 +90,7 @@ namespace GALROVIA.Arbiter
             }
             yield return card.TakeDamage(1, source);
             // A kill means the target is Dead after taking the damage.
-            bool killed = card.Dead;
-            killedCallback?.Invoke(killed);
+            killedCallback?.Invoke(card.Dead);
         }
     }
 }

@@ -121,8 +121,8 @@ namespace GALROVIA.BrittleCopy
 
             // A stat driven by a stat icon gets its mod adjustments zeroed and no correcting mod.
             // That leaves the icon to compute it.
-            bool copyPower = HasDynamicStat(Card.Info, true);
-            bool copyHealth = HasDynamicStat(Card.Info, false);
+            bool hasDynamicAttack = HasDynamicStat(Card.Info, true);
+            bool hasDynamicHealth = HasDynamicStat(Card.Info, false);
 
             if (Card.Info.Mods != null)
             {
@@ -134,9 +134,9 @@ namespace GALROVIA.BrittleCopy
                     CardModificationInfo gainedMod = (CardModificationInfo)mod.Clone();
 
                     // 如果是动态属性，直接归零
-                    if (copyPower)
+                    if (hasDynamicAttack)
                         gainedMod.attackAdjustment = 0;
-                    if (copyHealth)
+                    if (hasDynamicHealth)
                         gainedMod.healthAdjustment = 0;
 
                     copyInfo.Mods.Add(gainedMod);
@@ -144,13 +144,13 @@ namespace GALROVIA.BrittleCopy
             }
 
             // 1. 添加脆弱，一般而言这都应该排在最前
-            var BrittletMod = new CardModificationInfo();
+            var brittleMod = new CardModificationInfo();
             // Brittle is added as a mod of its own.
-            BrittletMod.abilities = new List<Ability> { Ability.Brittle };
-            copyInfo.Mods.Add(BrittletMod);
+            brittleMod.abilities = new List<Ability> { Ability.Brittle };
+            copyInfo.Mods.Add(brittleMod);
 
             // 2. 根据动态属性状态设置攻击力
-            if (!copyPower)
+            if (!hasDynamicAttack)
             {
                 // Card.Attack is the live value. For example, a live Attack of 4 against a copy
                 // Attack of 2 adds a +2 mod.
@@ -167,7 +167,7 @@ namespace GALROVIA.BrittleCopy
             }
 
             // 3. 根据动态属性状态设置生命值
-            if (!copyHealth)
+            if (!hasDynamicHealth)
             {
                 // 使用反射获取 baseHealth
                 var baseHealthField = HarmonyLib.AccessTools.Field(typeof(CardInfo), "baseHealth");

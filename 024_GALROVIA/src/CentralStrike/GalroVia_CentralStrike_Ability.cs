@@ -19,20 +19,20 @@ namespace GALROVIA.CentralStrike
 
         public static void Init()
         {
-            AbilityInfo itemInfo = ScriptableObject.CreateInstance<AbilityInfo>();
-            itemInfo.name = "Central Strike";
-            itemInfo.rulebookName = "Central Strike";
-            itemInfo.powerLevel = 3;
-            itemInfo.opponentUsable = true;
-            itemInfo.canStack = false;
+            AbilityInfo info = ScriptableObject.CreateInstance<AbilityInfo>();
+            info.name = "Central Strike";
+            info.rulebookName = "Central Strike";
+            info.powerLevel = 3;
+            info.opponentUsable = true;
+            info.canStack = false;
             Texture2D tex2D = TextureHelper.GetImageAsTexture("GalroVia_CentralStrike.png", FilterMode.Point);
-            ability = AbilityManager.Add("GALROVIA", itemInfo, typeof(CentralStrikeBehaviour), tex2D);
+            ability = AbilityManager.Add("GALROVIA", info, typeof(CentralStrikeBehaviour), tex2D);
             Texture2D pixTex = TextureHelper.GetImageAsTexture("GalroVia_CentralStrike_px.png", FilterMode.Point);
             if (pixTex != null)
             {
-                itemInfo.pixelIcon = Sprite.Create(pixTex, new Rect(0f, 0f, pixTex.width, pixTex.height), new Vector2(0.5f, 0.5f));
+                info.pixelIcon = Sprite.Create(pixTex, new Rect(0f, 0f, pixTex.width, pixTex.height), new Vector2(0.5f, 0.5f));
             }
-            itemInfo.metaCategories = new List<AbilityMetaCategory>
+            info.metaCategories = new List<AbilityMetaCategory>
             {
                 AbilityMetaCategory.Part1Rulebook,
                 AbilityMetaCategory.Part3Rulebook
@@ -41,7 +41,7 @@ namespace GALROVIA.CentralStrike
                 BindingFlags.Instance | BindingFlags.NonPublic);
             if (field != null)
             {
-                field.SetValue(itemInfo, "When [creature] attacks, it also attacks the center opposing space.");
+                field.SetValue(info, "When [creature] attacks, it also attacks the center opposing space.");
             }
             if(!ProgressionData.Data.learnedAbilities.Contains(ability.Id))
                 ProgressionData.Data.learnedAbilities.Add(ability.Id);
@@ -76,13 +76,11 @@ namespace GALROVIA.CentralStrike
             if (__result == null)
                 return;
 
-            // Despite its name, this is the opposing row: the player's slots when the card belongs
-            // to the opponent.
-            var playerSlots = __instance.OpponentCard ? BoardManager.Instance.PlayerSlotsCopy : BoardManager.Instance.OpponentSlotsCopy;
-            if (playerSlots == null || playerSlots.Count == 0)
+            var opposingSlots = __instance.OpponentCard ? BoardManager.Instance.PlayerSlotsCopy : BoardManager.Instance.OpponentSlotsCopy;
+            if (opposingSlots == null || opposingSlots.Count == 0)
                 return;
 
-            int count = playerSlots.Count;
+            int count = opposingSlots.Count;
             int centralIndex;
             // An odd count takes the exact middle, so 5 slots give index 2. An even count takes
             // whichever middle slot is nearer the attacker's index, ties going low. With 4 slots,
@@ -93,13 +91,13 @@ namespace GALROVIA.CentralStrike
             }
             else
             {
-                int round1 = count / 2 - 1;
-                int round2 = count / 2;
+                int lowerMiddle = count / 2 - 1;
+                int upperMiddle = count / 2;
                 int attackerIndex = __instance.Slot.Index;
-                centralIndex = Math.Abs(attackerIndex - round1) <= Math.Abs(attackerIndex - round2) ? round1 : round2;
+                centralIndex = Math.Abs(attackerIndex - lowerMiddle) <= Math.Abs(attackerIndex - upperMiddle) ? lowerMiddle : upperMiddle;
             }
 
-            CardSlot centralBoardSlot = playerSlots[centralIndex];
+            CardSlot centralBoardSlot = opposingSlots[centralIndex];
             if (centralBoardSlot == null)
                 return;
 

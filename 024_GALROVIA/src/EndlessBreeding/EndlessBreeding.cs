@@ -140,8 +140,8 @@ public class EndlessBreedingBehaviour : AbilityBehaviour
 		{
 			// Based on current attack, buffs included, minus 1 with a floor of 0. Example: board
 			// attack 3 and base attack 1 give 2, an adjustment of +1.
-			int originalAttack = Mathf.Max(0, base.Card.Attack - 1);
-			int attackAdjust = originalAttack - info.Attack;
+			int targetAttack = Mathf.Max(0, base.Card.Attack - 1);
+			int attackAdjust = targetAttack - info.Attack;
 
 			if (attackAdjust != 0)
 			{

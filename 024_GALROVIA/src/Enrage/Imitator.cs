@@ -30,13 +30,11 @@ public class Imitator : VariableStatBehaviour
 		StatIconInfo imitator = ScriptableObject.CreateInstance<StatIconInfo>();
 		imitator.rulebookName = "Imitator";
 		imitator.rulebookDescription = "This creature's attack is equal to the attack of the creature that attacked most recently while it was on the board.";
-		Texture2D iconGraphic = TextureHelper.GetImageAsTexture("imitator.png");
-		imitator.iconGraphic = iconGraphic;
+		imitator.iconGraphic = TextureHelper.GetImageAsTexture("imitator.png");
 		imitator.metaCategories = new(){AbilityMetaCategory.Rulebook};
 		imitator.appliesToAttack = true;
 		imitator.appliesToHealth = false;
-		var statIconManager = StatIconManager.Add("GALROVIA", imitator, typeof(Imitator));
-		iconType = statIconManager.Id;
+		iconType = StatIconManager.Add("GALROVIA", imitator, typeof(Imitator)).Id;
 	} 
 	protected override SpecialStatIcon IconType
 	{

@@ -24,13 +24,11 @@ public class SageBehaviour : VariableStatBehaviour
 		StatIconInfo sage = ScriptableObject.CreateInstance<StatIconInfo>();
 		sage.rulebookName = "Sage";
 		sage.rulebookDescription = "This creature's Power is equal to the number of sigils on all creatures on the board.";
-		Texture2D iconGraphic = TextureHelper.GetImageAsTexture("sage.png");
-		sage.iconGraphic = iconGraphic;
+		sage.iconGraphic = TextureHelper.GetImageAsTexture("sage.png");
 		sage.metaCategories = new(){AbilityMetaCategory.Rulebook};
 		sage.appliesToAttack = true;
 		sage.appliesToHealth = false;
-		var statIconManager = StatIconManager.Add("GALROVIA", sage, typeof(SageBehaviour));
-		iconType = statIconManager.Id;
+		iconType = StatIconManager.Add("GALROVIA", sage, typeof(SageBehaviour)).Id;
 	} 
 	protected override SpecialStatIcon IconType
 	{

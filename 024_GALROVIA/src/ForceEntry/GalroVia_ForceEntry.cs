@@ -88,14 +88,14 @@ namespace GALROVIA.ForceEntry
 
             // The index comes from the save file's current seed, so the same seed always picks the
             // same card.
-            int life = SaveManager.SaveFile.GetCurrentRandomSeed();
-            int index = SeededRandom.Range(0, list.Count, life);
+            int seed = SaveManager.SaveFile.GetCurrentRandomSeed();
+            int index = SeededRandom.Range(0, list.Count, seed);
 
             // The stored seed is then advanced by one through reflection, so a later trigger draws
             // from a different seed. If the field is not found, the seed stays as it was.
-            var setLife = SaveManager.SaveFile.GetType().GetField("randomSeed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            if (setLife != null) {
-                setLife.SetValue(SaveManager.SaveFile, life + 1);
+            var randomSeedField = SaveManager.SaveFile.GetType().GetField("randomSeed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            if (randomSeedField != null) {
+                randomSeedField.SetValue(SaveManager.SaveFile, seed + 1);
             }
 
             return list[index];

@@ -29,11 +29,11 @@ namespace GALROVIA.Molting
             info.canStack = false;
 
             Texture tex = TextureHelper.GetImageAsTexture("GalroVia_Molting.png");
-            var rulebookDescProp = typeof(AbilityInfo).GetField("rulebookDescription",
+            var rulebookDescField = typeof(AbilityInfo).GetField("rulebookDescription",
                 System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             // Rulebook text only. The effect it describes belongs to MoltingBehaviour.
-            if (rulebookDescProp != null)
-                rulebookDescProp.SetValue(info, "At the end of the turn, [creature] takes 1 additional damage. At the end of the next turn, remove this effect and gain Armored. This repeats.");
+            if (rulebookDescField != null)
+                rulebookDescField.SetValue(info, "At the end of the turn, [creature] takes 1 additional damage. At the end of the next turn, remove this effect and gain Armored. This repeats.");
 
             ability = AbilityManager.Add("GALROVIA", info, typeof(MoltingBehaviour), tex);
             // Marked as learned once. The Contains check prevents duplicates on repeated Init.

@@ -32,10 +32,10 @@ namespace GALROVIA.Opportunist
                 info.pixelIcon = Sprite.Create(pixelTex,
                     new Rect(0, 0, pixelTex.width, pixelTex.height),
                     new Vector2(0.5f, 0.5f));
-            var rulebookDescProp = typeof(AbilityInfo).GetField("rulebookDescription",
+            var rulebookDescField = typeof(AbilityInfo).GetField("rulebookDescription",
                 System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            if (rulebookDescProp != null)
-                rulebookDescProp.SetValue(info, "When the balance tips toward its owner, [creature] tries to move to the enemy's side.");
+            if (rulebookDescField != null)
+                rulebookDescField.SetValue(info, "When the balance tips toward its owner, [creature] tries to move to the enemy's side.");
 
             ability = AbilityManager.Add("GALROVIA", info, typeof(OpportunistBehaviour), tex);
             // Read from info after AbilityManager.Add. Patches and behaviour use it to find

@@ -35,10 +35,10 @@ namespace GALROVIA.OpportunistStrike
             {
                 AbilityMetaCategory.Part1Modular, AbilityMetaCategory.GrimoraRulebook,
             };
-            var rulebookDescProp = typeof(AbilityInfo).GetField("rulebookDescription",
+            var rulebookDescField = typeof(AbilityInfo).GetField("rulebookDescription",
                 System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            if (rulebookDescProp != null)
-                rulebookDescProp.SetValue(info, "When [creature] attacks, if the target is empty, it attacks one additional time; otherwise, the attack is prevented.");
+            if (rulebookDescField != null)
+                rulebookDescField.SetValue(info, "When [creature] attacks, if the target is empty, it attacks one additional time; otherwise, the attack is prevented.");
             // Marked as learned once. The Contains check prevents duplicates on repeated Init.
             if (!ProgressionData.Data.learnedAbilities.Contains(ability.Id))
             {

@@ -30,10 +30,10 @@ namespace GALROVIA.Osteophagia
             info.activated = true;
 
             Texture tex = TextureHelper.GetImageAsTexture("GalroVia_Osteophagia.png");
-            var rulebookDescProp = typeof(AbilityInfo).GetField("rulebookDescription",
+            var rulebookDescField = typeof(AbilityInfo).GetField("rulebookDescription",
                 System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            if (rulebookDescProp != null)
-                rulebookDescProp.SetValue(info, "When you click [creature], consume 1 bone and gain 1 Health.");
+            if (rulebookDescField != null)
+                rulebookDescField.SetValue(info, "When you click [creature], consume 1 bone and gain 1 Health.");
 
             ability = AbilityManager.Add("GALROVIA", info, typeof(OsteophagiaBehaviour), tex);
             OsteophagiaAbility = ability.Id;

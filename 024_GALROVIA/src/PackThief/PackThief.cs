@@ -28,10 +28,10 @@ namespace GALROVIA.PackThief
             Texture tex = TextureHelper.GetImageAsTexture("GalroVia_PackThief.png");
             // rulebookDescription is written through reflection on a non-public field. If the
             // field is not found, the description is silently left unset.
-            var rulebookDescProp = typeof(AbilityInfo).GetField("rulebookDescription",
+            var rulebookDescField = typeof(AbilityInfo).GetField("rulebookDescription",
                 System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            if (rulebookDescProp != null)
-                rulebookDescProp.SetValue(info, "Whenever a item is used, [creature] gains 1 Power and 1 Health."
+            if (rulebookDescField != null)
+                rulebookDescField.SetValue(info, "Whenever a item is used, [creature] gains 1 Power and 1 Health."
                 );
             ability = AbilityManager.Add("GALROVIA", info, typeof(PackThiefBehaviour), tex);
             // Behaviour and patch both read this id. It is only valid after Init has run.
@@ -112,14 +112,14 @@ namespace GALROVIA.PackThief
 
                 // Example: for the Rat Emperor, items 2 and 4 add a mod to Info.Mods, and items 1
                 // and 3 add a temporary mod. Other cards always get the temporary mod.
-                bool isRatEmperor = count % 2 == 0 && card.Info.name == RatEmperorName;
+                bool addPermanentMod = count % 2 == 0 && card.Info.name == RatEmperorName;
 
                 CardModificationInfo mod = new CardModificationInfo();
                 mod.attackAdjustment = 1;
                 mod.healthAdjustment = 1;
 
                 // 鼠王每使用两次道具时加永久 Mod，其余情况加临时 Mod。
-                if (isRatEmperor)
+                if (addPermanentMod)
                 {
                     if (card.Info.Mods == null)
                         card.Info.Mods = new List<CardModificationInfo>();
