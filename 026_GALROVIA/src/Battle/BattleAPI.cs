@@ -19,9 +19,7 @@ namespace GALROVIA.Battle {
     public static class BattleAPI
     {
         /// <summary>
-        /// The difficulty bands are contiguous and don't overlap: 0–3, 4–8, 9–12 and 13–20. Several
-        /// blueprints below write 4 as a literal instead of LOW_MIN, so changing LOW_MIN does not
-        /// move them.
+        /// The difficulty bands are contiguous and don't overlap: 0–3, 4–8, 9–12 and 13–20.
         /// </summary>
         private const int EASY_MIN = 0;
         private const int EASY_MAX = 3;
@@ -54,8 +52,8 @@ namespace GALROVIA.Battle {
         /// </summary>
         private static EncounterBlueprintData.CardBlueprint Card(
             string cardName,
-            int minDifficulty = 0,
-            int maxDifficulty = 20)
+            int minDifficulty = EASY_MIN,
+            int maxDifficulty = HIGH_MAX)
         {
             return EncounterManager.NewCardBlueprint(
                 cardName,
@@ -81,19 +79,19 @@ namespace GALROVIA.Battle {
                 // 15 it plays GALROVIA_WARG and Wolf.
                 WolfPack.AddTurns(
                     EncounterManager.CreateTurn(
-                        Card("GALROVIA_WARG", 0, HIGH_MAX),
-                        Card("Rabbit", 0, EASY_MAX),
-                        Card("WolfCub", 4, MEDIUM_MAX),
+                        Card("GALROVIA_WARG", EASY_MIN, HIGH_MAX),
+                        Card("Rabbit", EASY_MIN, EASY_MAX),
+                        Card("WolfCub", LOW_MIN, MEDIUM_MAX),
                         Card("Wolf", HIGH_MIN, HIGH_MAX)
                     ),
-                    EncounterManager.CreateTurn(Card("WolfCub", 0, LOW_MAX), Card("Wolf", MEDIUM_MIN, HIGH_MAX)),
+                    EncounterManager.CreateTurn(Card("WolfCub", EASY_MIN, LOW_MAX), Card("Wolf", MEDIUM_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(
-                        Card("Mole", 4, LOW_MAX),
+                        Card("Mole", LOW_MIN, LOW_MAX),
                         Card("WolfCub", MEDIUM_MIN, MEDIUM_MAX),
                         Card("Wolf", HIGH_MIN, HIGH_MAX)
                     ),
                     EncounterManager.CreateTurn(
-                        Card("GALROVIA_WARG", 4, HIGH_MAX),
+                        Card("GALROVIA_WARG", LOW_MIN, HIGH_MAX),
                         Card("WolfCub", HIGH_MIN, HIGH_MAX)
                     ),
                     EncounterManager.CreateTurn(Card("Alpha", HIGH_MIN, HIGH_MAX))
@@ -104,15 +102,15 @@ namespace GALROVIA.Battle {
                 SwarmCrisis = EncounterManager.New("GALROVIA_BATTLE_SWARM_CRISIS");
                 SwarmCrisis.AddTurns(
                     EncounterManager.CreateTurn(
-                        Card("GALROVIA_WHORLTOOTH_WORM", 0, HIGH_MAX),
-                        Card("Bee", 4, LOW_MAX),
+                        Card("GALROVIA_WHORLTOOTH_WORM", EASY_MIN, HIGH_MAX),
+                        Card("Bee", LOW_MIN, LOW_MAX),
                         Card("AntQueen", MEDIUM_MIN, HIGH_MAX)),
-                    EncounterManager.CreateTurn(Card("Bee", 0, LOW_MAX), Card("Ant", MEDIUM_MIN, HIGH_MAX)),
+                    EncounterManager.CreateTurn(Card("Bee", EASY_MIN, LOW_MAX), Card("Ant", MEDIUM_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(
                         Card("Bee", MEDIUM_MIN, MEDIUM_MAX),
                         Card("GALROVIA_WASP", HIGH_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(Card("GALROVIA_WHORLTOOTH_WORM", HIGH_MIN, HIGH_MAX)),
-                    EncounterManager.CreateTurn(Card("Mole", 4, HIGH_MAX))
+                    EncounterManager.CreateTurn(Card("Mole", LOW_MIN, HIGH_MAX))
                 );
                 SwarmCrisis.AddDominantTribes(Tribe.Insect);
 
@@ -123,7 +121,7 @@ namespace GALROVIA.Battle {
                 BoneCrisis.AddTurns(
                      EncounterManager.CreateTurn(
                          Card("GALROVIA_GULPER_EEL", MEDIUM_MIN, HIGH_MAX),
-                         Card("GALROVIA_ARMORED_CATFISH", 0, HIGH_MAX)),
+                         Card("GALROVIA_ARMORED_CATFISH", EASY_MIN, HIGH_MAX)),
                      EncounterManager.CreateTurn("GALROVIA_BONEGULL"),
                      EncounterManager.CreateTurn((EncounterBlueprintData.CardBlueprint)null),
                      EncounterManager.CreateTurn("Mole"),
@@ -137,7 +135,7 @@ namespace GALROVIA.Battle {
                 Attack.AddTurns(
                     EncounterManager.CreateTurn(new[] { "Mantis", "GALROVIA_MANTIS_SHRIMP" }),
                     EncounterManager.CreateTurn(
-                        Card("Mole", 0, MEDIUM_MAX),
+                        Card("Mole", EASY_MIN, MEDIUM_MAX),
                         Card("Porcupine", HIGH_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn("Mantis"),
                     EncounterManager.CreateTurn(Card("GALROVIA_STAG_BEETLE", MEDIUM_MIN, HIGH_MAX)),
@@ -152,14 +150,14 @@ namespace GALROVIA.Battle {
                 HoovedPack = EncounterManager.New("GALROVIA_BATTLE_HoovedPack");
                 HoovedPack.AddTurns(
                     EncounterManager.CreateTurn(
-                        Card("Mole", 4, HIGH_MAX),
-                        Card("GALROVIA_ANTELOPE", 0, HIGH_MAX)),
+                        Card("Mole", LOW_MIN, HIGH_MAX),
+                        Card("GALROVIA_ANTELOPE", EASY_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(
-                        Card("ElkCub", 0, LOW_MAX),
+                        Card("ElkCub", EASY_MIN, LOW_MAX),
                         Card("Elk", MEDIUM_MIN, MEDIUM_MAX),
                         Card("Bull", HIGH_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(
-                        Card("ElkCub", 4, LOW_MAX),
+                        Card("ElkCub", LOW_MIN, LOW_MAX),
                         Card("GALROVIA_ANTELOPE", MEDIUM_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(Card("Bull", HIGH_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(Card("Pronghorn", HIGH_MIN, HIGH_MAX)),
@@ -183,11 +181,11 @@ namespace GALROVIA.Battle {
 
                 Cat = EncounterManager.New("GALROVIA_BATTLE_CAT");
                 Cat.AddTurns(
-                    EncounterManager.CreateTurn(Card("GALROVIA_LYNX", 0, HIGH_MAX), Card("GALROVIA_BLACK_PANTHER", MEDIUM_MIN, HIGH_MAX)),
+                    EncounterManager.CreateTurn(Card("GALROVIA_LYNX", EASY_MIN, HIGH_MAX), Card("GALROVIA_BLACK_PANTHER", MEDIUM_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn("Mole"),
-                    EncounterManager.CreateTurn(Card("GALROVIA_LYNX", 0, HIGH_MAX), Card("GALROVIA_BLACK_PANTHER", MEDIUM_MIN, HIGH_MAX)),
-                    EncounterManager.CreateTurn(Card("GALROVIA_BLACK_PANTHER", 4, MEDIUM_MAX), Card("GALROVIA_LION", HIGH_MIN, HIGH_MAX)),
-                    EncounterManager.CreateTurn(Card("GALROVIA_LYNX", 4, MEDIUM_MAX), Card("GALROVIA_BLACK_PANTHER", HIGH_MIN, HIGH_MAX))
+                    EncounterManager.CreateTurn(Card("GALROVIA_LYNX", EASY_MIN, HIGH_MAX), Card("GALROVIA_BLACK_PANTHER", MEDIUM_MIN, HIGH_MAX)),
+                    EncounterManager.CreateTurn(Card("GALROVIA_BLACK_PANTHER", LOW_MIN, MEDIUM_MAX), Card("GALROVIA_LION", HIGH_MIN, HIGH_MAX)),
+                    EncounterManager.CreateTurn(Card("GALROVIA_LYNX", LOW_MIN, MEDIUM_MAX), Card("GALROVIA_BLACK_PANTHER", HIGH_MIN, HIGH_MAX))
                 );
                 Cat.AddDominantTribes(TribesAPI.Feline);
 
@@ -195,12 +193,12 @@ namespace GALROVIA.Battle {
                 Snake = EncounterManager.New("GALROVIA_BATTLE_SNAKE");
                 Snake.AddTurns(
                     EncounterManager.CreateTurn(
-                        Card("GALROVIA_DART_FROG", 0, HIGH_MAX),
-                        Card("Skink", 4, LOW_MAX),
+                        Card("GALROVIA_DART_FROG", EASY_MIN, HIGH_MAX),
+                        Card("Skink", LOW_MIN, LOW_MAX),
                         Card("GALROVIA_INK_ADDER", MEDIUM_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn("Skink"),
                     EncounterManager.CreateTurn(
-                        Card("Mole", 4, LOW_MAX),
+                        Card("Mole", LOW_MIN, LOW_MAX),
                         Card("GALROVIA_INK_ADDER", MEDIUM_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(
                         Card("Skink", MEDIUM_MIN, MEDIUM_MAX),
@@ -215,7 +213,7 @@ namespace GALROVIA.Battle {
                 // limited to 13–20 and Kingfisher to 9–12.
                 Bird.AddTurns(
                     EncounterManager.CreateTurn(
-                        Card("Raven", 0, HIGH_MAX),
+                        Card("Raven", EASY_MIN, HIGH_MAX),
                         Card("Porcupine", MEDIUM_MIN, MEDIUM_MAX),
                         Card("RavenEgg", HIGH_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn("Sparrow"),
@@ -233,7 +231,7 @@ namespace GALROVIA.Battle {
                 // 9–12 or 13–20.
                 Mosquito.AddTurns(
                     EncounterManager.CreateTurn(
-                        Card("GALROVIA_MOSQUITO_DUKE_1", 0, LOW_MAX),
+                        Card("GALROVIA_MOSQUITO_DUKE_1", EASY_MIN, LOW_MAX),
                         Card("GALROVIA_MOSQUITO_DUKE", MEDIUM_MIN, MEDIUM_MAX),
                         Card("GALROVIA_MOSQUITO_DUKE_2", HIGH_MIN, HIGH_MAX)
                         )
@@ -248,11 +246,11 @@ namespace GALROVIA.Battle {
                 Crab = EncounterManager.New("GALROVIA_BATTLE_CRAB");
                 Crab.AddTurns(
                     EncounterManager.CreateTurn(
-                        Card("GALROVIA_CRAB", 0, HIGH_MAX),
-                        Card("GALROVIA_LOBSTER", 4, LOW_MAX)),
-                    EncounterManager.CreateTurn(Card("GALROVIA_HERMIT_CRAB", 4, LOW_MAX)),
+                        Card("GALROVIA_CRAB", EASY_MIN, HIGH_MAX),
+                        Card("GALROVIA_LOBSTER", LOW_MIN, LOW_MAX)),
+                    EncounterManager.CreateTurn(Card("GALROVIA_HERMIT_CRAB", LOW_MIN, LOW_MAX)),
                     EncounterManager.CreateTurn(
-                        Card("Mole", 4, HIGH_MAX),
+                        Card("Mole", LOW_MIN, HIGH_MAX),
                         Card("Kingfisher", MEDIUM_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(Card("GALROVIA_LOBSTER", MEDIUM_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(Card("GALROVIA_CRAB", HIGH_MIN, HIGH_MAX))
@@ -263,14 +261,14 @@ namespace GALROVIA.Battle {
                 StrangeHoovedPack = EncounterManager.New("GALROVIA_BATTLE_STRANGE_HOOVED_PACK");
                 StrangeHoovedPack.AddTurns(
                     EncounterManager.CreateTurn(
-                        Card("GALROVIA_DEFORMED_ANTLER_ELK_CUB", 0, HIGH_MAX),
-                        Card("Mole", 4, HIGH_MAX)),
+                        Card("GALROVIA_DEFORMED_ANTLER_ELK_CUB", EASY_MIN, HIGH_MAX),
+                        Card("Mole", LOW_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(
-                        Card("ElkCub", 0, LOW_MAX),
+                        Card("ElkCub", EASY_MIN, LOW_MAX),
                         Card("Elk", MEDIUM_MIN, MEDIUM_MAX)),
                     EncounterManager.CreateTurn(
                         Card("ElkCub", EASY_MIN, EASY_MAX),
-                        Card("GALROVIA_BOAR", 4, LOW_MAX),
+                        Card("GALROVIA_BOAR", LOW_MIN, LOW_MAX),
                         Card("GALROVIA_DEFORMED_ANTLER_ELK", MEDIUM_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(Card("Elk", MEDIUM_MIN, HIGH_MAX)),
                     EncounterManager.CreateTurn(Card("GALROVIA_BOAR", HIGH_MIN, HIGH_MAX))

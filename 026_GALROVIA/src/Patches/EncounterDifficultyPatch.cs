@@ -29,7 +29,7 @@ public static class EncounterDifficultyPatch
         if (nodeDifficulty >= __result.minDifficulty && nodeDifficulty <= __result.maxDifficulty) {
             return;
         }
-        List<EncounterBlueprintData> examples = new List<EncounterBlueprintData>(); 
+        List<EncounterBlueprintData> candidates = new List<EncounterBlueprintData>(); 
 
 
 
@@ -41,7 +41,7 @@ public static class EncounterDifficultyPatch
             }
             if (!blueprint.name.StartsWith("GALROVIA_BATTLE"))
             {
-                examples.Add(blueprint);
+                candidates.Add(blueprint);
                 continue;
             }
             if (!blueprint.PrerequisitesMet())
@@ -50,11 +50,11 @@ public static class EncounterDifficultyPatch
             }
             if (nodeDifficulty >= blueprint.minDifficulty && nodeDifficulty <= blueprint.maxDifficulty)
             {
-                examples.Add(blueprint);
+                candidates.Add(blueprint);
             }
         }
         // With no candidate, the original pick stays.
-        if (examples.Count == 0) return;
-        __result = examples[SeededRandom.Range(0, examples.Count, SaveManager.SaveFile.GetCurrentRandomSeed())];
+        if (candidates.Count == 0) return;
+        __result = candidates[SeededRandom.Range(0, candidates.Count, SaveManager.SaveFile.GetCurrentRandomSeed())];
     }
 }
