@@ -264,10 +264,9 @@ namespace PritaTor
                 // The seed changes with bag size, so a fuller bag gives different rolls; for
                 // example, seed 5 with 2 items becomes 2005.
                 int currentConsumablesSeedOffset = (RunState.Run != null) ? (RunState.Run.consumables.Count * 1000) : 0;
-                int adjustedSeed = randomSeed + currentConsumablesSeedOffset;
-                int seedOffset = adjustedSeed;
+                int seed = randomSeed + currentConsumablesSeedOffset;
                 // Power level roll from 1 to 5; only items at or below it are eligible.
-                int powerLevelRoll = SeededRandom.Range(1, 6, seedOffset++);
+                int powerLevelRoll = SeededRandom.Range(1, 6, seed++);
 
                 List<ConsumableItemData> valid = available.FindAll(x =>
                     x != null
@@ -283,7 +282,7 @@ namespace PritaTor
                     continue;
                 }
 
-                int chosenIndex = SeededRandom.Range(0, valid.Count, seedOffset++);
+                int chosenIndex = SeededRandom.Range(0, valid.Count, seed++);
                 ConsumableItemData chosen = valid[chosenIndex];
 
                 // Removing the pick keeps the three choices distinct.
@@ -466,23 +465,23 @@ namespace PritaTor
         {
             List<CodeInstruction> codes = new List<CodeInstruction>(instructions);
 
-            MethodInfo target = AccessTools.Method(typeof(GameObject), nameof(GameObject.SetActive));
-            MethodInfo target2 = AccessTools.Method(typeof(GenericMainInputInteractable), nameof(GenericMainInputInteractable.SetEnabled));
-            MethodInfo shouldPass    = AccessTools.Method(typeof(BrokenBagPatch), nameof(ShouldShowKnife));
-            MethodInfo shouldPass2   = AccessTools.Method(typeof(BrokenBagPatch), nameof(ShouldEnableKnife));
+            MethodInfo setActiveMethod = AccessTools.Method(typeof(GameObject), nameof(GameObject.SetActive));
+            MethodInfo setEnabledMethod = AccessTools.Method(typeof(GenericMainInputInteractable), nameof(GenericMainInputInteractable.SetEnabled));
+            MethodInfo shouldShowKnifeMethod = AccessTools.Method(typeof(BrokenBagPatch), nameof(ShouldShowKnife));
+            MethodInfo shouldEnableKnifeMethod = AccessTools.Method(typeof(BrokenBagPatch), nameof(ShouldEnableKnife));
             MethodInfo showChallenge = AccessTools.Method(typeof(BrokenBagPatch), nameof(ShowHunterActivation));
 
-            if (target == null)
+            if (setActiveMethod == null)
             {
                 Plugin.Log.LogError("[GalroVia Challenge] Could not find GameObject.SetActive.");
             }
 
-            if (shouldPass == null)
+            if (shouldShowKnifeMethod == null)
             {
                 Plugin.Log.LogError("[GalroVia Challenge] Could not find ShouldShowKnife.");
             }
 
-            if (shouldPass2 == null)
+            if (shouldEnableKnifeMethod == null)
             {
                 Plugin.Log.LogError("[GalroVia Challenge] Could not find ShouldEnableKnife.");
             }
@@ -492,9 +491,9 @@ namespace PritaTor
                 Plugin.Log.LogError("[GalroVia Challenge] Could not find ShowHunterActivation.");
             }
 
-            bool patched = false;
-            bool patched2 = false;
-            bool patched3 = false;
+            bool knifeShowPatched = false;
+            bool knifeEnablePatched = false;
+            bool activationPatched = false;
 
             for (int i = 0; i < codes.Count - 1; i++)
             {
@@ -503,7 +502,7 @@ namespace PritaTor
                     continue;
                 }
 
-                if (!CallsMethod(codes[i + 1], target))
+                if (!CallsMethod(codes[i + 1], setActiveMethod))
                 {
                     continue;
                 }
@@ -513,10 +512,10 @@ namespace PritaTor
                 codes.Insert(i, new CodeInstruction(OpCodes.Call, showChallenge));
 
                 i++; // Skip the instruction we just inserted
-                     // Replace the constant argument with shouldPass() result
-                codes[i] = new CodeInstruction(OpCodes.Call, shouldPass);
-                patched = true;
-                patched3 = true;
+                     // Replace the constant argument with ShouldShowKnife()'s result
+                codes[i] = new CodeInstruction(OpCodes.Call, shouldShowKnifeMethod);
+                knifeShowPatched = true;
+                activationPatched = true;
                 break;
             }
 
@@ -527,28 +526,28 @@ namespace PritaTor
                     continue;
                 }
 
-                if (!CallsMethod(codes[i + 1], target2))
+                if (!CallsMethod(codes[i + 1], setEnabledMethod))
                 {
                     continue;
                 }
 
-                // Replace the constant argument with shouldPass() result
-                codes[i] = new CodeInstruction(OpCodes.Call, shouldPass2);
-                patched2 = true;
+                // Replace the constant argument with ShouldEnableKnife()'s result
+                codes[i] = new CodeInstruction(OpCodes.Call, shouldEnableKnifeMethod);
+                knifeEnablePatched = true;
                 break;
             }
 
-            if (!patched)
+            if (!knifeShowPatched)
             {
                 Plugin.Log.LogWarning("[GalroVia Challenge] Could not patch hunter knife GameObject.SetActive.");
             }
 
-            if (!patched2)
+            if (!knifeEnablePatched)
             {
                 Plugin.Log.LogWarning("[GalroVia Challenge] Could not patch hunter knife SetEnabled.");
             }
 
-            if (!patched3)
+            if (!activationPatched)
             {
                 Plugin.Log.LogWarning("[GalroVia Challenge] Could not patch hunter activation display.");
             }

@@ -43,8 +43,8 @@ namespace PritaTor
                 .FirstOrDefault(t => t.Name.Contains("<StatBoostSequence>") && t.GetMethod("MoveNext", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
             if (stateMachine != null)
             {
-                MethodInfo getMethod = stateMachine.GetMethod("MoveNext", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                harmony.Patch(getMethod, null, null, new HarmonyMethod(typeof(CampfireChallengesPatch), nameof(StatBoostSequence_Transpiler)));
+                MethodInfo moveNext = stateMachine.GetMethod("MoveNext", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                harmony.Patch(moveNext, null, null, new HarmonyMethod(typeof(CampfireChallengesPatch), nameof(StatBoostSequence_Transpiler)));
             }
             PatchCampfireNodeEntry(harmony);
         }
@@ -145,10 +145,10 @@ namespace PritaTor
             // These field names are matched literally. If any one is missing, the method returns
             // false rather than throwing.
             FieldInfo thisField = machineType.GetField("<>4__this", InstanceFlags);
-            FieldInfo cardInfoField = machineType.GetField("<destroyedCard>5__2", InstanceFlags);
+            FieldInfo destroyedCardField = machineType.GetField("<destroyedCard>5__2", InstanceFlags);
             FieldInfo currentField = machineType.GetField("<>2__current", InstanceFlags);
             FieldInfo stateField = machineType.GetField("<>1__state", InstanceFlags);
-            if (thisField == null || cardInfoField == null || currentField == null || stateField == null)
+            if (thisField == null || destroyedCardField == null || currentField == null || stateField == null)
                 return false;
             CardStatBoostSequencer sequencer = thisField.GetValue(stateMachine) as CardStatBoostSequencer;
             if (sequencer == null)
@@ -184,7 +184,7 @@ namespace PritaTor
             CardInfo cardInfo = selectedSlot.Card.Info;
             // Puts the removed card into the state machine's destroyedCard field before jumping
             // ahead.
-            cardInfoField.SetValue(stateMachine, cardInfo);
+            destroyedCardField.SetValue(stateMachine, cardInfo);
             selectedSlot.Disable();
             selectedSlot.Card.Anim.PlayDeathAnimation(true);
             RunState.Run.playerDeck.RemoveCard(cardInfo);
@@ -205,10 +205,10 @@ namespace PritaTor
         {
             var codes = new List<CodeInstruction>(instructions.Select(c => new CodeInstruction(c)));
 
-            MethodInfo saveFileGetter = AccessTools.PropertyGetter(typeof(SaveFile), nameof(SaveFile.IsAscension));
+            MethodInfo isAscensionGetter = AccessTools.PropertyGetter(typeof(SaveFile), nameof(SaveFile.IsAscension));
             MethodInfo riskEnableMethod = AccessTools.Method(typeof(CampfireChallengesPatch), nameof(EnableCampfireRisk));
             MethodInfo survivorsDeadMethod = AccessTools.Method(typeof(CampfireChallengesPatch), nameof(CampfireSurvivorsDead));
-            MethodInfo beforeInteractionMethod = AccessTools.Method(typeof(CampfireChallengesPatch), nameof(CheckInitialCampfireRisk));
+            MethodInfo checkInitialRiskMethod = AccessTools.Method(typeof(CampfireChallengesPatch), nameof(CheckInitialCampfireRisk));
             MethodInfo survivorsDialogueMethod = AccessTools.Method(typeof(CampfireChallengesPatch), nameof(PlaySurvivorsDeadDialogue));
             MethodInfo playDialogueEvent = AccessTools.Method(
                 typeof(TextDisplayer),
@@ -222,11 +222,11 @@ namespace PritaTor
                     typeof(Action<DialogueEvent.Line>)
                 });
 
-            if (saveFileGetter != null && riskEnableMethod != null)
+            if (isAscensionGetter != null && riskEnableMethod != null)
             {
                 for (int i = 0; i < codes.Count; i++)
                 {
-                    if (!codes[i].Calls(saveFileGetter)) continue;
+                    if (!codes[i].Calls(isAscensionGetter)) continue;
                     
                     // Only the first IsAscension read is wrapped.
                     codes.Insert(i + 1, new CodeInstruction(OpCodes.Call, riskEnableMethod));
@@ -260,7 +260,7 @@ namespace PritaTor
                     codes[i].operand = survivorsDialogueMethod;
                 }
             }
-            if (beforeInteractionMethod != null)
+            if (checkInitialRiskMethod != null)
             {
                 for (int i = 0; i < codes.Count; i++)
                 {
@@ -280,7 +280,7 @@ namespace PritaTor
                     var injectionBlock = new List<CodeInstruction>
                     {
                         new CodeInstruction(OpCodes.Ldarg_0),
-                        new CodeInstruction(OpCodes.Call, beforeInteractionMethod),
+                        new CodeInstruction(OpCodes.Call, checkInitialRiskMethod),
                         new CodeInstruction(OpCodes.Brfalse, continueLabel),
                         new CodeInstruction(OpCodes.Ldc_I4_1),
                         new CodeInstruction(OpCodes.Ret)

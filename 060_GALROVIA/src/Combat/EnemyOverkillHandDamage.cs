@@ -36,14 +36,11 @@ namespace GALROVIA.Combat {
                 yield return new WaitForSeconds(0.3f);
             }
 
-            // The reference is kept so the taunt can still point at the card after Deal destroys
-            // it.
-            PlayableCard dialogueCard = card;
             yield return HandDamageResolver.Deal(card, damage, attacker);
             yield return SigilDialogueAPI.ShowFirstTime(
                 "EnemyOverkillHandDamage",
                 "Surprised? My overkill damage can reach your hand now. Be careful with your first card.",
-                dialogueCard);
+                card);
         }
     }
 

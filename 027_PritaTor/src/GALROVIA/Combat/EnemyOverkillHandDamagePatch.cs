@@ -65,10 +65,8 @@ namespace GALROVIA.Combat {
                 yield return new WaitForSeconds(0.3f);
             }
 
-            // Kept before Deal because Deal may destroy the card's game object.
-            PlayableCard dialogueCard = card;
             yield return HandDamageResolver.Deal(card, damage, attacker);
-            yield return SigilDialogueAPI.ShowFirstTime("EnemyOverkillHandDamage", "Surprised? My overkill damage can reach your hand now. Be careful with your first card.", dialogueCard);
+            yield return SigilDialogueAPI.ShowFirstTime("EnemyOverkillHandDamage", "Surprised? My overkill damage can reach your hand now. Be careful with your first card.", card);
         }
     }
     /// <summary>
