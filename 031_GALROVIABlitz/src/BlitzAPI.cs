@@ -22,7 +22,7 @@ namespace GALROVIA.Blitz
         public static void Init()
         {
             AbilityInfo info = ScriptableObject.CreateInstance<AbilityInfo>();
-            ((UnityEngine.Object)info).name = "Blitz";
+            info.name = "Blitz";
             info.rulebookName = "Blitz";
             info.metaCategories = new List<AbilityMetaCategory>
             {

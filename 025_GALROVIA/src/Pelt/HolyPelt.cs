@@ -33,8 +33,7 @@ namespace GALROVIA.Pelt
             // cards in the GBCPack category.
             Func<List<CardInfo>> availableCardsFunc = () =>
             {
-                var allCards = CardLoader.GetUnlockedCards(CardMetaCategory.GBCPack, CardTemple.Nature);
-                return allCards;
+                return CardLoader.GetUnlockedCards(CardMetaCategory.GBCPack, CardTemple.Nature);
             };
 
             // Buys for 11 and sells for 1, and is offered only from trader difficulty 4.

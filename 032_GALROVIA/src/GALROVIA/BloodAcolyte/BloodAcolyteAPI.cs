@@ -21,7 +21,7 @@ namespace GALROVIA.BloodAcolyte
         public static void Init()
         {
             AbilityInfo abilityInfo = ScriptableObject.CreateInstance<AbilityInfo>();
-            ((UnityEngine.Object)abilityInfo).name = "Blood Acolyte";
+            abilityInfo.name = "Blood Acolyte";
             abilityInfo.rulebookName = "Blood Acolyte";
             abilityInfo.metaCategories = new List<AbilityMetaCategory> { AbilityMetaCategory.Part1Rulebook }; 
             abilityInfo.powerLevel = 5;
@@ -66,11 +66,11 @@ namespace GALROVIA.BloodAcolyte
             {
                 return;
             }
-            PlayableCard currentSacrificingCard = Singleton<BoardManager>.Instance.CurrentSacrificeDemandingCard;
-            if (currentSacrificingCard == null) return;
+            PlayableCard sacrificeDemandingCard = Singleton<BoardManager>.Instance.CurrentSacrificeDemandingCard;
+            if (sacrificeDemandingCard == null) return;
             // The trait is read from the card demanding the sacrifice, not the one being
             // sacrificed.
-            bool hasDevourerTrait = CardTraits.CardTraitHelper.HasTrait(currentSacrificingCard, "GALROVIA_BLOOD_DEVOURER");
+            bool hasDevourerTrait = CardTraits.CardTraitHelper.HasTrait(sacrificeDemandingCard, "GALROVIA_BLOOD_DEVOURER");
 
             BoardManager boardManager = Singleton<BoardManager>.Instance;
             List<PlayableCard> cardsToBuff = new List<PlayableCard>(); 
@@ -102,14 +102,14 @@ namespace GALROVIA.BloodAcolyte
                 {
                     continue;
                 }                
-                CardModificationInfo mod = new CardModificationInfo();
-                mod.attackAdjustment = 1;
-                CardModificationInfo mod2 = new CardModificationInfo();
+                CardModificationInfo attackMod = new CardModificationInfo();
+                attackMod.attackAdjustment = 1;
+                CardModificationInfo costMod = new CardModificationInfo();
                 // Cost is checked before any mod is added, so a cost of 1 drops to 0 and further
                 // sacrifices add no reduction.
                 if (card.BloodCost() > 0)
                 {
-                    mod2.bloodCostAdjustment = -1;
+                    costMod.bloodCostAdjustment = -1;
                 }
                 // With the trait, attack goes into Info.Mods and persists, while the cost cut
                 // stays temporary; e.g. two such sacrifices give +2 attack for good.
@@ -119,19 +119,19 @@ namespace GALROVIA.BloodAcolyte
                     {
                         card.Info.Mods = new List<CardModificationInfo>();
                     }
-                    card.Info.Mods.Add(mod);
-                    card.AddTemporaryMod(mod2);
+                    card.Info.Mods.Add(attackMod);
+                    card.AddTemporaryMod(costMod);
 
                 } else
                 {
                     // Without the trait, both attack and cost changes are temporary, in one mod.
-                    CardModificationInfo mod3 = new CardModificationInfo();
-                    mod3.attackAdjustment = 1;
+                    CardModificationInfo attackAndCostMod = new CardModificationInfo();
+                    attackAndCostMod.attackAdjustment = 1;
                     if (card.BloodCost() > 0)
                     {
-                        mod3.bloodCostAdjustment = -1;
+                        attackAndCostMod.bloodCostAdjustment = -1;
                     }
-                    card.AddTemporaryMod(mod3);
+                    card.AddTemporaryMod(attackAndCostMod);
 
                 }
             }
