@@ -72,13 +72,13 @@ namespace GALROVIA.Evolution
                 yield break;
             }
 
-            // 2. 检查演化后的卡牌是否为目标卡牌
+            // 检查演化后的卡牌是否为目标卡牌
             if (__instance.Info == null || __instance.Info.name != targetName)
             {
                 yield break;
             }
 
-            // 3. 强制重载新卡牌的贴图和数据，防止游戏内头像没换
+            // 强制重载新卡牌的贴图和数据，防止游戏内头像没换
             __instance.SwitchToPortrait(__instance.Info.portraitTex);
             __instance.RenderCard();
             yield return new WaitForSeconds(0.15f);
@@ -89,7 +89,7 @@ namespace GALROVIA.Evolution
                 yield break;
             }
 
-            // 5. 首次进化才弹出（防止反复刷屏）
+            // 首次进化才弹出（防止反复刷屏）
             if (!EvolutionAPI.ShouldTriggerEvolutionDialogue(evolvedInfo.name))
             {
                 yield break;

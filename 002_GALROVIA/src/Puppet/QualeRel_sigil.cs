@@ -15,7 +15,7 @@ using InscryptionAPI.Helpers;
 
 namespace GALROVIA.Puppet
 {
-    // 第一步：先写你的庸者辅助功能（PuppetHelper）
+    // 庸者辅助功能（PuppetHelper）
     public static class PuppetHelper
     {
         private static readonly List<PuppetBinding> bindings = new List<PuppetBinding>();
@@ -284,7 +284,7 @@ namespace GALROVIA.Puppet
         }
     }
 
-    // 第二步：被动生效修补
+    // 被动生效修补
     [HarmonyPatch]
     [HarmonyPriority(Priority.Last)]
     public static class PuppetPassiveAttackPatch
@@ -367,7 +367,7 @@ namespace GALROVIA.Puppet
             AccessTools.Method(typeof(PlayableCard), "GetPassiveAttackBuffs");
     }
 
-    // 2. patch 生命
+    // patch 生命
     [HarmonyPatch]
     [HarmonyPriority(Priority.Last)]
     public static class PuppetPassiveHealthPatch
@@ -441,7 +441,7 @@ namespace GALROVIA.Puppet
             AccessTools.Method(typeof(PlayableCard), "GetPassiveHealthBuffs");
     }
 
-    // 第三步 暴怒检测
+    // 暴怒检测
     [HarmonyPatch(typeof(PlayableCard), nameof(PlayableCard.TakeDamage))]
     public static class RageTakeDamagePatch
     {
@@ -540,7 +540,7 @@ namespace GALROVIA.Puppet
         }
     }
 
-    // 第四步 声明接口
+    // 声明接口
     public interface IRagePreTakeDamage
     {
         bool RespondsToRagePreTakeDamage(PlayableCard target, int damage, PlayableCard attacker);
