@@ -25,7 +25,7 @@ namespace GALROVIA.HiveWill
 				AbilityMetaCategory.Part1Rulebook
 			};
 
-			Texture2D sprite =
+			Texture2D iconTexture =
 				TextureHelper.GetImageAsTexture("DalsaDex_Will.png");
 
 			Texture2D pixel =
@@ -57,7 +57,7 @@ namespace GALROVIA.HiveWill
 				"GALROVIA",
 				info,
 				typeof(HiveWillBehaviour),
-				sprite
+				iconTexture
 			);
 
 			Debug.Log("HiveWill registered ID=" + ability.Id);

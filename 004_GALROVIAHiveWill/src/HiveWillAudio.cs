@@ -26,8 +26,7 @@ namespace GALROVIA.HiveWill
 			{
 			}
 
-			AudioClip clip = www.GetAudioClip(false, false);
-			return clip;
+			return www.GetAudioClip(false, false);
 		}
 	}
 }

@@ -65,7 +65,7 @@ namespace GALROVIA.HiveWill
 			}
 			finally
 			{
-				HiveWillSelectionPatch.DisableFlying();
+				HiveWillSelectionPatch.HideAllHiveIcons();
 
 				host.Anim.SetSelectedToPlay(false);
 				HiveWillPatch.Merging = false;

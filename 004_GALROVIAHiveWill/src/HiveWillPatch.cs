@@ -85,7 +85,7 @@ namespace GALROVIA.HiveWill
 			// card into the slot.
 			Merging = true;
 
-			HiveWillSelectionPatch.DisableFlying();
+			HiveWillSelectionPatch.HideAllHiveIcons();
 
 			Singleton<ViewManager>.Instance.SwitchToView(
 				View.Board,

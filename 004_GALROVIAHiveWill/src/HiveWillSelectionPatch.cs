@@ -34,7 +34,7 @@ namespace GALROVIA.HiveWill
 			}
 			else
 			{
-				DisableFlying();
+				HideAllHiveIcons();
 			}
 		}
 
@@ -70,12 +70,12 @@ namespace GALROVIA.HiveWill
 					host
 				);
 
-				EnableFlying(
+				ShowHiveIcon(
 					host
 				);
 			}
 
-			// Iterates over a copy because RemoveFlying changes ActiveCards.
+			// Iterates over a copy because HideHiveIcon changes ActiveCards.
 			foreach (
 				PlayableCard card
 				in new List<
@@ -85,14 +85,14 @@ namespace GALROVIA.HiveWill
 			{
 				if (!validCards.Contains(card))
 				{
-					RemoveFlying(
+					HideHiveIcon(
 						card
 					);
 				}
 			}
 		}
 
-		private static void EnableFlying(
+		private static void ShowHiveIcon(
 			PlayableCard card
 		)
 		{
@@ -109,7 +109,7 @@ namespace GALROVIA.HiveWill
 			);
 		}
 
-		private static void RemoveFlying(
+		private static void HideHiveIcon(
 			PlayableCard card
 		)
 		{
@@ -124,7 +124,7 @@ namespace GALROVIA.HiveWill
 			);
 		}
 
-		public static void DisableFlying()
+		public static void HideAllHiveIcons()
 		{
 			foreach (
 				PlayableCard card
@@ -133,7 +133,7 @@ namespace GALROVIA.HiveWill
 				>(ActiveCards)
 			)
 			{
-				RemoveFlying(
+				HideHiveIcon(
 					card
 				);
 			}
