@@ -15,23 +15,23 @@ namespace GALROVIA.Annihilation
 
         public static void Init()
         {
-            AbilityInfo ailinkInfo = ScriptableObject.CreateInstance<AbilityInfo>();
-            ailinkInfo.name = "Annihilation";
-            ailinkInfo.rulebookName = "Annihilation";
-            ailinkInfo.metaCategories = new List<AbilityMetaCategory> { AbilityMetaCategory.Part1Rulebook };
-            ailinkInfo.powerLevel = 5;
-            ailinkInfo.opponentUsable = false;
-            ailinkInfo.canStack = false;
+            AbilityInfo info = ScriptableObject.CreateInstance<AbilityInfo>();
+            info.name = "Annihilation";
+            info.rulebookName = "Annihilation";
+            info.metaCategories = new List<AbilityMetaCategory> { AbilityMetaCategory.Part1Rulebook };
+            info.powerLevel = 5;
+            info.opponentUsable = false;
+            info.canStack = false;
             Texture icon = TextureHelper.GetImageAsTexture("GalroVia_Annihilation.png");
             // The description field is non-public, so it is set by reflection. If the lookup
             // fails, the ability registers without a rulebook description and no error is raised.
             FieldInfo descriptionField = typeof(AbilityInfo).GetField("rulebookDescription", BindingFlags.Instance | BindingFlags.NonPublic);
             if (descriptionField != null)
             {
-                descriptionField.SetValue(ailinkInfo, "At the end of the turn, [creature] kills all creatures with less than 2 Health. For each creature killed this way, it deals 1 damage to an enemy.");
+                descriptionField.SetValue(info, "At the end of the turn, [creature] kills all creatures with less than 2 Health. For each creature killed this way, it deals 1 damage to an enemy.");
             }
 
-            ability = AbilityManager.Add("GALROVIA", ailinkInfo, typeof(AnnihilationBehaviour), icon);
+            ability = AbilityManager.Add("GALROVIA", info, typeof(AnnihilationBehaviour), icon);
         }
     }
 

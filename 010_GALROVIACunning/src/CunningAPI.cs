@@ -26,24 +26,24 @@ namespace GALROVIA.Cunning
         /// </summary>
         public static void Init()
         {
-            AbilityInfo meowInfo = ScriptableObject.CreateInstance<AbilityInfo>();
-            meowInfo.name = "Cunning"; //internal name
+            AbilityInfo info = ScriptableObject.CreateInstance<AbilityInfo>();
+            info.name = "Cunning"; //internal name
 
-            meowInfo.rulebookName = "Cunning";
+            info.rulebookName = "Cunning";
 
             //Set abilities as part of specific mettaCategories - this decides how it's categorized in the Rulebook
-            meowInfo.metaCategories = new List<AbilityMetaCategory> {
+            info.metaCategories = new List<AbilityMetaCategory> {
                 AbilityMetaCategory.Rulebook,
                 AbilityMetaCategory.PixelRulebook
             };
 
-            meowInfo.powerLevel = 2;
-            meowInfo.opponentUsable = true;
+            info.powerLevel = 2;
+            info.opponentUsable = true;
 
             // Load texture and sprite directly
-            Texture meowTexture = TextureHelper.GetImageAsTexture("GalroVia_Cunning.png", FilterMode.Point);
-            Texture2D meowPixelTexture = TextureHelper.GetImageAsTexture("GalroVia_Cunning_px.png", FilterMode.Point);
-            meowInfo.pixelIcon = Sprite.Create(meowPixelTexture, new Rect(0, 0, meowPixelTexture.width, meowPixelTexture.height), new Vector2(0.5f, 0.5f));
+            Texture iconTexture = TextureHelper.GetImageAsTexture("GalroVia_Cunning.png", FilterMode.Point);
+            Texture2D pixelTexture = TextureHelper.GetImageAsTexture("GalroVia_Cunning_px.png", FilterMode.Point);
+            info.pixelIcon = Sprite.Create(pixelTexture, new Rect(0, 0, pixelTexture.width, pixelTexture.height), new Vector2(0.5f, 0.5f));
 
             // Set rulebookDescription using reflection since it's a field
             var descField = typeof(AbilityInfo).GetField("rulebookDescription",
@@ -52,7 +52,7 @@ namespace GALROVIA.Cunning
             // text.
             if (descField != null)
             {
-                descField.SetValue(meowInfo, "When there is a creature opposite [creature], [creature] gains Power equal to the number of sigils on that creature.");
+                descField.SetValue(info, "When there is a creature opposite [creature], [creature] gains Power equal to the number of sigils on that creature.");
             }
 
             // Needs the info fully filled in first, and must come before the learned check, which
@@ -60,9 +60,9 @@ namespace GALROVIA.Cunning
             // texture is the main icon.
             ability = AbilityManager.Add(
                     "GALROVIA",
-                    meowInfo,
+                    info,
                     typeof(CunningBehaviour),
-                    meowTexture
+                    iconTexture
             );
 
             // Add to learned abilities if not already present

@@ -39,12 +39,12 @@ namespace GALROVIA.Raid
 
             // 3. Descrierea din rulebook (pop-up-ul de lângă icon)
             // Descrierea se setează prin reflecție, câmpul nu este public.
-            FieldInfo descSetter = typeof(AbilityInfo).GetField("rulebookDescription", BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo descriptionField = typeof(AbilityInfo).GetField("rulebookDescription", BindingFlags.NonPublic | BindingFlags.Instance);
             // If the field is not found, the ability is still registered, only without a rulebook
             // description.
-            if (descSetter != null)
+            if (descriptionField != null)
             {
-                descSetter.SetValue(info, "When [creature] is played, deal 1 damage to all opposing creatures.");
+                descriptionField.SetValue(info, "When [creature] is played, deal 1 damage to all opposing creatures.");
             }
 
             // 4. Înregistrăm abilitatea în API.

@@ -133,20 +133,20 @@ namespace GALROVIA.BloodyGear
             CardInfo base_card = CardLoader.GetCardByName("GALROVIA_BROKEN_FLESH");
             if (base_card == null) yield break;
 
-            CardInfo attackCard = base_card.Clone() as CardInfo;
-            if (attackCard == null) yield break;
+            CardInfo fleshCard = base_card.Clone() as CardInfo;
+            if (fleshCard == null) yield break;
 
             // The mod adds the difference needed to reach the damage count.
             CardModificationInfo statMod = new CardModificationInfo();
             // Example: a base card of 1/2 with 3 counted hits gets +2 attack and +1 health, giving
             // 3/3.
-            statMod.attackAdjustment = damageCount - attackCard.Attack;
-            statMod.healthAdjustment = damageCount - attackCard.Health;
-            attackCard.Mods.Add(statMod);
+            statMod.attackAdjustment = damageCount - fleshCard.Attack;
+            statMod.healthAdjustment = damageCount - fleshCard.Health;
+            fleshCard.Mods.Add(statMod);
 
             if (dyingTribes != null)
             {
-                attackCard.tribes = new List<Tribe>(dyingTribes);
+                fleshCard.tribes = new List<Tribe>(dyingTribes);
             }
 
             // Abilities come from the base info, the permanent mods and the temporary mods.
@@ -203,7 +203,7 @@ namespace GALROVIA.BloodyGear
                     abilityMod.abilities.Add(ability);
                 }
 
-                attackCard.Mods.Add(abilityMod);
+                fleshCard.Mods.Add(abilityMod);
             }
 
             // Before the card is spawned to hand, the view is switched to Default if it is not
@@ -215,7 +215,7 @@ namespace GALROVIA.BloodyGear
                 yield return new WaitForSeconds(0.2f);
             }
 
-            yield return Singleton<CardSpawner>.Instance.SpawnCardToHand(attackCard, null, 0.25f);
+            yield return Singleton<CardSpawner>.Instance.SpawnCardToHand(fleshCard, null, 0.25f);
 
             yield return new WaitForSeconds(0.45f);
 

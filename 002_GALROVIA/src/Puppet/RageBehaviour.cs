@@ -142,7 +142,7 @@ namespace GALROVIA.Puppet
             List<CardSlot> selectableSlots =
                 new List<CardSlot>();
 
-            List<CardSlot> playerOccupiedSlots =
+            List<CardSlot> occupiedSlots =
                 new List<CardSlot>();
 
             List<CardSlot> slots;
@@ -167,11 +167,11 @@ namespace GALROVIA.Puppet
 
                 if (slot.Card != null)
                 {
-                    playerOccupiedSlots.Add(slot);
+                    occupiedSlots.Add(slot);
                 }
             }
 
-            if (playerOccupiedSlots.Count == 0)
+            if (occupiedSlots.Count == 0)
                 yield break;
 
             CardSlot selected = null;
@@ -192,7 +192,7 @@ namespace GALROVIA.Puppet
 
             yield return board.ChooseTarget(
                 selectableSlots,
-                playerOccupiedSlots,
+                occupiedSlots,
                 delegate(CardSlot slot)
                 {
                     selected = slot;

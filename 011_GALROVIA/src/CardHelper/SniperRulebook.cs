@@ -12,7 +12,7 @@ namespace GALROVIA.CardHelper
     {
         public static void Init()
         {
-        AbilityManager.FullAbility fullSentry = null;
+        AbilityManager.FullAbility fullSniper = null;
 
     foreach (AbilityManager.FullAbility fullAbility in AbilityManager.BaseGameAbilities)
     {
@@ -24,16 +24,16 @@ namespace GALROVIA.CardHelper
 
         if (fullAbility.Info.name == "Sniper")
         {
-            fullSentry = fullAbility;
+            fullSniper = fullAbility;
             break;
         }
     }
 
     // If no base ability has that name, nothing is changed.
-    if (fullSentry == null)
+    if (fullSniper == null)
         return;
 
-    AbilityInfo info = fullSentry.Info;
+    AbilityInfo info = fullSniper.Info;
 
     if (info.metaCategories == null)
     {

@@ -91,7 +91,7 @@ namespace GALROVIA.OpportunistStrike
 				return;
 
 			// Base targets are counted as a multiset, and each match in the result uses up one
-			// count. Example: base {A} and result {A, A} give countsForHops false, then true.
+			// count. Example: base {A} and result {A, A} give wolfEligible false, then true.
 			Dictionary<CardSlot, int> initialCounts = new Dictionary<CardSlot, int>();
 
 			foreach (CardSlot slot in __state)
@@ -112,19 +112,19 @@ namespace GALROVIA.OpportunistStrike
 				if (slot == null)
 					continue;
 
-				bool countsForHops = true;
+				bool wolfEligible = true;
 
 				if (initialCounts.TryGetValue(slot, out int count) && count > 0)
 				{
 					initialCounts[slot] = count - 1;
-					countsForHops = false;
+					wolfEligible = false;
 				}
 
 				normalEvents.Add(new AttackReplicationEvent(
 					slot,
 					false,
 					false,
-					countsForHops));
+					wolfEligible));
 			}
 
 			// Each attack is followed at once by its pig copy, so the order is A, A-copy, B,

@@ -60,7 +60,7 @@ namespace DiskCardGame
             originalSequencer.enabled = false;
             customSequencer.enabled = true;
 
-            ((MonoBehaviour)__instance).StartCoroutine(customSequencer.ChooseRareCard());
+            __instance.StartCoroutine(customSequencer.ChooseRareCard());
             return false;
         }
 
@@ -120,16 +120,16 @@ namespace DiskCardGame
             }
 
             // After the copy, basePosition is set to the new component's own transform position.
-            FieldInfo cardExaminePosition = AccessTools.Field(
+            FieldInfo basePositionField = AccessTools.Field(
                 typeof(CardSingleChoicesSequencer),
                 "basePosition"
             );
 
-            if (cardExaminePosition != null)
+            if (basePositionField != null)
             {
                 try
                 {
-                    cardExaminePosition.SetValue(target, target.transform.position);
+                    basePositionField.SetValue(target, target.transform.position);
                 }
                 catch
                 {

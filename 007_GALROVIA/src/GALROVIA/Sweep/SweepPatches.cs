@@ -122,10 +122,10 @@ public static class SweepTargetPatch
             return;
 
         // Mirror the original slot selection but only return slots that still have a playable target.
-        var sq = __instance.OpponentCard ? board.PlayerSlotsCopy : board.OpponentSlotsCopy;
+        var enemySlots = __instance.OpponentCard ? board.PlayerSlotsCopy : board.OpponentSlotsCopy;
 
         var targets = new List<CardSlot>();
-        foreach (var slot in sq)
+        foreach (var slot in enemySlots)
         {
             if (slot == null || slot.Card == null)
                 continue;

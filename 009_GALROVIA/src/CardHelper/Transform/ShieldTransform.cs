@@ -129,7 +129,7 @@ namespace GALROVIA.CardHelper.Transform
             }
 
             // 保留原卡当前所有 Mod
-            List<CardModificationInfo> shieldMods = new List<CardModificationInfo>();
+            List<CardModificationInfo> infoMods = new List<CardModificationInfo>();
 
             // The original card's mods are appended after the target's own mods, so both sets
             // apply to the new card.
@@ -142,20 +142,20 @@ namespace GALROVIA.CardHelper.Transform
                         continue;
                     }
 
-                    shieldMods.Add(mod);
+                    infoMods.Add(mod);
                 }
             }
 
-            if (shieldMods.Count > 0)
+            if (infoMods.Count > 0)
             {
                 if (newCardInfo.Mods == null)
                 {
                     newCardInfo.Mods = new List<CardModificationInfo>();
                 }
 
-                foreach (CardModificationInfo shieldMod in shieldMods)
+                foreach (CardModificationInfo infoMod in infoMods)
                 {
-                    newCardInfo.Mods.Add(shieldMod);
+                    newCardInfo.Mods.Add(infoMod);
                 }
             }
 

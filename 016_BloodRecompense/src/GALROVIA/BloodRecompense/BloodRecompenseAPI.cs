@@ -389,11 +389,11 @@ namespace GALROVIA.BloodRecompense
 
             if (source.Info.Mods != null)
             {
-                foreach (CardModificationInfo info in source.Info.Mods)
+                foreach (CardModificationInfo sourceMod in source.Info.Mods)
                 {
-                    if (info == null || info.abilities == null) continue;
+                    if (sourceMod == null || sourceMod.abilities == null) continue;
 
-                    foreach (Ability a in info.abilities)
+                    foreach (Ability a in sourceMod.abilities)
                     {
                         if (a == Ability.None || target.HasAbility(a) || mod.abilities.Contains(a))
                             continue;
@@ -429,11 +429,11 @@ namespace GALROVIA.BloodRecompense
 
             if (Card.TemporaryMods != null)
             {
-                foreach (CardModificationInfo info in Card.TemporaryMods)
+                foreach (CardModificationInfo tempMod in Card.TemporaryMods)
                 {
-                    if (info == null || info.abilities == null) continue;
+                    if (tempMod == null || tempMod.abilities == null) continue;
 
-                    foreach (Ability a in info.abilities)
+                    foreach (Ability a in tempMod.abilities)
                     {
                         if (a == Ability) continue;
                         if (!mod.abilities.Contains(a))
