@@ -51,11 +51,9 @@ namespace GALROVIA.Cunning
                 return 0;
 
             // Count all sigils on opposing creature
-            int sigilCount = GetSigilCount(opposingCard);
-
             // Example: the opposing card has A and B, and a mod adds B again. If B does not stack,
             // the result is 2.
-            return sigilCount;
+            return GetSigilCount(opposingCard);
         }
 
         // Helper method to count all active sigils on a card

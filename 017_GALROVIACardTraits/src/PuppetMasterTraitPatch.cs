@@ -55,10 +55,9 @@ namespace GALROVIA.CardTraits
                 yield break;
             }
 
-            IEnumerable<PlayableCard> puppetEnumerable = PuppetHelper.GetPuppets(master);
             // Copy the puppets into a list before any of them dies, so changes to the binding
             // during the loop do not affect which puppets are visited.
-            List<PlayableCard> puppets = new List<PlayableCard>(puppetEnumerable);
+            List<PlayableCard> puppets = new List<PlayableCard>(PuppetHelper.GetPuppets(master));
 
             if (puppets.Count == 0)
             {
