@@ -21,7 +21,7 @@ namespace GALROVIA.Host
         public BattleFile(TextWriter output)
         {
             this.output = output;
-            opponent = null;
+            bossOpponent = null;
             Battle.New();
         }
 
@@ -96,8 +96,8 @@ namespace GALROVIA.Host
                 case "save":
                     return Save();
                 case "newrun":
-                    var run = line.Substring(6).Split(':', 2);
-                    return NewRun(run.Length > 1 ? StarterDeck(run[0].Trim()) : null, Challenges(run[run.Length - 1]));
+                    var deckAndChallenges = line.Substring(6).Split(':', 2);
+                    return NewRun(deckAndChallenges.Length > 1 ? StarterDeck(deckAndChallenges[0].Trim()) : null, Challenges(deckAndChallenges[deckAndChallenges.Length - 1]));
                 case "battle":
                     var region = words.Length > 1 && words[1] != "boss" ? RegionData.Regions.Find(r => r.name == words[1]) ?? throw new FormatException("unknown region " + words[1]) : null;
                     int difficulty = 0;
@@ -162,7 +162,7 @@ namespace GALROVIA.Host
             yield return Singleton<RunIntroSequencer>.Instance.RunIntroSequence();
         }
 
-        private static Part1Opponent opponent;
+        private static Part1BossOpponent bossOpponent;
 
         /// <summary>Whether a battle ended at the last step, until the board is printed.</summary>
         private static bool battleEnded;
@@ -187,8 +187,8 @@ namespace GALROVIA.Host
             }
             yield return CardDrawPiles3D.Instance.DrawOpeningHand();
             yield return Singleton<BoonsHandler>.Instance.ActivatePreCombatBoons();
-            opponent = boss ? new GameObject("Boss").AddComponent<Part1BossOpponent>() : null;
-            if (opponent != null) yield return opponent.IntroSequence();
+            bossOpponent = boss ? new GameObject("Boss").AddComponent<Part1BossOpponent>() : null;
+            if (bossOpponent != null) yield return bossOpponent.IntroSequence();
         }
 
         /// <summary>A card onto the bottom of the player's draw pile.</summary>
@@ -237,10 +237,10 @@ namespace GALROVIA.Host
                     + $"; knife {(trapper.KnifeShown ? "offered" : "hidden")}; bought {trapper.Bought?.name ?? "nothing"}");
                 trapper.PeltsOffered.Clear();
             }
-            var carver = Singleton<BuildTotemSequencer>.Instance.BottomChoices;
-            if (carver.Count > 0)
-                output.WriteLine("  woodcarver offered: " + string.Join(" | ", carver.Select(a => AbilitiesUtil.GetInfo(a)?.rulebookName ?? a.ToString())));
-            carver.Clear();
+            var totemBottoms = Singleton<BuildTotemSequencer>.Instance.BottomChoices;
+            if (totemBottoms.Count > 0)
+                output.WriteLine("  woodcarver offered: " + string.Join(" | ", totemBottoms.Select(a => AbilitiesUtil.GetInfo(a)?.rulebookName ?? a.ToString())));
+            totemBottoms.Clear();
             var items = Singleton<GainConsumablesSequencer>.Instance.Offered;
             if (items.Count > 0) output.WriteLine("  items offered: " + string.Join(" | ", items.Select(i => i.name)) + "; pack: " + string.Join(", ", RunState.Run.consumables));
             items.Clear();
@@ -366,8 +366,8 @@ namespace GALROVIA.Host
             if (foe.Blueprint != null)
                 output.WriteLine($"  encounter: {foe.Blueprint.name} ({foe.Blueprint.minDifficulty}-{foe.Blueprint.maxDifficulty}); to come: "
                     + string.Join(" | ", foe.TurnPlan.Select(t => string.Join(", ", t.Select(c => c.name)))) + $"; offers surrender: {(foe.CanOfferSurrender() ? "yes" : "no")}");
-            if (opponent != null && opponent.Totem != null)
-                output.WriteLine($"  boss: totem bottom {Name(opponent.Totem.bottom.effectParams.ability)}; grizzly phase {(((Part1BossOpponent)opponent).GrizzlyPhase ? "yes" : "no")}");
+            if (bossOpponent != null && bossOpponent.Totem != null)
+                output.WriteLine($"  boss: totem bottom {Name(bossOpponent.Totem.bottom.effectParams.ability)}; grizzly phase {(bossOpponent.GrizzlyPhase ? "yes" : "no")}");
             var portraits = board.CardsOnBoard.Where(c => c.RenderInfo.portrait != null).Select(c => $"{c.Info.name} {c.RenderInfo.portrait.name}").ToList();
             if (portraits.Count > 0) output.WriteLine("  portraits: " + string.Join(" | ", portraits));
             output.WriteLine("  hand:     " + string.Join(" | ", Singleton<PlayerHand>.Instance.CardsInHand.Select(c => Describe(c) + Cost(c))));

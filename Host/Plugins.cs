@@ -67,10 +67,10 @@ namespace GALROVIA.Host
                 output.WriteLine($"  appearance {look.Name}");
             foreach (var challenge in ChallengeManager.NewChallenges.Skip(challengesSeen))
             {
-                var not = challenge.IncompatibleChallengeGetter?.Invoke(ChallengeManager.AllChallenges.ToArray())
+                var incompatible = challenge.IncompatibleChallengeGetter?.Invoke(ChallengeManager.AllChallenges.ToArray())
                     .Select(c => Localization.Translate(AscensionChallengesUtil.GetInfo(c)?.title ?? c.ToString())).ToList();
                 output.WriteLine($"  challenge {Localization.Translate(challenge.Challenge.title)} ({challenge.Challenge.pointValue}): {Localization.Translate(challenge.Challenge.description)}"
-                    + (not?.Count > 0 ? " Not with: " + string.Join(", ", not) : ""));
+                    + (incompatible?.Count > 0 ? " Not with: " + string.Join(", ", incompatible) : ""));
             }
             foreach (var slot in SlotModificationManager.AllSlotModifications.Skip(slotsSeen))
                 output.WriteLine($"  slot modification {slot.Name}");

@@ -79,8 +79,7 @@ namespace DiskCardGame
 
         public IEnumerator CreateCardInSlot(CardInfo info, CardSlot slot, float transitionLength = 0.1f, bool resolveTriggers = true)
         {
-            var card = CardSpawner.SpawnPlayableCard(info);
-            yield return ResolveCardOnBoard(card, slot, transitionLength, null, resolveTriggers);
+            yield return ResolveCardOnBoard(CardSpawner.SpawnPlayableCard(info), slot, transitionLength, null, resolveTriggers);
         }
     }
 

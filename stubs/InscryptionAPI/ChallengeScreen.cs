@@ -19,9 +19,9 @@ namespace InscryptionAPI.Ascension
         {
             Title = Localization.Translate(challengeInfo.title);
             Description = Localization.Translate(challengeInfo.description);
-            var not = ChallengeManager.GetFullChallenge(challengeInfo)?.IncompatibleChallengeGetter?.Invoke(ChallengeManager.AllChallenges.ToArray())
+            var incompatible = ChallengeManager.GetFullChallenge(challengeInfo)?.IncompatibleChallengeGetter?.Invoke(ChallengeManager.AllChallenges.ToArray())
                 ?.Select(c => Localization.Translate(AscensionChallengesUtil.GetInfo(c)?.title ?? c.ToString())).ToList() ?? new List<string>();
-            DisplayText("", not.Count > 0 ? "Incompatible with: " + string.Join(", ", not) : "", immediate);
+            DisplayText("", incompatible.Count > 0 ? "Incompatible with: " + string.Join(", ", incompatible) : "", immediate);
         }
 
         /// <summary>Writes the footer: what the challenge depends on, then what it cannot be played with.</summary>

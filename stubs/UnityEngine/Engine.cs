@@ -67,11 +67,11 @@ namespace UnityEngine
             Invoke(mb, "Awake");
         }
 
-        private static void Invoke(MonoBehaviour mb, string method)
+        private static void Invoke(MonoBehaviour mb, string methodName)
         {
             for (var t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                var m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                var m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
                 if (m != null) { m.Invoke(mb, null); return; }
             }
         }

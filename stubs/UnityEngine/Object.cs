@@ -91,9 +91,9 @@ namespace UnityEngine
             var copy = new GameObject(name);
             foreach (var c in components)
             {
-                var cc = (Component)c.Copy();
-                cc.gameObject = copy;
-                copy.components.Add(cc);
+                var componentCopy = (Component)c.Copy();
+                componentCopy.gameObject = copy;
+                copy.components.Add(componentCopy);
             }
             return copy;
         }
