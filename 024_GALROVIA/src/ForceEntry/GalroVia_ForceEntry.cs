@@ -78,29 +78,6 @@ namespace GALROVIA.ForceEntry
             return list;
         }
 
-        private PlayableCard GetRandomFriendlyCard()
-        {
-            List<PlayableCard> list = GetFriendlyCards();
-            if (list.Count == 0)
-            {
-                return null;
-            }
-
-            // The index comes from the save file's current seed, so the same seed always picks the
-            // same card.
-            int seed = SaveManager.SaveFile.GetCurrentRandomSeed();
-            int index = SeededRandom.Range(0, list.Count, seed);
-
-            // The stored seed is then advanced by one through reflection, so a later trigger draws
-            // from a different seed. If the field is not found, the seed stays as it was.
-            var randomSeedField = SaveManager.SaveFile.GetType().GetField("randomSeed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            if (randomSeedField != null) {
-                randomSeedField.SetValue(SaveManager.SaveFile, seed + 1);
-            }
-
-            return list[index];
-        }
-
         public override bool RespondsToOtherCardDie(PlayableCard card, CardSlot deathSlot, bool fromCombat, PlayableCard killer)
         {
             if (this.Card == null || this.Card.Dead)
