@@ -119,9 +119,6 @@ namespace GALROVIA.Combat {
         public static void Postfix(PlayableCard __instance, CardSlot __state, ref IEnumerator __result) {
             if (__instance == null || slotField == null) return;
 
-            PlayerHand hand = PlayerHand.Instance;
-            if (hand == null) return;
-
             // Only a card still listed in hand has its slot cleared, restoring the hand state
             // after Die.
             __result = ClearSlotAfter(__result, __instance);
@@ -130,7 +127,7 @@ namespace GALROVIA.Combat {
         private static IEnumerator ClearSlotAfter(IEnumerator inner, PlayableCard card) {
             while (inner != null && inner.MoveNext()) yield return inner.Current;
             PlayerHand hand = PlayerHand.Instance;
-            if (card != null && hand != null && hand.CardsInHand.Contains(card)) {
+            if (hand != null && hand.CardsInHand.Contains(card)) {
                 slotField.SetValue(card, null);
             }
         }

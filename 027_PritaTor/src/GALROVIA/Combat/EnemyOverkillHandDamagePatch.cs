@@ -111,18 +111,13 @@ namespace GALROVIA.Combat {
                 return;
             }
 
-            PlayerHand hand = Singleton<PlayerHand>.Instance;
-            if (hand == null) {
-                return;
-            }
-
             __result = ClearSlotAfter(__result, __instance);
         }
 
         private static IEnumerator ClearSlotAfter(IEnumerator inner, PlayableCard card) {
             while (inner != null && inner.MoveNext()) yield return inner.Current;
             PlayerHand hand = Singleton<PlayerHand>.Instance;
-            if (card != null && hand != null && hand.CardsInHand.Contains(card)) {
+            if (hand != null && hand.CardsInHand.Contains(card)) {
                 slotField.SetValue(card, null);
             }
         }
