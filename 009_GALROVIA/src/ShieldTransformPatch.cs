@@ -130,6 +130,11 @@ namespace GALROVIA
                         new WaitForSeconds(0.3f);
                 }
 
+                // The form the transform goes to is the one recorded, so a shield change during the
+                // waits is seen as a change by the next update.
+                int form =
+                    ShieldTransform.GetForm(card);
+
                 yield return
                     ShieldTransform.Transform(card);
 
@@ -180,10 +185,8 @@ namespace GALROVIA
                         new WaitForSeconds(0.3f);
                 }
 
-                // The form is re-read instead of using the earlier value, in case the shield
-                // changed during the waits.
                 LastForm[card] =
-                    ShieldTransform.GetForm(card);
+                    form;
             }
             finally
             {

@@ -1,5 +1,6 @@
 using DiskCardGame;
 using HarmonyLib;
+using InscryptionAPI.Card;
 using System.Collections;
 using System.Reflection;
 using UnityEngine;
@@ -27,6 +28,8 @@ namespace GALROVIA.Writhe
 
             if (__instance.Dead) return true;
             if (damage <= 0) return true;
+            // A shield takes the hit in the original TakeDamage.
+            if (__instance.HasShield()) return true;
 
             int attack = Mathf.Max(0, __instance.Attack);
             int currentHealth = Mathf.Max(0, __instance.Health);
@@ -41,9 +44,9 @@ namespace GALROVIA.Writhe
             int healthDamage = Mathf.Max(0, currentHealth - 1);
             int overflow = damage - healthDamage;
 
-            // If the leftover damage is more than the creature's attack, the original TakeDamage
-            // runs and the creature dies as usual.
-            if (overflow > attack)
+            // If the leftover damage is at least the creature's attack, which would leave it at 0,
+            // the original TakeDamage runs and the creature dies as usual.
+            if (overflow >= attack)
             {
                 return true;
             }

@@ -1,5 +1,6 @@
 using InscryptionAPI.Card;
 using DiskCardGame;
+using System.Linq;
 using Xunit;
 
 namespace GALROVIA.Tests.Parts
@@ -15,6 +16,21 @@ namespace GALROVIA.Tests.Parts
                 "turn player", "turn opponent", "turn player", "turn opponent");
             Assert.Equal("Squirrel", Player(0).Info.name);
             Assert.Equal("Squirrel", Player(0).Info.GetExtendedProperty("GALROVIA.ShieldTransform.OneShield"));
+        }
+
+        [Fact]
+        public void AShieldThatBreaksWhileTheCardChangesFormIsSeenAtTheNextUpdate()
+        {
+            Loaded.Battle("player 0 Bullfrog 1/3 Molting {GALROVIA_BLOOD_BOLETE_ARMOR=true, GALROVIA.ShieldTransform.Normal=Bullfrog, GALROVIA.ShieldTransform.OneShield=Squirrel}",
+                "turn player", "turn opponent");
+            UnityEngine.Engine.Start(Singleton<TurnManager>.Instance.PlayTurn(true));
+            while (Player(0).Info.name != "Squirrel")
+                UnityEngine.Engine.NextFrame();
+            // The layer breaks while the change of form still waits; the next update turns it back.
+            UnityEngine.Engine.Run(Player(0).TakeDamage(1, null));
+            Player(0).UpdateFaceUpOnBoardEffects();
+            UnityEngine.Engine.Run(Enumerable.Empty<object>().GetEnumerator());
+            Assert.Equal("Bullfrog", Player(0).Info.name);
         }
 
         [Fact]
